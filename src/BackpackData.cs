@@ -471,7 +471,7 @@ public class BackpackData
 				{
 					break;
 				}
-				GameManager.Instance.player.buffList[i].buffTime += (float)time;
+				GameManager.Instance.player.buffList[i].buffTime += (int)time;
 			}
 		}
 	}

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.U2D;
 using UnityEngine.UI;
-using Task;
 /// <summary>
 /// Chooses how many idle workers staff the broadcast station; nothing changes until Confirm.
 /// </summary>

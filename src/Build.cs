@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Object = UnityEngine.Object;
-using UnityEngine.Experimental.UIElements;
-using UnityEngine.UIElements;
 using Spine;
 using Spine.Unity;
 

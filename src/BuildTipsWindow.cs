@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Task;
 /// <summary>
 /// Tip panel for the building or field under the cursor; Buildinfo being null means a field
 /// (TillItem) is shown instead.

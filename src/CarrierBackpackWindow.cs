@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.U2D;
 using System.Collections;
-using UnityEngine.Events;
 using System.Collections.Generic;
 
 /// <summary>

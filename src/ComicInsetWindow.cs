@@ -3,8 +3,6 @@ using UnityEngine.UI;
 using UnityEngine;
 using System.Collections.Generic;
 using System.Collections;
-using UnityEngine.SceneManagement;
-using UnityEngine.UI.Extensions;
 /// <summary>
 /// 图纸
 /// </summary>

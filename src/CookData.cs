@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using TableData;
 using System.Linq;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using TableData;
 using System;
 using System.Collections.Generic;
 

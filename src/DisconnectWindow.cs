@@ -37,7 +37,7 @@ public class DisconnectWindow : UIWindowBase
     /// <summary>
     /// Used as a callback once the connection is back; resumes play and destroys this window.
     /// </summary>
-    public void CloseGameUI(object[] args)
+    public void CloseGameUI(params object[] args)
     {
         GameManager.Instance.Begin = true;
         UIManager.CloseUIWindow(this,true, (UIWindowBase UI, object[] objs)=>

@@ -1,9 +1,5 @@
 using UnityEngine;
-using BehaviorDesigner.Runtime;
-using UnityEngine.AI;
 using UnityEngine.UI;
-using UMath;
-using UnityEngine.Playables;
 
 
 /// <summary>

@@ -1,9 +1,7 @@
-using BehaviorDesigner.Runtime.Tasks;
 using Spine.Unity;
 using Spine;
 using UnityEngine;
 using UnityEngine.AI;
-using UnityEngine.SocialPlatforms.GameCenter;
 
 /// <summary>
 /// Fight enemy that chases the player on the NavMesh, attacks in range and ends the fight as a win

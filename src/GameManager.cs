@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using Database;
 using UnityEngine.U2D;
 using Spine.Unity;
 using Spine;
@@ -1486,7 +1485,7 @@ public class GameManager : MonoBehaviour
     /// <summary>
     /// 生成道具
     /// </summary>
-    public void CreateItem(string itemId, Vector3 testPos, int count)
+    public void CreateItem(string itemId, Vector3 testPos, int count = 1)
     {
         if (!itemParent)
         {

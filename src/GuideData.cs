@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.SceneManagement;
 
 public class GuideData
 {
@@ -1065,7 +1064,7 @@ public class GuideData
             foreach (Transform item in GameManager.Instance.aboriginalNativesParent.transform)
             {
                 AboriginalNatives aboriginalNatives = item.GetComponent<AboriginalNatives>();
-                if (aboriginalNatives != null && aboriginalNatives.npcTable.m_NpcType == MonsterType.NewMonster)
+                if (aboriginalNatives != null && aboriginalNatives.npcTable.m_NpcType == (int)MonsterType.NewMonster)
                 {
                     GameObject tips = aboriginalNatives.transform.Find("toggle").gameObject;
                     UIManager.OpenUIWindow("NativeDialogueWindow",

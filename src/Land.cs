@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Resources;
 using UnityEngine;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 public class ManInfo : MonoBehaviour, IPointerClickHandler

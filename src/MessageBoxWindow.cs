@@ -1,4 +1,3 @@
-using DataTable;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.U2D;
@@ -107,7 +106,7 @@ public class MessageBoxWindow : UIWindowBase
     /// A null sureMethod or refuseMethod keeps the callback and parameters this instance already
     /// holds.
     /// </summary>
-    public static void ShowMessagePage(string messageInfo, ButtonDelegate sureMethod, string sureText, ButtonDelegate refuseMethod,string cancleText, bool sureIsActive, bool cancleIsActive, bool isAddBackpack = false, object[] sureParam = null, object[] refuseParam = null)
+    public static void ShowMessagePage(string messageInfo, ButtonDelegate sureMethod = null, string sureText = "", ButtonDelegate refuseMethod = null,string cancleText = "", bool sureIsActive = false, bool cancleIsActive = false, bool isAddBackpack = false, object[] sureParam = null, object[] refuseParam = null)
     {
         Instance.GetText("Infotext").text = messageInfo;
         Instance.GetGameObject("SureBtn").SetActive(sureIsActive);

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.U2D;
-using UMath;
 
 /// <summary>
 /// Detail panel for buying gold packs with premium currency; the purchase is sent to the server and

@@ -1,6 +1,5 @@
 using Spine.Unity;
 using Spine;
-using BehaviorDesigner.Runtime;
 using System;
 using UnityEngine;
 using UnityEngine.AI;

@@ -1,4 +1,3 @@
-using HT.Framework;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Data.SqlTypes;
 using System.Linq;
 using Spine.Unity;
 using UnityEngine;
@@ -549,17 +548,17 @@ public class NetworkDataManager : MonoBehaviour {
      if(data.Data.ContainsKey("friends"))
      { 
       IList dicList =  data.Data ["friends"] as IList;
-      GameManager.Instance.friendData.InitFriendData(FriendType.Friend, dicList);
+      GameManager.Instance.friendData.InitFriendData((int)FriendType.Friend, dicList);
      }
      if(data.Data.ContainsKey("applyFriends"))
      { 
       IList dicList = data.Data ["applyFriends"] as IList;
-      GameManager.Instance.friendData.InitFriendData(FriendType.Wait, dicList);
+      GameManager.Instance.friendData.InitFriendData((int)FriendType.Wait, dicList);
      }
      if(data.Data.ContainsKey("visitorFriends"))
     {
        IList dicList = data.Data["visitorFriends"] as IList;
-       GameManager.Instance.friendData.InitFriendData(FriendType.Visitor, dicList);
+       GameManager.Instance.friendData.InitFriendData((int)FriendType.Visitor, dicList);
     }
      UIManager.OpenUIWindow<FriendWindow>();
     }
@@ -592,9 +591,9 @@ public class NetworkDataManager : MonoBehaviour {
         info.name = Convert.ToString(data.Data["name"]);
         info.survival = Convert.ToInt32(data.Data["lifeTime"]);
         info.visitorTime = Convert.ToInt32(data.Data["visitorTime"]);
-        if (GameManager.Instance.friendData.FriendDic!=null&&GameManager.Instance.friendData.FriendDic.ContainsKey(FriendType.Wait))
+        if (GameManager.Instance.friendData.FriendDic!=null&&GameManager.Instance.friendData.FriendDic.ContainsKey((int)FriendType.Wait))
         {
-          GameManager.Instance.friendData.AddFriend(FriendType.Wait, info);
+          GameManager.Instance.friendData.AddFriend((int)FriendType.Wait, info);
         }
         if (FriendWindow.Instance != null && FriendWindow.Instance.m_FriendType == FriendType.Wait)
         {
@@ -623,16 +622,16 @@ public class NetworkDataManager : MonoBehaviour {
           info.name = Convert.ToString(data.Data["name"]);
           info.survival = Convert.ToInt32(data.Data["lifeTime"]);
           info.visitorTime = Convert.ToInt32(data.Data["visitorTime"]);
-          GameManager.Instance.friendData.AddFriend(FriendType.Friend, info);
+          GameManager.Instance.friendData.AddFriend((int)FriendType.Friend, info);
         }
         else if (GameManager.Instance.playerId.Equals(playerId))
         {
-          FriendInfo info = GameManager.Instance.friendData.GetFriendInfo(FriendType.Wait, askerId);
+          FriendInfo info = GameManager.Instance.friendData.GetFriendInfo((int)FriendType.Wait, askerId);
           if (info != null)
           {
             info.visitorTime = Convert.ToInt32(data.Data["visitorTime"]);
-            GameManager.Instance.friendData.RemoveFriend(FriendType.Wait, askerId);
-            GameManager.Instance.friendData.AddFriend(FriendType.Friend, info);
+            GameManager.Instance.friendData.RemoveFriend((int)FriendType.Wait, askerId);
+            GameManager.Instance.friendData.AddFriend((int)FriendType.Friend, info);
             if (FriendWindow.Instance)
             {
               FriendWindow.Instance.InitItem();
@@ -642,7 +641,7 @@ public class NetworkDataManager : MonoBehaviour {
       }
       else
       {
-        GameManager.Instance.friendData.RemoveFriend(FriendType.Wait, Convert.ToInt32(data.Data["playerId"]));
+        GameManager.Instance.friendData.RemoveFriend((int)FriendType.Wait, Convert.ToInt32(data.Data["playerId"]));
         if (FriendWindow.Instance)
         {
           FriendWindow.Instance.InitItem();
@@ -651,9 +650,9 @@ public class NetworkDataManager : MonoBehaviour {
     }
     void Data_10040(InputNetworkMessageEvent data)
     {
-      if (GameManager.Instance.friendData.FriendDic != null && GameManager.Instance.friendData.FriendDic.ContainsKey(FriendType.Friend))
+      if (GameManager.Instance.friendData.FriendDic != null && GameManager.Instance.friendData.FriendDic.ContainsKey((int)FriendType.Friend))
       {
-        GameManager.Instance.friendData.RemoveFriend(FriendType.Friend, Convert.ToInt32(data.Data["playerId"]));
+        GameManager.Instance.friendData.RemoveFriend((int)FriendType.Friend, Convert.ToInt32(data.Data["playerId"]));
       }
       if (FriendWindow.Instance)
       {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.U2D;
-using UMath;
 
 /// <summary>
 /// Buy or sell panel for one shop item with a quantity picker from 1 to NumMax; gold buys are

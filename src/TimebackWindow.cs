@@ -1,4 +1,3 @@
-using AnimLib;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

@@ -46,7 +46,7 @@ public partial class V_Main : MonoBehaviour
                 {
                     // HttpGet runs inside the queued action, so the Unity-thread work waits until
                     // it returns.
-                    string state = HttpGet("http://203.0.113.10:8081/GameServer/loginServlet", message);
+                    string state = HttpGet(WebworkManager.LoginServerUrl, message);
                     // Throws if the message has no '=' in its first '&' segment.
                     GameManager.Instance.userId = message.Split('&')[0].Split('=')[1];
                     // Only a 200 or 201 state reports the login (action 10001) to the game server;
@@ -78,7 +78,7 @@ public partial class V_Main : MonoBehaviour
                         GameManager.Instance.PlayerData.IsAlive = false;
                         GameManager.Instance.PlayerData.HP = GameManager.Instance.PlayerData.MaxHP;
                         GameManager.Instance.PlayerData.HungerValue = GameManager.Instance.PlayerData.MaxHungerValue;
-                        GameManager.Instance.PlayerData.Immunity = GameManager.Instance.PlayerData.Immunity;
+                        GameManager.Instance.PlayerData.Immunity = GameManager.Instance.PlayerData.MaxImmunity;
                         GameManager.Instance.PlayerData.DiedCause = DiedCause.Normal;
                         GameManager.Instance.isReviveMode = true;
                         GameManager.Instance.player.PlayerRevive();

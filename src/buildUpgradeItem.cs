@@ -1,7 +1,5 @@
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
-using Task;
 using UnityEngine.EventSystems;
 using System.Collections;
 /// <summary>

@@ -1,0 +1,10 @@
+/// <summary>
+/// Facing of the carrier's sprites.
+/// </summary>
+public enum CarrierDirType
+{
+    Left,
+    Right,
+    Back,
+    Positive,
+}

@@ -1,0 +1,15 @@
+/// <summary>
+/// Monster behaviour states.
+/// </summary>
+public enum MonsterState
+{
+    Stay,
+    Retreat,
+    Patrol,
+    Escape,
+    Chase,
+    Attack,
+    BeAttack,
+    Return,
+    Die,
+}

@@ -1,0 +1,47 @@
+using System;
+using Servers;
+using UnityEngine;
+
+/// <summary>
+/// Plays the Unity player's part at start: the server stand-ins come up, then the first scene's
+/// objects are created with the game's components on them, as the scene file would hold them.
+/// </summary>
+public static class Scene
+{
+    public static GameServer GameServer;
+    public static LoginServer LoginServer;
+
+    public static void Boot(string dataPath)
+    {
+        Engine.Reset();
+        Engine.DataPath = dataPath;
+        StartServers();
+
+        GameObject mainCamera = Engine.CreatePlaceholder("Main Camera");
+        mainCamera.tag = "MainCamera";
+        mainCamera.AddComponent<Camera>();
+        Engine.CreatePlaceholder("UICamera").AddComponent<Camera>();
+        mainCamera.transform.SetParent(Engine.CreatePlaceholder("MainCameraParent").transform);
+        mainCamera.transform.parent.gameObject.AddComponent<CameraFollow>();
+        Engine.CreatePlaceholder("FightLand");
+        Engine.CreatePlaceholder("MapManager1");
+        Engine.CreatePlaceholder("HudText");
+        Engine.CreatePlaceholder("GameManager");
+        Engine.CreatePlaceholder("NetworkDataManager");
+        Engine.CreatePlaceholder("V_Main");
+        Engine.CreatePlaceholder("ApplicationManager");
+        Engine.Frame();
+    }
+
+    static void StartServers()
+    {
+        if (GameServer != null)
+        {
+            return;
+        }
+        GameServer = new GameServer(WebworkManager.GameServerUrl);
+        GameServer.Start();
+        LoginServer = new LoginServer(WebworkManager.LoginServerUrl);
+        LoginServer.Start();
+    }
+}

@@ -1,0 +1,186 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+/// <summary>
+/// Typed input, one command a line, turned into the player's input: clicks, drags and presses on
+/// window elements, taps on world objects, held keys, waiting, and reading a window's texts.
+/// </summary>
+public static class Shell
+{
+    public const string Help =
+        "commands: windows | texts <Window> | click [Window/]<Element> | drag [Window/]<Element> [Window/]<Target> | " +
+        "press [Window/]<Element> <seconds> | tap <WorldObject> | key <KeyCode> <seconds> | wait <seconds> | " +
+        "server <json> | quit";
+
+    /// <summary>
+    /// Runs one command; false once the game should end.
+    /// </summary>
+    public static bool Execute(string line)
+    {
+        string[] words = line.Trim().Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0)
+        {
+            return true;
+        }
+        string rest = words.Length > 1 ? words[1].Trim() : "";
+        string[] args = rest.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+        switch (words[0])
+        {
+            case "windows":
+                Console.WriteLine(string.Join(" ", UIManager.s_UIs.Keys));
+                break;
+            case "texts":
+                foreach (string text in Texts(args[0]))
+                {
+                    Console.WriteLine(text);
+                }
+                break;
+            case "click":
+                PointerInput.Click(Element(args[0]));
+                Engine.Frame();
+                break;
+            case "drag":
+                PointerInput.Drag(Element(args[0]), Element(args[1]));
+                Engine.Frame();
+                break;
+            case "press":
+                PointerInput.Press(Element(args[0]), Seconds(args[1]));
+                Engine.Frame();
+                break;
+            case "tap":
+                Tap(WorldObject(args[0]));
+                break;
+            case "key":
+                KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), args[0], true);
+                Input.SetKey(key, true);
+                Wait(Seconds(args[1]));
+                Input.SetKey(key, false);
+                Engine.Frame();
+                break;
+            case "wait":
+                Wait(Seconds(args[0]));
+                break;
+            case "server":
+                Scene.GameServer.Send(rest);
+                Wait(0.5f);
+                break;
+            case "quit":
+                return false;
+            default:
+                Console.WriteLine(Help);
+                break;
+        }
+        return !Engine.QuitRequested;
+    }
+
+    /// <summary>
+    /// Game time passes frame by frame; each frame also gives the servers' answers a moment to
+    /// arrive, as they would while the player waits.
+    /// </summary>
+    public static void Wait(float seconds)
+    {
+        for (float time = 0; time < seconds && !Engine.QuitRequested; time += 1f / 30f)
+        {
+            Engine.Frame();
+            System.Threading.Thread.Sleep(1);
+        }
+    }
+
+    /// <summary>
+    /// "path: text" for every text of an open window, in hierarchy order.
+    /// </summary>
+    public static List<string> Texts(string window)
+    {
+        Transform root = Window(window).transform;
+        return root.GetComponentsInChildren<Text>(true)
+            .Select(text => Path(root, text.transform) + ": " + text.text)
+            .ToList();
+    }
+
+    /// <summary>
+    /// An element of an open window by name, "Window/Element" or "Element" (newest window first).
+    /// </summary>
+    public static GameObject Element(string name)
+    {
+        string[] parts = name.Split(new[] { '/' }, 2);
+        IEnumerable<UIWindowBase> windows = parts.Length == 2
+            ? new[] { Window(parts[0]) }
+            : UIManager.s_UIs.Values.Select(list => list[list.Count - 1]).Reverse();
+        string element = parts[parts.Length - 1];
+        foreach (UIWindowBase window in windows)
+        {
+            Transform found = Search(window.transform, element);
+            if (found != null)
+            {
+                return found.gameObject;
+            }
+        }
+        throw new ArgumentException("no element " + name + " in the open windows");
+    }
+
+    static UIWindowBase Window(string name)
+    {
+        List<UIWindowBase> windows;
+        if (!UIManager.s_UIs.TryGetValue(name, out windows))
+        {
+            throw new ArgumentException("window " + name + " is not open");
+        }
+        return windows[windows.Count - 1];
+    }
+
+    static GameObject WorldObject(string name)
+    {
+        GameObject found = GameObject.Find(name);
+        if (found == null)
+        {
+            throw new ArgumentException("no world object " + name);
+        }
+        return found;
+    }
+
+    /// <summary>
+    /// A tap on a world object: the mouse goes down and up over it, and the camera's ray hits it.
+    /// </summary>
+    static void Tap(GameObject target)
+    {
+        Physics.PointedObject = target;
+        Input.SetMouse(0, true, Camera.main.WorldToScreenPoint(target.transform.position));
+        Engine.Frame();
+        Input.SetMouse(0, false, Input.mousePosition);
+        Engine.Frame();
+        Physics.PointedObject = null;
+    }
+
+    static Transform Search(Transform parent, string name)
+    {
+        for (int i = 0; i < parent.childCount; i++)
+        {
+            Transform child = parent.GetChild(i);
+            if (child.gameObject.activeInHierarchy && child.name == name)
+            {
+                return child;
+            }
+            Transform found = Search(child, name);
+            if (found != null)
+            {
+                return found;
+            }
+        }
+        return null;
+    }
+
+    static string Path(Transform root, Transform node)
+    {
+        return node == root || node.parent == null ? node.name : Path(root, node.parent) + "/" + node.name;
+    }
+
+    static float Seconds(string text)
+    {
+        return float.Parse(text, CultureInfo.InvariantCulture);
+    }
+}

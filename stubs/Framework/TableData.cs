@@ -1,0 +1,5 @@
+// Replacement for the UI/app framework's TableData (stand-in): the common base of the game's table row classes.
+
+public abstract class TableData
+{
+}

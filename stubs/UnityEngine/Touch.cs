@@ -1,0 +1,11 @@
+// Stand-in for UnityEngine.Touch (Unity engine): one finger's state, as Input reports it.
+namespace UnityEngine
+{
+    public struct Touch
+    {
+        public int fingerId { get; set; }
+        public Vector2 position { get; set; }
+        public Vector2 deltaPosition { get; set; }
+        public TouchPhase phase { get; set; }
+    }
+}

@@ -1,0 +1,51 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Boots the game through the start's own scene and input for each test, on a fresh data folder.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+    protected readonly string DataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+
+    protected void Boot(float seconds = 2f)
+    {
+        Scene.Boot(DataPath);
+        Shell.Wait(seconds);
+    }
+
+    protected void Run(params string[] lines)
+    {
+        foreach (string line in lines)
+        {
+            Shell.Execute(line);
+        }
+    }
+
+    /// <summary>
+    /// Waits (in game time) until the game server has received the action, or fails.
+    /// </summary>
+    protected void WaitForRequest(string actionId)
+    {
+        for (int i = 0; i < 100 && !Requested(actionId); i++)
+        {
+            Shell.Wait(0.1f);
+        }
+        Assert.True(Requested(actionId), "the game server got no " + actionId);
+    }
+
+    protected static bool Requested(string actionId)
+    {
+        return Scene.GameServer.Requests.Any(request => Convert.ToString(request["actionId"]) == actionId);
+    }
+
+    public void Dispose()
+    {
+        Engine.Reset();
+    }
+}
