@@ -33,6 +33,7 @@ namespace UnityEngine
             Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
             GameObject root = CopyTree(source, map);
             root.name = source.name + "(Clone)";
+            root.m_IsInstance = true;
             if (!Object.IsNull(parent))
             {
                 root.m_Transform.m_Parent = parent;

@@ -316,6 +316,7 @@ namespace UnityEngine
         public static GameObject CreatePlaceholder(string name)
         {
             GameObject go = new GameObject(name, true, true);
+            PrefabView.Apply(go);
             AddNamedComponent(go);
             return go;
         }
@@ -329,6 +330,7 @@ namespace UnityEngine
                 return prefab;
             }
             prefab = new GameObject(name, false, true);
+            PrefabView.Apply(prefab);
             AddNamedComponent(prefab);
             s_Prefabs[name] = prefab;
             return prefab;
@@ -337,7 +339,7 @@ namespace UnityEngine
         private static void AddNamedComponent(GameObject go)
         {
             Type type = FindType(go.name);
-            if (type != null && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)
+            if (type != null && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && go.GetComponent(type) == null)
             {
                 go.AddComponent(type);
             }

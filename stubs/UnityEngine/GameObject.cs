@@ -15,6 +15,9 @@ namespace UnityEngine
         // Stand-in flag (not Unity): a blank stand-in for an absent prefab; see Engine.
         public bool isPlaceholder;
 
+        // Stand-in helper: the root of an instantiated copy, whose inside a window's lookups don't enter.
+        internal bool m_IsInstance;
+
         public string tag = "Untagged";
         public int layer;
 

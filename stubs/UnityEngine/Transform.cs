@@ -229,8 +229,9 @@ namespace UnityEngine
             return current;
         }
 
-        // Stand-in helper (not Unity): depth-first search by name below this transform; under a
-        // placeholder a missing one is created blank as a direct child.
+        // Stand-in helper (not Unity): depth-first search by name below this transform, not inside
+        // instantiated copies (as a prefab's own element list holds them); under a placeholder a
+        // missing one is created blank as a direct child.
         public Transform FindDeep(string n)
         {
             Transform found = Search(this, n);
@@ -249,7 +250,7 @@ namespace UnityEngine
                 {
                     return child;
                 }
-                Transform found = Search(child, n);
+                Transform found = child.m_GameObject.m_IsInstance ? null : Search(child, n);
                 if ((object)found != null)
                 {
                     return found;
