@@ -69,7 +69,10 @@ public class LoginStatus : IApplicationStatus // 登录状态注销页面
         {
             UIManager.OpenUIWindow<AccountWindow>();
         }
-        this.OpenUI<LoginWindow>();  //LoginStatus状态生命周期开始执行
+        if (Application.platform == RuntimePlatform.WindowsPlayer)
+            this.OpenUI<LoginWindow_PC>();
+        else
+            this.OpenUI<LoginWindow>();  //LoginStatus状态生命周期开始执行
 
         if (!UIManager.s_UIs.ContainsKey("CentreNoticeWindow"))
         {

@@ -11,10 +11,11 @@ public static class Scene
     public static GameServer GameServer;
     public static LoginServer LoginServer;
 
-    public static void Boot(string dataPath)
+    public static void Boot(string dataPath, bool pc = false)
     {
         Engine.Reset();
         Engine.DataPath = dataPath;
+        Application.platform = pc ? RuntimePlatform.WindowsPlayer : RuntimePlatform.Android;
         StartServers();
 
         GameObject mainCamera = Engine.CreatePlaceholder("Main Camera");
@@ -25,6 +26,7 @@ public static class Scene
         mainCamera.transform.parent.gameObject.AddComponent<CameraFollow>();
         Engine.CreatePlaceholder("FightLand");
         Engine.CreatePlaceholder("MapManager1");
+        Engine.CreatePlaceholder("LandRefreshObj");
         Engine.CreatePlaceholder("HudText");
         Engine.CreatePlaceholder("GameManager");
         Engine.CreatePlaceholder("NetworkDataManager");
@@ -39,9 +41,23 @@ public static class Scene
         {
             return;
         }
-        GameServer = new GameServer(WebworkManager.GameServerUrl);
-        GameServer.Start();
-        LoginServer = new LoginServer(WebworkManager.LoginServerUrl);
-        LoginServer.Start();
+        // The ports are fixed settings, so a game that still runs elsewhere on this machine is
+        // waited for.
+        for (int tries = 0; ; tries++)
+        {
+            try
+            {
+                GameServer = new GameServer(WebworkManager.GameServerUrl);
+                GameServer.Start();
+                LoginServer = new LoginServer(WebworkManager.LoginServerUrl);
+                LoginServer.Start();
+                return;
+            }
+            catch (Exception) when (tries < 600)
+            {
+                GameServer.Stop();
+                System.Threading.Thread.Sleep(500);
+            }
+        }
     }
 }

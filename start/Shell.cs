@@ -120,6 +120,15 @@ public static class Shell
                 return found.gameObject;
             }
         }
+        // Else the text showing that name (the rows of a list differ only by their labels).
+        foreach (UIWindowBase window in windows)
+        {
+            Text label = window.GetComponentsInChildren<Text>().FirstOrDefault(text => text.text == element);
+            if (label != null)
+            {
+                return label.gameObject;
+            }
+        }
         throw new ArgumentException("no element " + name + " in the open windows");
     }
 

@@ -19,6 +19,20 @@ public abstract class GameTest : IDisposable
         Shell.Wait(seconds);
     }
 
+    /// <summary>
+    /// Boots and starts a game from the title; the intro comic is skipped, then the tutorial too
+    /// unless a test wants it, both as a player can.
+    /// </summary>
+    protected void EnterGame(bool tutorial = false)
+    {
+        Boot();
+        Run("click LoginWindow/Start", "wait 3", "click ComicInsetWindow/JumpOver", "wait 2");
+        if (!tutorial)
+        {
+            Run("click ContinueGuideWindow/CloseGuide", "wait 1");
+        }
+    }
+
     protected void Run(params string[] lines)
     {
         foreach (string line in lines)

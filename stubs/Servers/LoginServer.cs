@@ -1,4 +1,4 @@
-// Stand-in for the game's HTTP login server (not rebuilt): listens on 127.0.0.1 only, logs each request and answers a login with status 200.
+// Stand-in for the game's HTTP servers (login, cloud save; not rebuilt): listens on 127.0.0.1 only, logs each request and answers with status 200.
 using System;
 using System.Net;
 using System.Text;

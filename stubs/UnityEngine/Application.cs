@@ -8,6 +8,9 @@ namespace UnityEngine
         // Settable here (not in Unity) so a run or a test can choose the device language.
         public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
 
+        // The build's platform, chosen by the start: the mobile build unless it runs as the PC one.
+        public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
+
         public static bool isPlaying
         {
             get { return true; }

@@ -103,7 +103,8 @@ namespace UnityEngine
         }
 
         // Unity object references are remapped; arrays, lists and dictionaries are copied (elements remapped);
-        // delegates are not serialized, so the copy has none; the engine's own event objects start fresh.
+        // delegates are not serialized, so the copy has none; the engine's own event objects start fresh but for
+        // the persistent calls of an event.
         private static object Copy(object value, Type fieldType, Dictionary<Object, Object> map)
         {
             Object obj = value as Object;
@@ -150,7 +151,17 @@ namespace UnityEngine
             }
             if (type.IsClass && Inspector.IsEngineNamespace(type) && type.GetConstructor(Type.EmptyTypes) != null)
             {
-                return Activator.CreateInstance(type);
+                object fresh = Activator.CreateInstance(type);
+                // An event's persistent calls are serialized with the prefab: copied, targets remapped.
+                Events.UnityEventBase unityEvent = value as Events.UnityEventBase;
+                if (unityEvent != null)
+                {
+                    foreach (KeyValuePair<Object, string> call in unityEvent.m_PersistentCalls)
+                    {
+                        ((Events.UnityEventBase)fresh).m_PersistentCalls.Add(new KeyValuePair<Object, string>((Object)RemapItem(call.Key, map), call.Value));
+                    }
+                }
+                return fresh;
             }
             return value;
         }

@@ -28,6 +28,7 @@ namespace UnityEngine
         {
             Time.Advance(deltaTime);
             RunStarts();
+            Physics.RunTriggers();
             foreach (MonoBehaviour mb in s_Behaviours.ToArray())
             {
                 if (mb.m_Started && mb.m_EnabledSent && !mb.m_Destroyed)

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Physics (Unity engine): no simulation; rays hit only the object PointedObject names,
-// and OverlapSphere measures real distances to the scene's colliders.
+// OverlapSphere measures real distances to the scene's colliders, and overlapping colliders get trigger messages.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -8,7 +8,11 @@ namespace UnityEngine
     {
         static Physics()
         {
-            Engine.OnReset += () => PointedObject = null;
+            Engine.OnReset += () =>
+            {
+                PointedObject = null;
+                s_Contacts.Clear();
+            };
         }
 
         // Stand-in hook (not Unity): while set to an active object, every ray hits it ("tap a world object").
@@ -35,18 +39,80 @@ namespace UnityEngine
             return Raycast(ray, out hit) ? new[] { hit } : new RaycastHit[0];
         }
 
-        // Enabled colliders on active objects whose position lies within radius of position.
+        // Enabled colliders on active objects whose box comes within radius of position.
         public static Collider[] OverlapSphere(Vector3 position, float radius)
         {
             List<Collider> found = new List<Collider>();
             foreach (Collider c in Object.FindObjectsOfType<Collider>())
             {
-                if (c.enabled && c.gameObject.activeInHierarchy && Vector3.Distance(c.transform.position, position) <= radius)
+                if (c.enabled && c.gameObject.activeInHierarchy && Vector3.Distance(c.ClosestPoint(position), position) <= radius)
                 {
                     found.Add(c);
                 }
             }
             return found.ToArray();
+        }
+
+        // Pairs of colliders that overlapped at the last pass.
+        private static readonly HashSet<(Collider, Collider)> s_Contacts = new HashSet<(Collider, Collider)>();
+
+        // Stand-in helper (the physics step, run by Engine.Frame): colliders whose boxes overlap, at least one of them
+        // on an object with a Rigidbody, send OnTriggerEnter when they meet, OnTriggerStay while they overlap and
+        // OnTriggerExit when they part, to the behaviours of both objects with the other collider.
+        internal static void RunTriggers()
+        {
+            List<Collider> colliders = new List<Collider>();
+            foreach (Collider c in Object.FindObjectsOfType<Collider>())
+            {
+                if (c.enabled && c.gameObject.activeInHierarchy)
+                {
+                    colliders.Add(c);
+                }
+            }
+            HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
+            for (int i = 0; i < colliders.Count; i++)
+            {
+                for (int j = i + 1; j < colliders.Count; j++)
+                {
+                    Collider a = colliders[i];
+                    Collider b = colliders[j];
+                    if (a.gameObject != b.gameObject && (a.GetComponent<Rigidbody>() != null || b.GetComponent<Rigidbody>() != null) && a.Overlaps(b))
+                    {
+                        now.Add((a, b));
+                    }
+                }
+            }
+            foreach (var pair in now)
+            {
+                SendTrigger(pair, s_Contacts.Contains(pair) ? "OnTriggerStay" : "OnTriggerEnter");
+            }
+            foreach (var pair in s_Contacts)
+            {
+                if (!now.Contains(pair) && pair.Item1 != null && pair.Item2 != null)
+                {
+                    SendTrigger(pair, "OnTriggerExit");
+                }
+            }
+            s_Contacts.Clear();
+            s_Contacts.UnionWith(now);
+        }
+
+        private static void SendTrigger((Collider, Collider) pair, string message)
+        {
+            foreach (MonoBehaviour mb in pair.Item1.GetComponents<MonoBehaviour>())
+            {
+                if (mb.isActiveAndEnabled && pair.Item2 != null)
+                {
+                    Messages.Send(mb, message, pair.Item2);
+                }
+            }
+            foreach (MonoBehaviour mb in pair.Item2.GetComponents<MonoBehaviour>())
+            {
+                if (mb.isActiveAndEnabled && pair.Item1 != null)
+                {
+                    Messages.Send(mb, message, pair.Item1);
+                }
+            }
         }
 
         private static Collider FindCollider(GameObject go)

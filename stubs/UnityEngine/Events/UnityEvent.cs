@@ -1,9 +1,11 @@
-// Stand-in for UnityEngine.Events.UnityEvent (Unity engine): a real listener list, runtime listeners only.
+// Stand-in for UnityEngine.Events.UnityEvent (Unity engine): a real listener list, after the prefab's persistent calls.
+using System;
 using System.Collections.Generic;
+using System.Reflection;
 
 namespace UnityEngine.Events
 {
-    public class UnityEvent
+    public class UnityEvent : UnityEventBase
     {
         private readonly List<UnityAction> m_Calls = new List<UnityAction>();
 
@@ -26,6 +28,10 @@ namespace UnityEngine.Events
         // Calls a snapshot, so listeners may add or remove listeners while it runs.
         public void Invoke()
         {
+            foreach (KeyValuePair<Object, string> call in m_PersistentCalls.ToArray())
+            {
+                ((UnityAction)Delegate.CreateDelegate(typeof(UnityAction), call.Key, call.Value))();
+            }
             foreach (UnityAction call in m_Calls.ToArray())
             {
                 call();
@@ -33,7 +39,7 @@ namespace UnityEngine.Events
         }
     }
 
-    public class UnityEvent<T0>
+    public class UnityEvent<T0> : UnityEventBase
     {
         private readonly List<UnityAction<T0>> m_Calls = new List<UnityAction<T0>>();
 
@@ -52,8 +58,21 @@ namespace UnityEngine.Events
             m_Calls.Clear();
         }
 
+        // A persistent call to a method without parameters ignores the argument.
         public void Invoke(T0 arg0)
         {
+            foreach (KeyValuePair<Object, string> call in m_PersistentCalls.ToArray())
+            {
+                MethodInfo method = call.Key.GetType().GetMethod(call.Value);
+                if (method.GetParameters().Length == 0)
+                {
+                    ((UnityAction)Delegate.CreateDelegate(typeof(UnityAction), call.Key, method))();
+                }
+                else
+                {
+                    ((UnityAction<T0>)Delegate.CreateDelegate(typeof(UnityAction<T0>), call.Key, method))(arg0);
+                }
+            }
             foreach (UnityAction<T0> call in m_Calls.ToArray())
             {
                 call(arg0);

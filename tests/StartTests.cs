@@ -1,0 +1,124 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The start: boot, login state, title, save slots and entering the game.
+/// </summary>
+public class StartTests : GameTest
+{
+    [Fact]
+    public void BootLogsInThroughHostLoginServerAndGameServer()
+    {
+        Boot();
+        WaitForRequest("10001");
+        Run("wait 1");
+        Assert.Equal(10001, GameManager.Instance.playerId);
+        Assert.Equal("Player10001", GameManager.Instance.name);
+        Assert.False(UIManager.s_UIs.ContainsKey("MGWindow"));
+        Assert.Contains("AccountWindow/NameText: Player10001", Shell.Texts("AccountWindow"));
+        Run("wait 16");
+        WaitForRequest("10003");
+    }
+
+    [Fact]
+    public void LoginStateSetsPreferenceDefaultsAndKeepsSwitchesOff()
+    {
+        Boot();
+        Assert.Equal(-1, PlayerPrefs.GetInt("Archive3"));
+        Assert.Equal(-1, PlayerPrefs.GetInt("Start"));
+        Assert.Equal(2, PlayerPrefs.GetInt("LanguageType"));
+        Assert.Equal(1, PlayerPrefs.GetInt("Joystick"));
+        Assert.Equal(1f, AudioPlayManager.SFXVolume);
+        Assert.Equal(0.6f, AudioPlayManager.MusicVolume);
+        Assert.True(UIManager.s_UIs.ContainsKey("AccountWindow") && UIManager.s_UIs.ContainsKey("LoginWindow")
+            && UIManager.s_UIs.ContainsKey("CentreNoticeWindow"));
+
+        PlayerPrefs.SetInt("Sound", 0);
+        PlayerPrefs.SetInt("Music", 0);
+        Boot();
+        Assert.Equal(0f, AudioPlayManager.SFXVolume);
+        Assert.Equal(0f, AudioPlayManager.MusicVolume);
+    }
+
+    [Fact]
+    public void TitleButtonsOpenSettingsAndQuit()
+    {
+        Boot();
+        Assert.False(UIManager.s_UIs.ContainsKey("MessageBoxWindow"));
+        Run("click LoginWindow/Setting", "wait 1");
+        Assert.True(UIManager.s_UIs.ContainsKey("SettingWindow"));
+        Run("click LoginWindow/Quit");
+        Assert.True(Engine.QuitRequested);
+
+        Scene.Boot(DataPath, true);
+        Shell.Wait(2);
+        Run("click LoginWindow_PC/Setting", "wait 1");
+        Assert.True(UIManager.s_UIs.ContainsKey("SettingWindow_PC"));
+    }
+
+    [Fact]
+    public void PastTrialCutoffShowsTheExpiryBoxWhoseButtonsQuit()
+    {
+        string defaults = Engine.ResourcesPath;
+        string tables = Path.Combine(DataPath, "Resources");
+        CopyFolder(defaults, tables);
+        string constTable = Path.Combine(tables, "Data", "ConstTable.txt");
+        File.WriteAllText(constTable, File.ReadAllText(constTable).Replace("2030:6:15", "2020:6:15"));
+        Engine.ResourcesPath = tables;
+        try
+        {
+            Boot();
+            Assert.Contains("MessageBoxWindow/Infotext: This version has expired.", Shell.Texts("MessageBoxWindow"));
+            Run("click MessageBoxWindow/CloseBtn");
+            Assert.True(Engine.QuitRequested);
+        }
+        finally
+        {
+            Engine.ResourcesPath = defaults;
+        }
+    }
+
+    [Fact]
+    public void SaveSlotIsChosenOrCreatedAndTheGameEntersOnIt()
+    {
+        Scene.Boot(DataPath, true);
+        Shell.Wait(2);
+        Run("click LoginWindow_PC/Start", "wait 1");
+        Assert.Contains("ArchiveWindow/ArchiveText2: Start Game", Shell.Texts("ArchiveWindow"));
+        Run("click ArchiveWindow/ArchiveBtn2", "wait 3");
+        Assert.Equal("Archive2", GameManager.Instance.ArchiveName);
+        Assert.Equal(0, PlayerPrefs.GetInt("Archive2"));
+        Assert.True(UIManager.s_UIs.ContainsKey("MainUiWindow"));
+
+        Scene.Boot(DataPath, true);
+        Shell.Wait(2);
+        Run("click LoginWindow_PC/Start", "wait 1");
+        Assert.Contains("ArchiveWindow/ArchiveText2: 1", Shell.Texts("ArchiveWindow"));
+    }
+
+    [Fact]
+    public void EnteringTheGameLoadsThenOpensTheHudWithPlayerAndAirship()
+    {
+        Boot();
+        Run("click LoginWindow/Start");
+        Assert.True(UIManager.s_UIs.ContainsKey("LoadingWindow"));
+        Run("wait 3");
+        Assert.False(UIManager.s_UIs.ContainsKey("LoadingWindow"));
+        Assert.True(UIManager.s_UIs.ContainsKey("MainUiWindow") && UIManager.s_UIs.ContainsKey("JoystickWindow"));
+        Assert.NotNull(GameManager.Instance.player);
+        Assert.NotNull(GameObject.Find("FeiChuan"));
+        WaitForRequest("10007");
+        WaitForRequest("10123");
+    }
+
+    static void CopyFolder(string from, string to)
+    {
+        foreach (string file in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
+        {
+            string target = Path.Combine(to, Path.GetRelativePath(from, file));
+            Directory.CreateDirectory(Path.GetDirectoryName(target));
+            File.Copy(file, target);
+        }
+    }
+}
