@@ -3,32 +3,36 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Mini-map: marks where the player stands (PlayerData.MapPos, stored by MainUiWindow before
-/// opening) on the map image and prints the coordinates and the number of explored lands.
+/// opening) on the map of MapManager1's tiles, and prints the coordinates and the name of the land
+/// there (MapTable.LandName).
 /// </summary>
 public class MinMapWindow : UIWindowBase
 {
-    /// <summary>
-    /// Half-extents of the world map in x and z, as in Land; the map image covers that area.
-    /// </summary>
-    private const float MapHalfWidth = 400f;
-    private const float MapHalfHeight = 265f;
-
     public override void OnOpen()
     {
         AddOnClickListener("CloseBtn", OnClickCloseBtn);
         AddOnClickListener("BG", OnClickCloseBtn);
 
+        MapManager1 map = MapManager1.Instance;
         Vector3 pos = GameManager.Instance.PlayerData.MapPos;
+        // Tile (row, col) is centred at (row*100, col*75) in the map's local space.
+        Vector3 local = map.transform.InverseTransformPoint(pos);
+        int row = Mathf.Clamp(Mathf.RoundToInt(local.x / 100), 0, map.GRID_ROW - 1);
+        int col = Mathf.Clamp(Mathf.RoundToInt(local.z / 75), 0, map.GRID_COL - 1);
+
         // The marker is anchored at its relative place on the map image, so the image size does
         // not matter; positions off the map stay on its border.
-        Vector2 anchor = new Vector2(Mathf.Clamp01(0.5f + pos.x / (2 * MapHalfWidth)), Mathf.Clamp01(0.5f + pos.z / (2 * MapHalfHeight)));
+        Vector2 anchor = new Vector2(Mathf.Clamp01((local.x + 50) / (map.GRID_ROW * 100)), Mathf.Clamp01((local.z + 37.5f) / (map.GRID_COL * 75)));
         RectTransform player = GetRectTransform("PlayerIcon");
         player.anchorMin = anchor;
         player.anchorMax = anchor;
         player.anchoredPosition = Vector2.zero;
 
+        // A loaded tile knows its land (the start tile is Land10000); otherwise the saved layout.
+        Land1 land = map.LandArray[row, col];
+        string landId = land != null ? land.PreLandID : map.LandDataD[row + "/" + col];
         GetText("PosText").text = string.Format("{0:F0}, {1:F0}", pos.x, pos.z);
-        GetText("LandText").text = GameManager.Instance.MapData.LandDatas.Count.ToString();
+        GetText("LandText").text = GameManager.Instance.GetLanguageByString(DataGenerateManager<MapTableGenerate>.GetData(landId).m_LandName);
     }
 
     private void OnClickCloseBtn(InputUIOnClickEvent inputEvent)

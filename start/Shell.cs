@@ -14,7 +14,7 @@ public static class Shell
 {
     public const string Help =
         "commands: windows | texts <Window> | click [Window/]<Element> | drag [Window/]<Element> [Window/]<Target> | " +
-        "press [Window/]<Element> <seconds> | tap <WorldObject> | key <KeyCode> <seconds> | wait <seconds> | " +
+        "press [Window/]<Element> <seconds> | tap <WorldObject> [<seconds> [<WorldObject>]] | key <KeyCode> <seconds> | wait <seconds> | " +
         "server <json> | quit";
 
     /// <summary>
@@ -53,7 +53,9 @@ public static class Shell
                 Engine.Frame();
                 break;
             case "tap":
-                Tap(WorldObject(args[0]));
+                // tap <WorldObject> [<seconds> [<WorldObject>]]: held that long, released over the second object.
+                string[] tap = rest.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+                Tap(WorldObject(tap[0]), tap.Length > 1 ? Seconds(tap[1]) : 0f, tap.Length > 2 ? tap[2] : null);
                 break;
             case "key":
                 KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), args[0], true);
@@ -142,9 +144,12 @@ public static class Shell
         return windows[windows.Count - 1];
     }
 
+    /// <summary>
+    /// A world object by name or path, or "#Tag" for the newest object with that tag.
+    /// </summary>
     static GameObject WorldObject(string name)
     {
-        GameObject found = GameObject.Find(name);
+        GameObject found = name.StartsWith("#") ? GameObject.FindGameObjectsWithTag(name.Substring(1)).LastOrDefault() : GameObject.Find(name);
         if (found == null)
         {
             throw new ArgumentException("no world object " + name);
@@ -154,12 +159,21 @@ public static class Shell
 
     /// <summary>
     /// A tap on a world object: the mouse goes down and up over it, and the camera's ray hits it.
+    /// Held for some seconds it is a long press; with moveTo the finger then slides onto that
+    /// object, looked up then (a few frames), before it is lifted.
     /// </summary>
-    static void Tap(GameObject target)
+    static void Tap(GameObject target, float seconds = 0f, string moveTo = null)
     {
         Physics.PointedObject = target;
         Input.SetMouse(0, true, Camera.main.WorldToScreenPoint(target.transform.position));
         Engine.Frame();
+        Wait(seconds);
+        if (moveTo != null)
+        {
+            Physics.PointedObject = WorldObject(moveTo);
+            Input.SetMouse(0, true, Camera.main.WorldToScreenPoint(Physics.PointedObject.transform.position));
+            Wait(0.1f);
+        }
         Input.SetMouse(0, false, Input.mousePosition);
         Engine.Frame();
         Physics.PointedObject = null;

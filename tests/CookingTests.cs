@@ -1,0 +1,148 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class CookingTests : GameTest
+{
+    const string Card = "CookingWindow/ScrollView/Content/CookingInfo(Clone)/";
+
+    /// <summary>
+    /// A save in progress, as the game loads one: a workbench stands at the base and the warehouse
+    /// holds scrap. Then the player taps the workbench.
+    /// </summary>
+    void OpenWorkbench(int scrap)
+    {
+        EnterGame();
+        GameManager game = GameManager.Instance;
+        game.WarehouseData.AddItem("Amg100007", 1, scrap);
+        FBuildData build = new FBuildData { UUID = 7001, BuildID = "Arc100028", Pos = new Vector3(4, 0, 4), LV = 1 };
+        game.BuildData.UpDataValue(build);
+        game.CreateBuildFromShop("Arc100028", true, build);
+        Run("tap 7001", "wait 1");
+    }
+
+    static string Text(string path)
+    {
+        return Shell.Element(path).GetComponent<UnityEngine.UI.Text>().text;
+    }
+
+    [Fact]
+    public void WorkbenchMakesAWorkSuitFromScrapIntoTheWarehouse()
+    {
+        OpenWorkbench(10);
+        Assert.Equal("Workbench", Text("CookingWindow/Title"));
+        Assert.Contains(Card + "Content/Cell(Clone)/Text: <color=#F2EEB4>10</color> <color=#464C15>/ 3</color>", Shell.Texts("CookingWindow"));
+
+        Run("click CookingWindow/Execute", "wait 1");
+        FCookData cook = GameManager.Instance.CookData.Cooks["Mic10109"];
+        Assert.Equal(7, GameManager.Instance.WarehouseData.GetItemNum("Amg100007"));
+        Assert.Equal(GameManager.Instance.PlayerData.GameTime + 29, cook.Times);
+        Assert.Contains(Card + "ExecuteText: Making...", Shell.Texts("CookingWindow"));
+
+        Run("wait 30", "click CookingWindow/Execute", "wait 1");
+        Assert.Equal(1, GameManager.Instance.WarehouseData.GetItemNum("Amg302014"));
+        Assert.Equal(0, cook.Times);
+    }
+
+    [Fact]
+    public void ShortMaterialsLockedRecipesDeathAndAFullWarehouseStopTheJob()
+    {
+        OpenWorkbench(2);
+        // 2 of 3 scrap: the cell is red and the work suit can't be started; the flashlight
+        // waits for the tool science.
+        var texts = Shell.Texts("CookingWindow");
+        Assert.Contains(Card + "Content/Cell(Clone)/Text: <color=#DC3300>2</color> <color=#464C15>/ 3</color>", texts);
+        CookingInfo[] cards = Object.FindObjectsOfType<CookingInfo>().Where(c => c.CookTable != null).ToArray();
+        CookingInfo suit = cards.Single(c => c.CookTable.m_key == "Mic10109");
+        CookingInfo light = cards.Single(c => c.CookTable.m_key == "Mic10110");
+        Assert.False(suit.Execute.GetComponent<UnityEngine.UI.Button>().enabled);
+        Assert.False(light.Execute.GetComponent<UnityEngine.UI.Button>().enabled);
+
+        GameManager.Instance.ScienceData.SetStudyScienceValue("Sci30101");
+        Run("click CookingWindow/Close", "wait 1", "tap 7001", "wait 1");
+        light = Object.FindObjectsOfType<CookingInfo>().Single(c => c.CookTable != null && c.CookTable.m_key == "Mic10110");
+        Assert.True(light.Execute.GetComponent<UnityEngine.UI.Button>().enabled);
+
+        // Dead: nothing is taken.
+        GameManager.Instance.PlayerData.IsAlive = false;
+        PointerInputClick(light.Execute.gameObject);
+        Assert.Equal(2, GameManager.Instance.WarehouseData.GetItemNum("Amg100007"));
+        Assert.Equal(0, GameManager.Instance.CookData.Cooks["Mic10110"].Times);
+
+        // Alive, the flashlight is made; with the warehouse full it stays uncollected.
+        GameManager.Instance.PlayerData.IsAlive = true;
+        PointerInputClick(light.Execute.gameObject);
+        Assert.Equal(0, GameManager.Instance.WarehouseData.GetItemNum("Amg100007"));
+        GameManager.Instance.WarehouseData.AddItem("Amg100007", 1, GameManager.Instance.WarehouseData.GirdNum - GameManager.Instance.WarehouseData.UseGirdNum);
+        Run("wait 63");
+        PointerInputClick(light.Execute.gameObject);
+        Assert.Equal(0, GameManager.Instance.WarehouseData.GetItemNum("Amg303010"));
+        Assert.Equal("Not enough warehouse space.", UIManager.s_UIs["WarningWindow"][0].GetComponent<WarningWindow>().Content.text);
+    }
+
+    [Fact]
+    public void AutomaticProductionTakesABatchAndRefundsItWhenTurnedOff()
+    {
+        OpenWorkbench(10);
+        FCookData cook = GameManager.Instance.CookData.Cooks["Mic10109"];
+        Run("click CookingWindow/SelfImg", "wait 1");
+        Assert.True(cook.IsSelfMotion);
+        Assert.Equal(7, GameManager.Instance.WarehouseData.GetItemNum("Amg100007"));
+        Assert.Equal(GameManager.Instance.PlayerData.GameTime + 29, cook.Times);
+
+        Run("click CookingWindow/SelfImg", "wait 1");
+        Assert.False(cook.IsSelfMotion);
+        Assert.Equal(0, cook.Times);
+        Assert.Equal(10, GameManager.Instance.WarehouseData.GetItemNum("Amg100007") + GameManager.Instance.BackpackData.GetItemCount("Amg100007"));
+    }
+
+    [Fact]
+    public void ResearchingOxygenTechnologyOpensItsNextLevel()
+    {
+        EnterGame();
+        Run("click MainUiWindow/TechnologyBtn", "wait 1", "click ScienceWindow/Survival1");
+        Assert.Equal("研究", Text("ScienceWindow/ResearchText"));
+        Assert.Contains("ScienceWindow/ScienceDetail/ContentRect/ScienceItem/Text: <color=#711A1F>0</color>/10", Shell.Texts("ScienceWindow"));
+
+        Run("click ScienceWindow/ResearchBtn", "wait 1");
+        Assert.Contains("Sci10101", GameManager.Instance.ScienceData.StudyScienceIDs);
+        Assert.Equal("Sci10102", GameManager.Instance.ScienceData.Survivals[1].ScienceID);
+        Assert.Equal("1: 需要存活3天\n2: 需要解锁制氧技术1\n", Text("ScienceWindow/Need"));
+        Assert.Equal("不可研究", Text("ScienceWindow/ResearchText"));
+    }
+
+    [Fact]
+    public void SciencePrerequisitesCostTipsAndAFinishedNode()
+    {
+        EnterGame();
+        ScienceData science = GameManager.Instance.ScienceData;
+        // Build, population and day conditions, and a classify outside 1-4 stored nowhere.
+        FScience node = new FScience { Classify = 2, ID = 9, PreType = 2, PreId = "Arc100028,1|", Lifetime = 5 };
+        science.SetFScienceValue(node);
+        Assert.Equal(0, node.State);
+        node.PreType = 3;
+        node.PreId = "Amg101001," + (GameManager.Instance.PlayerData.Population + 1) + "|";
+        science.SetFScienceValue(node);
+        Assert.Equal(0, node.State);
+        node.PreId = "Amg101001," + GameManager.Instance.PlayerData.Population + "|";
+        science.SetFScienceValue(node);
+        Assert.Equal(1, node.State);
+        Assert.Same(node, science.Manages[9]);
+        science.SetFScienceValue(new FScience { Classify = 5, ID = 9, PreId = "0" });
+        Assert.Same(node, science.Manages[9]);
+
+        // Holding a cost shows its name; a node without an upgrade ends researched.
+        Run("click MainUiWindow/TechnologyBtn", "wait 1", "click ScienceWindow/Livelihood", "click ScienceWindow/Livelihood1",
+            "press ScienceWindow/ScienceItem 0.5");
+        Assert.Equal("名称 :  废金属", Text("ScienceWindow/TipsName"));
+        Run("click ScienceWindow/ResearchBtn", "wait 1");
+        Assert.Contains("Sci30101", science.StudyScienceIDs);
+        Assert.Equal("已研究", Text("ScienceWindow/ResearchText"));
+    }
+
+    static void PointerInputClick(GameObject target)
+    {
+        UnityEngine.EventSystems.PointerInput.Click(target);
+        Shell.Wait(0.2f);
+    }
+}

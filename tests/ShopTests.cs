@@ -1,0 +1,137 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// Shop, purchases, skins, holidays, rewards, death and revive (issue 11).
+/// </summary>
+public class ShopTests : GameTest
+{
+    static string Text(string element)
+    {
+        return Shell.Element(element).GetComponent<Text>().text;
+    }
+
+    static string Tip()
+    {
+        return Shell.Texts("ShopWindow").Single(text => text.StartsWith("ShopWindow/TipsText: "))
+            .Substring("ShopWindow/TipsText: ".Length);
+    }
+
+    /// <summary>
+    /// How many requests of that action the game server has got (the stand-in keeps those of
+    /// earlier tests too), after a moment for any on the way.
+    /// </summary>
+    static int Sent(string actionId)
+    {
+        Shell.Wait(0.3f);
+        return Scene.GameServer.Requests.Count(request => System.Convert.ToString(request["actionId"]) == actionId);
+    }
+
+    static void Server(string json)
+    {
+        Shell.Execute("server " + json);
+    }
+
+    [Fact]
+    public void ShopBuysWithDiamondsAndGoldAndSells()
+    {
+        EnterGame();
+        Server("{\"actionId\":\"20002\",\"diamond\":60}");
+        Run("click MainUiWindow/ShopBtn", "wait 1", "click ShopWindow/BuyBtn");
+
+        // The cart costs diamonds: the server confirms, and it goes to the warehouse.
+        int buys = Sent("10005");
+        Run("click ShopWindow/Cart", "click ShopWindow/BuyItemBtn");
+        Assert.Equal(buys + 1, Sent("10005"));
+        Server("{\"actionId\":\"10006\"}");
+        Assert.Equal(1, GameManager.Instance.WarehouseData.GetItemNum("Amg304001"));
+        Assert.Equal(0, GameManager.Instance.shopData.ShopDic["Amg304001"]);
+
+        // A gold pouch on the money tab: 100 gold once the server confirms.
+        Run("click ShopWindow/MoneyBtn", "click ShopWindow/MoneyGoods1", "click ShopWindow/BuyMoneyBtn");
+        Server("{\"actionId\":\"10006\"}");
+        Assert.Equal(100f, GameManager.Instance.PlayerData.Gold);
+
+        // Scrap for gold: all 50 cost too much, then three by the picker.
+        Run("click ShopWindow/GoodBtn", "click ShopWindow/GoodsInfo", "click ShopWindow/AddMax", "click ShopWindow/BuyItemBtn");
+        Assert.Equal("Not enough gold.", Tip());
+        Run("click ShopWindow/SubMin", "click ShopWindow/Add", "click ShopWindow/Add", "click ShopWindow/BuyItemBtn");
+        Assert.Equal(85f, GameManager.Instance.PlayerData.Gold);
+        Assert.Equal(3, GameManager.Instance.BackpackData.GetItemCount("Amg100007"));
+        Assert.Equal(47, GameManager.Instance.shopData.ShopDic["Amg100007"]);
+
+        // Two sold back at 2 gold each.
+        Run("click ShopWindow/SellBtn", "click ShopWindow/GoodsInfo", "click ShopWindow/Add", "click ShopWindow/SellItemBtn");
+        Assert.Equal(89f, GameManager.Instance.PlayerData.Gold);
+        Assert.Equal(1, GameManager.Instance.BackpackData.GetItemCount("Amg100007"));
+    }
+
+    [Fact]
+    public void ShopRefusesWhatCannotBeBoughtOrHeld()
+    {
+        EnterGame();
+        // The server's purchase history lowers the stock.
+        Server("{\"actionId\":\"10008\",\"shop\":[{\"shopId\":\"Amg100007\",\"buyNum\":5},{\"shopId\":\"Nope\",\"buyNum\":1}]}");
+        Assert.Equal(45, GameManager.Instance.shopData.ShopDic["Amg100007"]);
+        GameManager.Instance.PlayerData.Gold = 1000;
+        Run("click MainUiWindow/ShopBtn", "wait 1", "click ShopWindow/BuyBtn");
+
+        // 45 scrap need 45 slots of the 40.
+        Run("click ShopWindow/GoodsInfo", "click ShopWindow/AddMax", "click ShopWindow/BuyItemBtn");
+        Assert.Equal("Backpack is full.", Tip());
+        Assert.Equal(0, GameManager.Instance.BackpackData.GetItemCount("Amg100007"));
+
+        // No diamonds: nothing goes to the server.
+        int buys = Sent("10005");
+        Run("click ShopWindow/Cart", "click ShopWindow/BuyItemBtn");
+        Assert.Equal("Not enough diamonds.", Tip());
+        Assert.Equal(buys, Sent("10005"));
+
+        // A cart already owned is not sold twice.
+        GameManager.Instance.Diamond = 100;
+        GameManager.Instance.WarehouseData.AddItem("Amg304001", 1, 1);
+        Run("click ShopWindow/BuyItemBtn");
+        Assert.Equal(buys, Sent("10005"));
+
+        // The dead buy nothing.
+        GameManager.Instance.PlayerData.IsAlive = false;
+        Run("click ShopWindow/GoodsInfo", "click ShopWindow/BuyItemBtn");
+        Assert.Equal(1000f, GameManager.Instance.PlayerData.Gold);
+    }
+    [Fact]
+    public void PlayerSuffocatesAndRevivesWithDiamonds()
+    {
+        EnterGame();
+        // Day 2, out of oxygen, one HP left: the next oxygen tick kills.
+        PlayerPrefs.SetInt(GameManager.Instance.ArchiveName, 1);
+        GameManager.Instance.PlayerData.HP = 1;
+        int deaths = Sent("10101");
+        Shell.Wait(12);
+        Assert.False(GameManager.Instance.PlayerData.IsAlive);
+        Assert.Equal(DiedCause.Asphyxia, GameManager.Instance.PlayerData.DiedCause);
+        Assert.Equal(deaths + 1, Sent("10101"));
+
+        // The server answers with the time the free revive comes.
+        Server("{\"actionId\":\"10102\",\"deadTime\":" + (TimeHelper.NowSeconds() + 600) + "}");
+        Assert.Equal("2", Text("DeathWindow/SurvivalDayText"));
+        Assert.Equal(GameManager.Instance.GetLanguageByString("DiaD_10003"), Text("DeathWindow/DeathCauseText"));
+        Assert.Equal("窒息", GameManager.Instance.DeathRecordData.DeathRecords.Last().Death);
+
+        // No ad, no revive item, no diamonds: still dead, nothing sent.
+        int revives = Sent("10103");
+        Run("click DeathWindow/CountDownReviveBtn", "click DeathWindow/PropReviveBtn", "click DeathWindow/DiamondReviveBtn");
+        Assert.Equal(revives, Sent("10103"));
+        Assert.DoesNotContain("MessageBoxWindow", UIManager.s_UIs.Keys);
+
+        Server("{\"actionId\":\"20002\",\"diamond\":50}");
+        Run("click DeathWindow/DiamondReviveBtn", "click MessageBoxWindow/SureBtn");
+        Assert.Equal(revives + 1, Sent("10103"));
+        Server("{\"actionId\":\"10104\"}");
+        Assert.True(GameManager.Instance.PlayerData.IsAlive);
+        Assert.Equal(GameManager.Instance.PlayerData.MaxHP, GameManager.Instance.PlayerData.HP);
+        Assert.DoesNotContain("DeathWindow", UIManager.s_UIs.Keys);
+    }
+}
