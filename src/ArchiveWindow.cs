@@ -62,6 +62,8 @@ public class ArchiveWindow : UIWindowBase
 
         if (isUsed && IsDead(archiveName))
         {
+            // The shop and the revive read the slot's player and backpack before any game loads.
+            GameManager.Instance.ReviveInit();
             UIManager.OpenUIWindow("ShopWindow", (UI, objs) =>
             {
                 (UI as ShopWindow).Init(true);

@@ -400,6 +400,10 @@ public class Build : MonoBehaviour
                     }
                     UIManager.OpenUIWindow<FightWindow>();
                 }
+                else if (buildTable.m_MainID == "Arc100020")
+                {
+                    UIManager.OpenUIWindow<BroadcastWindow>();
+                }
                 else if ((BUILD_TYPE)buildTable.m_Type == BUILD_TYPE.Kitchen || buildTable.m_IsStay == 1)
                 {
                     OpenBuildUI(buildTable);

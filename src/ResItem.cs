@@ -9,7 +9,7 @@ using UnityEngine.EventSystems;
 /// </summary>
 public enum ManualType
 {
-    Collection = 0,
+    Collection = 1,
     Monster = 2,
     Equip = 3,
     Build,

@@ -86,7 +86,8 @@ public class WebworkManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Reconnects the socket when it is not open.
+    /// Reconnects the socket when it is not open. Once it is back, the player is announced again
+    /// (NetworkDataManager.Reconnection, 10107), and the server's 10108 ends the disconnect prompt.
     /// </summary>
     public void ConenctNet()
     {
@@ -98,6 +99,10 @@ public class WebworkManager : MonoBehaviour
         if (webSocket.ReadyState != WebSocketState.Open && webSocket.ReadyState != WebSocketState.Connecting)
         {
             webSocket.Connect();
+            if (webSocket.ReadyState == WebSocketState.Open)
+            {
+                NetworkDataManager.Instance.Reconnection();
+            }
         }
     }
 

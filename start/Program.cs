@@ -14,7 +14,7 @@ public static class Program
     public static void Main(string[] args)
     {
         string dataPath = args.Length > 0 ? args[0] : Path.Combine(AppContext.BaseDirectory, "PersistentData");
-        Scene.Boot(dataPath, args.Length > 1 && args[1] == "pc");
+        Scene.Boot(dataPath, Array.IndexOf(args, "pc") > 0, Array.IndexOf(args, "debug") > 0);
         Console.WriteLine(Shell.Help);
         BlockingCollection<string> lines = new BlockingCollection<string>();
         new Thread(() =>

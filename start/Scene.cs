@@ -11,7 +11,7 @@ public static class Scene
     public static GameServer GameServer;
     public static LoginServer LoginServer;
 
-    public static void Boot(string dataPath, bool pc = false)
+    public static void Boot(string dataPath, bool pc = false, bool debug = false)
     {
         Engine.Reset();
         Engine.DataPath = dataPath;
@@ -31,7 +31,9 @@ public static class Scene
         Engine.CreatePlaceholder("GameManager");
         Engine.CreatePlaceholder("NetworkDataManager");
         Engine.CreatePlaceholder("V_Main");
-        Engine.CreatePlaceholder("ApplicationManager");
+        // The scene's app mode: Debug shows the GM button.
+        Engine.CreatePlaceholder("ApplicationManager").GetComponent<ApplicationManager>().m_AppMode =
+            debug ? ApplicationData.AppMode.Debug : ApplicationData.AppMode.Release;
         Engine.Frame();
     }
 
@@ -39,6 +41,7 @@ public static class Scene
     {
         if (GameServer != null)
         {
+            GameServer.ClearRequests();
             return;
         }
         // The ports are fixed settings, so a game that still runs elsewhere on this machine is

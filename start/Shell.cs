@@ -14,8 +14,8 @@ public static class Shell
 {
     public const string Help =
         "commands: windows | texts <Window> | click [Window/]<Element> | drag [Window/]<Element> [Window/]<Target> | " +
-        "press [Window/]<Element> <seconds> | tap <WorldObject> [<seconds> [<WorldObject>]] | key <KeyCode> <seconds> | wait <seconds> | " +
-        "server <json> | quit";
+        "press [Window/]<Element> <seconds> | type [Window/]<Field> <text> | tap <WorldObject> [<seconds> [<WorldObject>]] | key <KeyCode> <seconds> | wait <seconds> | " +
+        "server <json>|stop|start | quit";
 
     /// <summary>
     /// Runs one command; false once the game should end.
@@ -41,7 +41,7 @@ public static class Shell
                 }
                 break;
             case "click":
-                PointerInput.Click(Element(args[0]));
+                PointerInput.Click(Element(rest));
                 Engine.Frame();
                 break;
             case "drag":
@@ -64,11 +64,28 @@ public static class Shell
                 Input.SetKey(key, false);
                 Engine.Frame();
                 break;
+            case "type":
+                // type [Window/]<Field> <text>: the text typed into an input field.
+                Element(args[0]).GetComponent<InputField>().text = rest.Substring(args[0].Length).Trim();
+                Engine.Frame();
+                break;
             case "wait":
                 Wait(Seconds(args[0]));
                 break;
             case "server":
-                Scene.GameServer.Send(rest);
+                // server <json> | server stop | server start: the game server sends that message, goes down or comes back.
+                if (rest == "stop")
+                {
+                    Scene.GameServer.Stop();
+                }
+                else if (rest == "start")
+                {
+                    Scene.GameServer.Start();
+                }
+                else
+                {
+                    Scene.GameServer.Send(rest);
+                }
                 Wait(0.5f);
                 break;
             case "quit":

@@ -38,6 +38,14 @@ namespace Servers
         }
 
         /// <summary>
+        /// Forgets the requests received so far, as a new game begins.
+        /// </summary>
+        public void ClearRequests()
+        {
+            lock (requests) requests.Clear();
+        }
+
+        /// <summary>
         /// Sends a message to every connected client, as the real server pushes one.
         /// </summary>
         public void Send(Dictionary<string, object> message)

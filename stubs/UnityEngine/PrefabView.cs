@@ -12,7 +12,7 @@ namespace UnityEngine
     // Path is a child below the prefab ("" for the prefab itself); Active 0 starts it inactive; a
     // Component is added to it; a Field of that component (or, with no Component, of the object: tag) gets Value (a number, text, a path to an
     // object of the prefab, an asset name, "x,y[,z]" for a vector, nothing for none, or '|'-separated items for an array or list);
-    // a Field naming an event (onClick, onValueChanged) gets the persistent call "Component.Method" of the prefab's root ("Path/Component.Method" below it); a Value "/" is the root itself.
+    // a Field naming an event (onClick, onValueChanged) gets the persistent call "Component.Method" of the prefab's root ("Path/Component.Method" below it), "Component.Method(1)" with an argument; a Value "/" is the root itself.
     internal static class PrefabView
     {
         internal static void Apply(GameObject root)
@@ -37,6 +37,11 @@ namespace UnityEngine
                     // With no Component, the Field is the object's own (its tag).
                     object owner = (object)component ?? go;
                     FieldInfo field = owner.GetType().GetField(cells[3], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                    // A serialized field of a base class (Transform's m_LocalScale on a RectTransform).
+                    for (Type type = owner.GetType().BaseType; field == null && type != null; type = type.BaseType)
+                    {
+                        field = type.GetField(cells[3], BindingFlags.Instance | BindingFlags.NonPublic);
+                    }
                     if (field == null)
                     {
                         AddPersistentCall(root, owner, cells[3], cells[4]);

@@ -30,7 +30,16 @@ namespace UnityEngine.Events
         {
             foreach (KeyValuePair<Object, string> call in m_PersistentCalls.ToArray())
             {
-                ((UnityAction)Delegate.CreateDelegate(typeof(UnityAction), call.Key, call.Value))();
+                int open = call.Value.IndexOf('(');
+                if (open < 0)
+                {
+                    ((UnityAction)Delegate.CreateDelegate(typeof(UnityAction), call.Key, call.Value))();
+                    continue;
+                }
+                // "Method(arg)": a call with the argument set in the prefab (Unity's int/float/string/bool argument).
+                MethodInfo method = call.Key.GetType().GetMethod(call.Value.Substring(0, open));
+                string arg = call.Value.Substring(open + 1, call.Value.Length - open - 2);
+                method.Invoke(call.Key, new[] { Convert.ChangeType(arg, method.GetParameters()[0].ParameterType, System.Globalization.CultureInfo.InvariantCulture) });
             }
             foreach (UnityAction call in m_Calls.ToArray())
             {

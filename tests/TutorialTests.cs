@@ -1,0 +1,154 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// The tutorial (the guide's step machine from the first entry) and the encyclopedia, played
+/// through the start's boot and input.
+/// </summary>
+public class TutorialTests : GameTest
+{
+    static GameManager Game
+    {
+        get { return GameManager.Instance; }
+    }
+
+    static string Step
+    {
+        get { return Game.GuideData.Task.CurGuideID; }
+    }
+
+    static bool Open(string window)
+    {
+        return UIManager.s_UIs.ContainsKey(window) && UIManager.s_UIs[window].Count > 0;
+    }
+
+    /// <summary>
+    /// The names of the encyclopedia rows shown on a page (Base, Monster, Equip or Search).
+    /// </summary>
+    static string[] Rows(string page)
+    {
+        return Shell.Element("ManualWindow/" + page).GetComponentsInChildren<ResItem>()
+            .Select(row => row.Name.text).ToArray();
+    }
+
+    [Fact]
+    public void TutorialRunsFromWakingUpToTheFirstBuilding()
+    {
+        EnterGame(tutorial: true);
+        Run("click ContinueGuideWindow/ContinueGuide", "wait 30");
+
+        // The natives walked in, talked and left; now the stick is pointed at, and its step
+        // lists a detail window.
+        Assert.Equal("Task00109", Step);
+        Assert.Contains("JoystickWindow/LeftText: Drag the stick to move.", Shell.Texts("JoystickWindow"));
+        Run("click MainUiWindow/GuideInfo", "wait 0.5");
+        Assert.Contains("Guide1Window/Text: Hold the stick on the left and drag it: you walk that way.", Shell.Texts("Guide1Window"));
+        Run("click Guide1Window/Close", "wait 0.5");
+
+        // The first drag moves the guide on; the next dialogues and the home arrow run by
+        // themselves up to the oxygen station.
+        Run("drag JoystickWindow/joystick JoystickWindow/AttackBtn", "wait 25");
+        Assert.Equal("Task00203", Step);
+        Assert.Equal(3, Game.PlayerData.O2);
+        Assert.Contains("MainUiWindow/PaoPaoText: Drag the oxygen station onto the ground.", Shell.Texts("MainUiWindow"));
+
+        Run("click MainUiWindow/BuildBtn", "wait 1", "drag MainUiWindow/Arc100001 MainUiWindow/TipsText", "wait 0.5",
+            "click PlaceWindow/OK", "wait 1");
+        Assert.Equal("Task00204", Step);
+        Assert.Equal("Arc100001", Game.BuildData.BuidDatas.Values.Single().BuildID);
+        Assert.Contains("MainUiWindow/PaoPaoText: Now build a battery station.", Shell.Texts("MainUiWindow"));
+
+        // The progress is kept in the slot's record.
+        Assert.StartsWith("Task002", new GuideData().Task.CurGuideID);
+        Assert.False(Game.ArchiveNameData.GetNoviceGuideValue(Game.ArchiveName));
+    }
+
+    [Fact]
+    public void SkippingTheTutorialMarksTheSlotAndPointsAtTheAirship()
+    {
+        EnterGame(tutorial: true);
+        Run("click ContinueGuideWindow/CloseGuide", "wait 1");
+
+        Assert.True(Game.ArchiveNameData.GetNoviceGuideValue(Game.ArchiveName));
+        Assert.True(Game.ArchiveNameData.GetGuideValue(Game.ArchiveName));
+        Assert.True(Open("BaseOperateWindow"));
+        WaitForRequest("11001");
+
+        // Closing the controls help starts the airship steps.
+        Run("click BaseOperateWindow/Close", "wait 1");
+        Assert.Equal("Task10101", Step);
+        Assert.True(Open("HintBuildWindow"));
+    }
+
+    [Fact]
+    public void TheLastDialogueEarnsTheBoxAndEndsTheTutorial()
+    {
+        EnterGame(tutorial: true);
+        Run("click ContinueGuideWindow/ContinueGuide", "wait 1");
+        // The chapters between need the building and cooking steps; the guide is set to its last
+        // dialogue as they would leave it.
+        Game.GuideData.SetNewGuideData(new FGuideData { CurGuideID = "Task00901", NextGuideID = "Task10101" });
+        Run("wait 4");
+
+        Assert.True(Game.GuideData.IsHaveBox);
+        Assert.True(Open("EndGuideWindow"));
+        Assert.False(Game.ArchiveNameData.GetNoviceGuideValue(Game.ArchiveName));
+
+        Run("click EndGuideWindow/OK", "wait 1");
+        Assert.True(Game.ArchiveNameData.GetNoviceGuideValue(Game.ArchiveName));
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal("Task10101", Step);
+        Assert.True(new GuideData().IsHaveBox);
+    }
+
+    [Fact]
+    public void EncyclopediaTabsListTheEntriesAndOpenTheirPopups()
+    {
+        EnterGame();
+        // A stone axe picked up unlocks its entry.
+        Game.BackpackData.AddItem("Amg301004", 1);
+        Run("click MainUiWindow/ManualBtn", "wait 1");
+
+        Assert.Equal(new[] { "Mushroom patch", "Scrap pile" }, Rows("Base"));
+        Run("click ManualWindow/Mushroom patch");
+        Assert.Contains("ManualWindow/Tips/BaseTips/Name: Mushroom patch", Shell.Texts("ManualWindow"));
+        Assert.Contains("ManualWindow/Tips/BaseTips/delectText: Cannot be removed", Shell.Texts("ManualWindow"));
+        Run("click ManualWindow/Tree", "wait 0.5");
+        Assert.Equal(new[] { "Mushroom patch" }, Rows("Base"));
+
+        Run("click ManualWindow/MonsterBtn", "wait 0.5");
+        Assert.False(UIManager.s_UIs["ManualWindow"][0].GetGameObject("BaseTips").activeSelf);
+        Assert.Equal(new[] { "Young mantis" }, Rows("Monster"));
+        Run("click ManualWindow/Young mantis");
+        Assert.Contains("ManualWindow/Tips/MonsterTips/delectText: Drops:", Shell.Texts("ManualWindow"));
+
+        // Only the weapon tab's entry, unlocked, opens its item tips.
+        Run("click ManualWindow/EquiplBtn", "wait 0.5");
+        ResItem axe = Shell.Element("ManualWindow/Equip").GetComponentsInChildren<ResItem>().Single();
+        Assert.Equal("Stone axe", axe.Name.text);
+        Assert.False(axe.isExplore.activeSelf);
+        Run("click ManualWindow/Stone axe");
+        Assert.Contains("ManualWindow/Pages/View/Equip/Tips/nameText: Stone axe", Shell.Texts("ManualWindow"));
+
+        Run("click ManualWindow/Close", "wait 1");
+        Assert.False(Open("ManualWindow"));
+    }
+
+    [Fact]
+    public void EncyclopediaSearchFindsEntriesByItemName()
+    {
+        EnterGame();
+        Run("click MainUiWindow/ManualBtn", "wait 1", "click ManualWindow/SearchBtn", "wait 0.5");
+
+        Run("type ManualWindow/InputField Scrap metal", "click ManualWindow/Find", "wait 0.5");
+        Assert.Equal(new[] { "Oxygen station", "Scrap pile", "Young mantis" }, Rows("Search").OrderBy(name => name));
+        Run("click ManualWindow/Oxygen station");
+        Assert.Contains("ManualWindow/Tips/BuildTips/HaveLab: Not built", Shell.Texts("ManualWindow"));
+
+        Run("type ManualWindow/InputField Moon rock", "click ManualWindow/Find", "wait 0.5");
+        Assert.Contains("ManualWindow/Pages/View/Search/SearchResultText: Nothing found.", Shell.Texts("ManualWindow"));
+        Assert.Empty(Rows("Search"));
+    }
+}

@@ -1,0 +1,134 @@
+using System;
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The world: the map and its lands, collecting, monsters and fighting, the arena.
+/// </summary>
+public class WorldTests : GameTest
+{
+    static Player Player
+    {
+        get { return GameManager.Instance.player; }
+    }
+
+    /// <summary>
+    /// Starts a game and walks north out of the base into the next land (tile 6/7, centred at z 75).
+    /// </summary>
+    void EnterNextLand()
+    {
+        EnterGame();
+        Run("key W 9", "wait 1");
+    }
+
+    /// <summary>
+    /// Walks by the keys (speed 5) to about `stop` units short of the target, as a player steering
+    /// toward what is on screen.
+    /// </summary>
+    void WalkTo(Vector3 target, float stop = 1f)
+    {
+        Vector3 d = target - Player.transform.position;
+        float dz = Math.Max(Math.Abs(d.z) - stop, 0);
+        Run("key " + (d.x > 0 ? "D " : "A ") + Seconds(Math.Abs(d.x)), "key " + (d.z > 0 ? "W " : "S ") + Seconds(dz));
+    }
+
+    static string Seconds(float distance)
+    {
+        return (distance / GameManager.Instance.PlayerData.MoveSpeed).ToString("F2", CultureInfo.InvariantCulture);
+    }
+
+    static T Nearest<T>(Func<T, bool> test) where T : Component
+    {
+        return UnityEngine.Object.FindObjectsOfType<T>().Where(test)
+            .OrderBy(c => Vector3.Distance(c.transform.position, Player.transform.position)).FirstOrDefault();
+    }
+
+    [Fact]
+    public void MapLaysOutLandsAroundThePlayerAndTheMiniMapShowsWhere()
+    {
+        EnterGame();
+        Run("click MainUiWindow/MapBtn", "wait 1");
+        Assert.Contains("MinMapWindow/LandText: Base", Shell.Texts("MinMapWindow"));
+        Run("click MinMapWindow/CloseBtn", "wait 1", "key W 9", "wait 1", "click MainUiWindow/MapBtn", "wait 1");
+
+        // The tile north of the base is loaded with its land from the saved layout, and its
+        // collectables and monsters are rolled and kept per land.
+        Land1 land = UnityEngine.Object.FindObjectsOfType<Land1>().Single(l => l.UUID == "6/7");
+        Assert.Equal(new Vector3(0, 0, 75), land.transform.position);
+        Assert.Equal(MapManager1.Instance.LandDataD["6/7"], land.PreLandID);
+        Assert.Equal(6, GameManager.Instance.CollectionData.GetCollections()["6/7"].Count);
+        Assert.Contains(GameManager.Instance.MonsterData.GetMonsters()["6/7"], m => m.MonsterId.StartsWith("AMM10007"));
+        string name = GameManager.Instance.GetLanguageByString(DataGenerateManager<MapTableGenerate>.GetData(land.PreLandID).m_LandName);
+        Assert.Contains("MinMapWindow/LandText: " + name, Shell.Texts("MinMapWindow"));
+        Assert.Contains("MinMapWindow/PosText: 0, 43", Shell.Texts("MinMapWindow"));
+    }
+
+    [Fact]
+    public void CollectingANearbyCollectableFillsTheBackpack()
+    {
+        EnterNextLand();
+        // The land's collectables show as the player comes near them.
+        WalkTo(GameManager.Instance.CollectionData.GetCollections()["6/7"].First(c => c.ItemId != "Veg150010").Pos);
+        CollectionItem item = Nearest<CollectionItem>(c => c.table.m_Type != 6);
+        int ghp = item.Info.GHP;
+        string itemId = item.table.m_GetItem[0];
+        int before = GameManager.Instance.BackpackData.GetItemCount(itemId);
+
+        Run("click JoystickWindow/CollectBtn", "wait 1.5");
+
+        Assert.Equal(before + int.Parse(item.table.m_GetCount[0]), GameManager.Instance.BackpackData.GetItemCount(itemId));
+        Assert.Equal(ghp - 1, item.Info.GHP);
+    }
+
+    [Fact]
+    public void SteppingOnATrapPoisonsThePlayerAndItCannotBeGathered()
+    {
+        EnterNextLand();
+        WalkTo(GameManager.Instance.CollectionData.GetCollections()["6/7"].Single(c => c.ItemId == "Veg150010").Pos, 0);
+        Run("wait 3");
+        Assert.Contains(Player.buffList, b => b.buffId == "Buff10011");
+        Assert.True(GameManager.Instance.PlayerData.HP < 100);
+
+        // The collect button passes it by: it is no gatherable.
+        int ghp = Nearest<CollectionItem>(c => true).Info.GHP;
+        Run("click JoystickWindow/CollectBtn", "wait 1.5");
+        Assert.Equal(ghp, Nearest<CollectionItem>(c => true).Info.GHP);
+    }
+
+    [Fact]
+    public void MonsterChasesAttacksAndDiesToThePlayersBlowsThenRespawns()
+    {
+        EnterNextLand();
+        WalkTo(GameManager.Instance.MonsterData.GetMonsters()["6/7"].First(m => m.MonsterId.StartsWith("AMM10007")).Pos, 8);
+        Monster monster = Nearest<Monster>(m => m.m_nMonsterID.StartsWith("AMM10007"));
+        WalkTo(monster.transform.position, 3);
+        Run("wait 5");
+        // It warned, chased and struck: one point a blow (attack 6 against defence 5).
+        Assert.True(GameManager.Instance.PlayerData.HP < 100);
+        for (int i = 0; i < 10 && monster.currentState != MonsterState.Die; i++)
+        {
+            Run("click JoystickWindow/AttackBtn", "wait 2");
+        }
+        Assert.Equal(MonsterState.Die, monster.currentState);
+        Assert.True(monster.m_Hp <= 0);
+        Assert.True(HudText.Instance.GetComponentsInChildren<HUD>(true).Length > 0);
+
+        // Its drops lie around it; the collect button picks them up one by one.
+        ItemInfo[] drops = UnityEngine.Object.FindObjectsOfType<ItemInfo>();
+        int scrap = GameManager.Instance.BackpackData.GetItemCount("Amg100007");
+        foreach (ItemInfo drop in drops)
+        {
+            WalkTo(drop.transform.position, 0);
+            Run("click JoystickWindow/CollectBtn", "wait 1.5");
+        }
+        Assert.Empty(UnityEngine.Object.FindObjectsOfType<ItemInfo>());
+        Assert.Equal(scrap + drops.Where(d => d.ItemId == "Amg100007").Sum(d => d.count), GameManager.Instance.BackpackData.GetItemCount("Amg100007"));
+
+        // On its timer it comes back at home with full health, and goes for the player again.
+        Run("wait " + monster.m_NorMalRefreshTime);
+        Assert.NotEqual(MonsterState.Die, monster.currentState);
+        Assert.Equal(monster.m_MaxHp, monster.m_Hp);
+    }
+}
