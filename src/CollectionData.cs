@@ -72,10 +72,8 @@ public class CollectionData
     private bool IsHaveCollection(string LandID,string UUID)
     {
         bool ishave = false;
-        if (CollectionDic != null)
+        if (CollectionDic != null && CollectionDic.ContainsKey(LandID))
         {
-            // The indexer throws for an unknown landID. AddCollection creates the list first, but
-            // SetUseType does not.
             List<CollectionInfo> collectionInfos = CollectionDic[LandID];
             for (int i = 0; i < collectionInfos.Count; i++)
             {

@@ -69,7 +69,7 @@ public class FightLand : MonoBehaviour
 
         fightMonster.UUID = IdGenerater.GenerateId();
         fightMonster.m_nMonsterID = MonsterId;
-
+        fightMonster.Init();
 
 
         fightMonster.currentState = MonsterState.Chase;

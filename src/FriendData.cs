@@ -110,11 +110,10 @@ public class FriendData
                     break;
             }
 
-            // Indexes the list by uuid, not by position, so any match here can replace the wrong
-            // slot or throw.
+            // A uuid the server lists twice replaces its earlier entry.
             if (null != GetFriendInfo(type, result.uuid))
             {
-                FriendDic[type][result.uuid] = result;
+                FriendDic[type][FriendDic[type].IndexOf(GetFriendInfo(type, result.uuid))] = result;
             }
             else
             {

@@ -193,6 +193,11 @@ public class Player : MonoBehaviour
         {
             return;
         }
+        // The guide's food step ends once the player reaches the mushroom it pointed at.
+        if (IsGuideStep("Task00301") && System.Array.Exists(Object.FindObjectsOfType<CollectionItem>(), item => item.Info.UUID == "1" && InReach(item.transform)))
+        {
+            NextGuideStep();
+        }
 
         bool byKeys;
         Vector3 dir = GetMoveDir(out byKeys);
@@ -504,6 +509,11 @@ public class Player : MonoBehaviour
         else if (collectTarget != null && collectTarget.gameObject.activeInHierarchy)
         {
             collectTarget.SetDataByState();
+            // Gathering the guide's collection ends its gather step.
+            if (collectTarget.Info.UUID == "1" && (IsGuideStep("Task00302") || IsGuideStep("Task00702")))
+            {
+                NextGuideStep();
+            }
         }
         pickupTarget = null;
         collectTarget = null;
@@ -543,6 +553,15 @@ public class Player : MonoBehaviour
         action = PlayerAction.Idle;
         GameManager.Instance.PlayerData.IsAlive = false;
         PlayAnim("PLAYER_Die", false);
+        // Falling in the arena loses the fight: FightWindow opens on its settlement (FightMonster
+        // marks the win the same way).
+        FightData fight = GameManager.Instance.FightData;
+        if (fight != null && fight.isStartFight && !fight.isOver)
+        {
+            fight.isOver = true;
+            fight.isWin = false;
+            UIManager.OpenUIWindow<FightWindow>();
+        }
     }
 
     /// <summary>
@@ -610,6 +629,24 @@ public class Player : MonoBehaviour
     private bool CanAct()
     {
         return GameManager.Instance.PlayerData.IsAlive && PlayerStatus != PlayerStatusType.Die && action != PlayerAction.Syncope;
+    }
+
+    private static bool IsGuideStep(string stepId)
+    {
+        FGuideData task = GameManager.Instance.GuideData == null ? null : GameManager.Instance.GuideData.Task;
+        return task != null && task.CurGuideID == stepId && !GameManager.Instance.ArchiveNameData.GetNoviceGuideValue(GameManager.Instance.ArchiveName);
+    }
+
+    /// <summary>
+    /// The guide moves on to its next row.
+    /// </summary>
+    private static void NextGuideStep()
+    {
+        FGuideData task = GameManager.Instance.GuideData.Task;
+        ListGuildGenerate next = DataGenerateManager<ListGuildGenerate>.GetData(task.NextGuideID);
+        task.CurGuideID = next.m_key;
+        task.NextGuideID = next.m_NextID;
+        GameManager.Instance.GuideData.SetNewGuideData(task);
     }
 
     private void StopActions()

@@ -27,6 +27,11 @@ public class WebworkManager : MonoBehaviour
     private static readonly Queue<object> events = new Queue<object>();
 
     /// <summary>
+    /// Set while ConenctNet brings a lost connection back, until it is open again.
+    /// </summary>
+    private static bool reconnecting;
+
+    /// <summary>
     /// Address of the game server (ws://host:port/), setting GameServer.
     /// </summary>
     public static string GameServerUrl
@@ -77,6 +82,7 @@ public class WebworkManager : MonoBehaviour
         {
             events.Clear();
         }
+        reconnecting = false;
         webSocket = new WebSocket(GameServerUrl);
         webSocket.Log.Output = (data, file) => Debug.Log("WebSocket: " + data.Message.Split('\n')[0]);
         webSocket.OnOpen += OnOpen;
@@ -86,8 +92,9 @@ public class WebworkManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Reconnects the socket when it is not open. Once it is back, the player is announced again
-    /// (NetworkDataManager.Reconnection, 10107), and the server's 10108 ends the disconnect prompt.
+    /// Reconnects the socket when it is not open. Once it is back (handed on in Update), the player
+    /// is announced again (NetworkDataManager.Reconnection, 10107); the server's 10108 ends the
+    /// disconnect prompt.
     /// </summary>
     public void ConenctNet()
     {
@@ -98,11 +105,8 @@ public class WebworkManager : MonoBehaviour
         }
         if (webSocket.ReadyState != WebSocketState.Open && webSocket.ReadyState != WebSocketState.Connecting)
         {
+            reconnecting = true;
             webSocket.Connect();
-            if (webSocket.ReadyState == WebSocketState.Open)
-            {
-                NetworkDataManager.Instance.Reconnection();
-            }
         }
     }
 
@@ -169,6 +173,11 @@ public class WebworkManager : MonoBehaviour
             if (item is NetworkState)
             {
                 Dispatch((NetworkState)item);
+                if ((NetworkState)item == NetworkState.Connected && reconnecting)
+                {
+                    reconnecting = false;
+                    NetworkDataManager.Instance.Reconnection();
+                }
             }
             else
             {

@@ -13,19 +13,19 @@ public abstract class GameTest : IDisposable
 {
     protected readonly string DataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
 
-    protected void Boot(float seconds = 2f)
+    protected void Boot(float seconds = 2f, bool debug = false)
     {
-        Scene.Boot(DataPath);
+        Scene.Boot(DataPath, false, debug);
         Shell.Wait(seconds);
     }
 
     /// <summary>
     /// Boots and starts a game from the title; the intro comic is skipped, then the tutorial too
-    /// unless a test wants it, both as a player can.
+    /// unless a test wants it, both as a player can. debug starts the debug app mode (GM button).
     /// </summary>
-    protected void EnterGame(bool tutorial = false)
+    protected void EnterGame(bool tutorial = false, bool debug = false)
     {
-        Boot();
+        Boot(2f, debug);
         Run("click LoginWindow/Start", "wait 3", "click ComicInsetWindow/JumpOver", "wait 2");
         if (!tutorial)
         {

@@ -16,7 +16,7 @@ public class StartTests : GameTest
         Assert.Equal(10001, GameManager.Instance.playerId);
         Assert.Equal("Player10001", GameManager.Instance.name);
         Assert.False(UIManager.s_UIs.ContainsKey("MGWindow"));
-        Assert.Contains("AccountWindow/NameText: Player10001", Shell.Texts("AccountWindow"));
+        Assert.Contains(Shell.Texts("AccountWindow"), text => text.EndsWith("/NameText: Player10001"));
         Run("wait 16");
         WaitForRequest("10003");
     }

@@ -34,7 +34,7 @@ public class TutorialTests : GameTest
     }
 
     [Fact]
-    public void TutorialRunsFromWakingUpToTheFirstBuilding()
+    public void TutorialRunsFromWakingUpThroughBuildingTheBase()
     {
         EnterGame(tutorial: true);
         Run("click ContinueGuideWindow/ContinueGuide", "wait 30");
@@ -60,8 +60,21 @@ public class TutorialTests : GameTest
         Assert.Equal("Arc100001", Game.BuildData.BuidDatas.Values.Single().BuildID);
         Assert.Contains("MainUiWindow/PaoPaoText: Now build a battery station.", Shell.Texts("MainUiWindow"));
 
+        // The battery goes beside it; then it is moved (long press), the station is tapped and
+        // upgraded, and the guide reaches the food chapter.
+        Run("click MainUiWindow/BuildBtn", "wait 1", "drag MainUiWindow/Arc100005 MainUiWindow/TipsText", "wait 0.5",
+            "tap #Build 0 (3.5, 0.5)", "wait 0.5", "click PlaceWindow/OK", "wait 5");
+        Assert.Equal("Task00208", Step);
+        Assert.True(Open("HintBuildWindow"));
+        Run("tap #Build 1 (2.5, 1.5)", "wait 0.5", "click PlaceWindow/OK", "wait 1");
+        Assert.Equal("Task00211", Step);
+        string station = Game.BuildData.BuidDatas.Values.First(b => b.BuildID == "Arc100001").UUID.ToString();
+        Run("tap " + station, "wait 1", "click BuildTipsWindow/Upgrade", "wait 1", "click BuildUpgradeWindow/Upgrade", "wait 1");
+        Assert.Equal("Task00301", Step);
+        Assert.Equal(2, Game.BuildData.BuidDatas[station].LV);
+
         // The progress is kept in the slot's record.
-        Assert.StartsWith("Task002", new GuideData().Task.CurGuideID);
+        Assert.StartsWith("Task00", new GuideData().Task.CurGuideID);
         Assert.False(Game.ArchiveNameData.GetNoviceGuideValue(Game.ArchiveName));
     }
 

@@ -14,6 +14,10 @@ namespace Spine.Unity
         public SkeletonDataAsset skeletonDataAsset = new SkeletonDataAsset();
         public float timeScale = 1f;
 
+        // The starting animation chosen in the inspector, played from Awake.
+        [SerializeField] private string _animationName;
+        public bool loop;
+
         public Spine.AnimationState AnimationState
         {
             get { return state; }
@@ -33,6 +37,14 @@ namespace Spine.Unity
         public string AnimationName
         {
             get { return state.GetCurrentName(0); }
+        }
+
+        private void Awake()
+        {
+            if (!string.IsNullOrEmpty(_animationName))
+            {
+                state.SetAnimation(0, _animationName, loop);
+            }
         }
 
         private void Update()

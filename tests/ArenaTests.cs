@@ -1,0 +1,129 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// The arena: a fight building opens FightWindow; the player enters the arena, fights its monster,
+/// wins or loses, and leaves back to the camp.
+/// </summary>
+public class ArenaTests : GameTest
+{
+    static GameManager Game
+    {
+        get { return GameManager.Instance; }
+    }
+
+    static bool FightWindowOpen
+    {
+        get { return UIManager.s_UIs.ContainsKey("FightWindow"); }
+    }
+
+    /// <summary>
+    /// A save in progress, as the game loads one: a fight building (type 16, never in the build
+    /// bar) stands at the base and the energy bar holds `energy`. Then the player taps it.
+    /// </summary>
+    void OpenArena(float energy)
+    {
+        EnterGame();
+        Game.PlayerData.EnergyValue = energy;
+        FBuildData build = new FBuildData { UUID = 7001, BuildID = "Arc100042", Pos = new Vector3(4, 0, 4), LV = 1 };
+        Game.BuildData.UpDataValue(build);
+        Game.CreateBuildFromShop("Arc100042", true, build);
+        Run("tap 7001", "wait 1");
+    }
+
+    /// <summary>
+    /// Enters and starts a fight; returns the arena's monster once it has come to the player.
+    /// </summary>
+    FightMonster StartFight()
+    {
+        Run("click FightWindow/EnterBtn", "wait 0.5", "click FightWindow/FightBtn", "wait 1");
+        FightMonster monster = Object.FindObjectOfType<FightMonster>();
+        for (int i = 0; i < 300 && monster.currentState == MonsterState.Chase; i++)
+        {
+            Run("wait 0.2");
+        }
+        return monster;
+    }
+
+    static bool Shown(string part)
+    {
+        return UIManager.s_UIs["FightWindow"].Last().GetGameObject(part).activeSelf;
+    }
+
+    static bool InArena(Vector3 position)
+    {
+        Vector3 centre = Game.fightLand.transform.position;
+        return Mathf.Abs(position.x - centre.x) <= 40 && Mathf.Abs(position.z - centre.z) <= 30;
+    }
+
+    [Fact]
+    public void WinningAnArenaFightGivesLootAndLeavesBackToTheCamp()
+    {
+        OpenArena(1);
+        Vector3 camp = Game.player.transform.position;
+        FightMonster monster = StartFight();
+        MonsterTableGenerate row = DataGenerateManager<MonsterTableGenerate>.GetData(Game.FightData.MonsterId);
+        Assert.False(FightWindowOpen);
+        Assert.True(Game.FightData.isStartFight);
+        Assert.True(InArena(Game.player.transform.position) && InArena(monster.transform.position));
+        // The arena monster fights by its table row (FightLand.CreateMonster has to Init it).
+        Assert.Equal(row.m_HP, monster.m_Hp);
+        Assert.Equal(row.m_ATK, monster.m_Attack);
+
+        Run("click JoystickWindow/AttackBtn");
+        for (int i = 0; i < 120 && !FightWindowOpen; i++)
+        {
+            Run("wait 1");
+        }
+        Assert.True(FightWindowOpen);
+        Assert.True(Game.FightData.isOver && Game.FightData.isWin);
+        Assert.True(Shown("Settlement"));
+        // The loot shown is an item Amg101001-Amg101008; Leave takes it along.
+        string loot = "Amg" + Shell.Element("FightWindow/getImage").GetComponent<Image>().sprite.name.Substring(4);
+        ItemTableGenerate item = DataGenerateManager<ItemTableGenerate>.GetData(loot);
+        int before = item.m_Type == -1 ? Game.SpecialResourceData.GetValue(loot) : Game.BackpackData.GetItemCount(loot);
+
+        Run("click FightWindow/EndBtn", "wait 1");
+        Assert.False(FightWindowOpen);
+        Assert.Equal(camp, Game.player.transform.position);
+        Assert.False(Game.FightData.isStartFight || Game.FightData.isOver);
+        Assert.Null(Object.FindObjectOfType<FightMonster>());
+        Assert.Equal(before + 1, item.m_Type == -1 ? Game.SpecialResourceData.GetValue(loot) : Game.BackpackData.GetItemCount(loot));
+    }
+
+    [Fact]
+    public void TheArenaNeedsFullEnergyAndAFallenPlayerLosesAndLeavesEmptyHanded()
+    {
+        // Below a full bar the entry is refused.
+        OpenArena(0.5f);
+        Run("click FightWindow/EnterBtn", "wait 0.5");
+        Assert.True(Shown("Enter"));
+        Assert.False(Shown("Fight"));
+        Run("click FightWindow/CloseBtn", "wait 1");
+
+        // With a full bar the player goes in and lets the monster win.
+        Game.PlayerData.EnergyValue = 1;
+        Run("tap 7001", "wait 1");
+        Vector3 camp = Game.player.transform.position;
+        StartFight();
+        for (int i = 0; i < 120 && Game.PlayerData.IsAlive; i++)
+        {
+            Run("wait 1");
+        }
+        Assert.True(FightWindowOpen);
+        Assert.True(Game.FightData.isOver);
+        Assert.False(Game.FightData.isWin);
+        Assert.True(Shown("Settlement"));
+        int items = Game.BackpackData.itemList.Count;
+
+        // Fighting on is refused after a loss; Leave goes back to the camp without loot.
+        Run("click FightWindow/ContinueBtn", "wait 0.5");
+        Assert.True(FightWindowOpen);
+        Run("click FightWindow/EndBtn", "wait 1");
+        Assert.Equal(camp, Game.player.transform.position);
+        Assert.Null(Object.FindObjectOfType<FightMonster>());
+        Assert.Equal(items, Game.BackpackData.itemList.Count);
+    }
+}

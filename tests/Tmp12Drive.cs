@@ -1,0 +1,72 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Scratch driver for issue 12 exploration (to be deleted).
+public class Tmp12Drive : GameTest
+{
+    [Fact]
+    public void Drive()
+    {
+        if (!File.Exists("/tmp/t12/cmds.txt"))
+        {
+            return;
+        }
+        TextWriter old = Console.Out;
+        StreamWriter w = new StreamWriter("/tmp/t12/out.txt") { AutoFlush = true };
+        Console.SetOut(w);
+        try
+        {
+            EnterGame(tutorial: true);
+            Run("click ContinueGuideWindow/ContinueGuide", "wait 30");
+            Run("drag JoystickWindow/joystick JoystickWindow/AttackBtn", "wait 25");
+            Run("click MainUiWindow/BuildBtn", "wait 1", "drag MainUiWindow/Arc100001 MainUiWindow/TipsText", "wait 0.5",
+                "click PlaceWindow/OK", "wait 1");
+            Run("click MainUiWindow/BuildBtn", "wait 1", "drag MainUiWindow/Arc100005 MainUiWindow/TipsText", "wait 0.5",
+                "tap #Build 0 (3.5, 0.5)", "wait 0.5", "click PlaceWindow/OK", "wait 5");
+            Run("tap #Build 1 (2.5, 1.5)", "wait 0.5", "click PlaceWindow/OK", "wait 1");
+            string station = GameManager.Instance.BuildData.BuidDatas.Values.First(b => b.BuildID == "Arc100001").UUID.ToString();
+            Run("tap " + station, "wait 1", "click BuildTipsWindow/Upgrade", "wait 1", "click BuildUpgradeWindow/Upgrade", "wait 1");
+            State();
+            foreach (string line in File.ReadAllLines("/tmp/t12/cmds.txt"))
+            {
+                if (line.Trim() == "" || line.StartsWith("//"))
+                {
+                    continue;
+                }
+                Console.WriteLine("> " + line);
+                try
+                {
+                    if (line == "!state")
+                    {
+                        State();
+                    }
+                    else
+                    {
+                        Shell.Execute(line);
+                    }
+                }
+                catch (Exception e)
+                {
+                    Console.WriteLine("!! " + e.GetType().Name + ": " + e.Message);
+                }
+                Console.WriteLine("   step=" + GameManager.Instance.GuideData.Task.CurGuideID + " windows=" + string.Join(",", UIManager.s_UIs.Where(p => p.Value.Count > 0).Select(p => p.Key)));
+            }
+        }
+        finally
+        {
+            Console.SetOut(old);
+            w.Close();
+        }
+    }
+
+    static void State()
+    {
+        GameManager g = GameManager.Instance;
+        Console.WriteLine("   STATE step=" + g.GuideData.Task.CurGuideID + "/" + g.GuideData.Task.NextGuideID + " pos=" + g.player.transform.position + " hunger=" + g.PlayerData.HungerValue + " time=" + g.PlayerData.GameTime);
+        Console.WriteLine("   items=" + string.Join(" ", g.BackpackData.itemList.Select(i => i.goodsId + "x" + i.goodsCount)));
+        Console.WriteLine("   builds=" + string.Join(" ", g.BuildData.BuidDatas.Values.Select(b => b.BuildID + ":" + b.UUID + " lv" + b.LV)));
+    }
+}
