@@ -107,6 +107,7 @@ public class EmailData
                 info.goodsCount = System.Convert.ToInt32(propertyIles[++p]);
                 result.rewards.Add(info);
             }
+            result.isHaveEnclosure = result.rewards.Count > 0;
             //已读未读
             result.isRead = System.Convert.ToBoolean(value["readStatus"]);
             //是否领取附加物品
@@ -155,6 +156,7 @@ public class EmailData
             info.goodsCount = System.Convert.ToInt32(propertyIles[++p]);
             result.rewards.Add(info);
         }
+        result.isHaveEnclosure = result.rewards.Count > 0;
         //已读未读
         result.isRead = System.Convert.ToBoolean(dic["readStatus"]);
         //是否领取附加物品

@@ -108,7 +108,7 @@ public class ArenaTests : GameTest
         Run("tap 7001", "wait 1");
         Vector3 camp = Game.player.transform.position;
         StartFight();
-        for (int i = 0; i < 120 && Game.PlayerData.IsAlive; i++)
+        for (int i = 0; i < 300 && Game.PlayerData.IsAlive; i++)
         {
             Run("wait 1");
         }

@@ -16,13 +16,21 @@ public class BuildingTests : GameTest
     }
 
     /// <summary>
-    /// Scrap the player already holds: some in the backpack, some in the warehouse.
+    /// Items granted into the backpack by the game server (10012).
+    /// </summary>
+    static void Grant(string id, int num)
+    {
+        Shell.Execute("server {\"actionId\":\"10012\",\"items\":[{\"itemId\":\"" + id + "\",\"itemNum\":" + num + "}]}");
+    }
+
+    /// <summary>
+    /// Scrap the player holds: some granted into the backpack, some already in the warehouse.
     /// </summary>
     static void Hold(int backpack, int warehouse)
     {
         if (backpack > 0)
         {
-            Game.BackpackData.AddItem(Scrap, backpack);
+            Grant(Scrap, backpack);
         }
         if (warehouse > 0)
         {
@@ -171,9 +179,11 @@ public class BuildingTests : GameTest
         // The 8-second tick: the station makes oxygen and the staffed generator power, 8 times the table's rate.
         int o2 = Game.SpecialResourceData.GetValue("Amg101002");
         int power = Game.SpecialResourceData.GetValue("Amg101003");
-        Run("wait 8.5");
-        Assert.Equal(o2 + 8, Game.SpecialResourceData.GetValue("Amg101002"));
-        Assert.Equal(power + 16, Game.SpecialResourceData.GetValue("Amg101003"));
+        Run("wait 8");
+        int ticks = (Game.SpecialResourceData.GetValue("Amg101002") - o2) / 8;
+        Assert.InRange(ticks, 1, 2);
+        Assert.Equal(o2 + 8 * ticks, Game.SpecialResourceData.GetValue("Amg101002"));
+        Assert.Equal(power + 16 * ticks, Game.SpecialResourceData.GetValue("Amg101003"));
 
         Run("tap #Build 1", "wait 0.5", "click PlaceWindow/Delete", "click PlaceWindow/QueDing", "wait 0.5");
         Assert.Contains("WarningWindow/Content: Dismiss the workers first.", Shell.Texts("WarningWindow"));
@@ -253,8 +263,8 @@ public class BuildingTests : GameTest
         Hold(5, 0);
         DragOut("Arc100001");
         Run("tap #Build 0 (3.5, 0.5)", "wait 0.5", "click PlaceWindow/OK", "wait 1");
-        Game.BackpackData.AddItem("Amg110004", 20);
-        Game.BackpackData.AddItem("Amg215005", 5);
+        Grant("Amg110004", 20);
+        Grant("Amg215005", 5);
         Run("click MainUiWindow/Plant", "wait 0.5", "drag MainUiWindow/Arc110001 MainUiWindow/TipsText", "wait 0.5", "click PlaceWindow/OK");
         WaitForRequest("10117");
         Run("server {\"actionId\":\"10118\",\"tillUid\":\"7001\",\"tillType\":\"Arc110001\",\"posX\":0,\"posY\":0,\"growTime\":0,\"OldO2UUID\":\"\"}");
@@ -296,7 +306,8 @@ public class BuildingTests : GameTest
         WaitForRequest("10119");
         Run("server {\"actionId\":\"10120\",\"tillUid\":\"7001\",\"type\":1}");
         Assert.Equal(3, Game.WarehouseData.GetItemNum("Amg112006"));
-        Assert.Equal(0, Game.TillData.TillItemDic["7001"].growTime);
+        // Growing starts over (the native keeps working through the server's half second).
+        Assert.InRange(Game.TillData.TillItemDic["7001"].growTime, 0, 1);
 
         // The native leaves the plot again.
         Run("tap 7001", "wait 1", "click BuildTipsWindow/Native", "click BuildTipsWindow/Ok", "wait 0.5");

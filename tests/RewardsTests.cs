@@ -241,15 +241,18 @@ public class RewardsTests : GameTest
     }
 
     [Fact]
-    public void LaunchedRunEndsOnlyAfterTheFarewellClip()
+    public void LaunchedRunEndsAfterTheFarewellClip()
     {
         EnterGame();
         RepairAirship();
         Run("tap FeiChuan", "wait 1", "click FeiChuanWindow/StartBtn", "click FeiChuanWindow/LaunchBtn", "wait 8");
         Assert.True(Open("GameOverWindow"));
-        // The clip's end event never comes (animation is plain here), so the tap does nothing.
-        Run("click GameOverWindow/CloseBG", "wait 2");
+        // A tap before the farewell clip and the closing fade have ended does nothing.
+        Run("click GameOverWindow/CloseBG", "wait 1");
         Assert.True(Open("MainUiWindow"));
-        Assert.True(GameManager.Instance.Begin);
+        Run("wait 10", "click GameOverWindow/CloseBG", "wait 2");
+        Assert.True(Open("LoginWindow"));
+        Assert.False(Open("MainUiWindow"));
+        Assert.Equal(-1, PlayerPrefs.GetInt(GameManager.Instance.ArchiveName));
     }
 }

@@ -39,7 +39,20 @@ public class Tmp12Drive : GameTest
                 Console.WriteLine("> " + line);
                 try
                 {
-                    if (line == "!state")
+                    if (line.StartsWith("!find "))
+                    {
+                        string[] a = line.Substring(6).Split('/');
+                        foreach (Transform t in UIManager.s_UIs[a[0]][0].GetComponentsInChildren<Transform>(true).Where(t => t.name == a[1]))
+                        {
+                            string chain = "";
+                            for (Transform p = t; p != null; p = p.parent)
+                            {
+                                chain = p.name + (p.gameObject.activeSelf ? "" : "(OFF)") + "/" + chain;
+                            }
+                            Console.WriteLine("   " + chain);
+                        }
+                    }
+                    else if (line == "!state")
                     {
                         State();
                     }

@@ -52,13 +52,13 @@ public class TutorialTests : GameTest
         Run("drag JoystickWindow/joystick JoystickWindow/AttackBtn", "wait 25");
         Assert.Equal("Task00203", Step);
         Assert.Equal(3, Game.PlayerData.O2);
-        Assert.Contains("MainUiWindow/PaoPaoText: Drag the oxygen station onto the ground.", Shell.Texts("MainUiWindow"));
+        Assert.Contains("MainUiWindow/PaoPao/PaoPaoText: Drag the oxygen station onto the ground.", Shell.Texts("MainUiWindow"));
 
         Run("click MainUiWindow/BuildBtn", "wait 1", "drag MainUiWindow/Arc100001 MainUiWindow/TipsText", "wait 0.5",
             "click PlaceWindow/OK", "wait 1");
         Assert.Equal("Task00204", Step);
         Assert.Equal("Arc100001", Game.BuildData.BuidDatas.Values.Single().BuildID);
-        Assert.Contains("MainUiWindow/PaoPaoText: Now build a battery station.", Shell.Texts("MainUiWindow"));
+        Assert.Contains("MainUiWindow/PaoPao/PaoPaoText: Now build a battery station.", Shell.Texts("MainUiWindow"));
 
         // The battery goes beside it; then it is moved (long press), the station is tapped and
         // upgraded, and the guide reaches the food chapter.

@@ -15,12 +15,18 @@ namespace UnityEngine
                     return;
                 }
                 m_Enabled = value;
+                OnEnabledChanged();
                 MonoBehaviour mb = this as MonoBehaviour;
                 if ((object)mb != null)
                 {
                     mb.Refresh();
                 }
             }
+        }
+
+        // Stand-in hook: a module component reacting to being switched on or off.
+        internal virtual void OnEnabledChanged()
+        {
         }
 
         public bool isActiveAndEnabled
