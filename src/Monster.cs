@@ -508,7 +508,7 @@ public class Monster : Actor
                     {
                         agent.SetDestination(target);
                     }
-                    
+                    agent.isStopped = false;
                     TrunDir(target - this.transform.position);
 
                     if (!is_Normal)

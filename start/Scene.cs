@@ -26,7 +26,6 @@ public static class Scene
         mainCamera.transform.parent.gameObject.AddComponent<CameraFollow>();
         Engine.CreatePlaceholder("FightLand");
         Engine.CreatePlaceholder("MapManager1");
-        Engine.CreatePlaceholder("LandRefreshObj");
         Engine.CreatePlaceholder("HudText");
         Engine.CreatePlaceholder("GameManager");
         Engine.CreatePlaceholder("NetworkDataManager");

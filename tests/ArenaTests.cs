@@ -30,7 +30,7 @@ public class ArenaTests : GameTest
         FBuildData build = new FBuildData { UUID = 7001, BuildID = "Arc100042", Pos = new Vector3(4, 0, 4), LV = 1 };
         Game.BuildData.UpDataValue(build);
         Game.CreateBuildFromShop("Arc100042", true, build);
-        Run("tap 7001", "wait 1");
+        Run("wait 1", "tap 7001", "wait 1");
     }
 
     /// <summary>

@@ -18,7 +18,7 @@ public class CookingTests : GameTest
         FBuildData build = new FBuildData { UUID = 7001, BuildID = "Arc100028", Pos = new Vector3(4, 0, 4), LV = 1 };
         game.BuildData.UpDataValue(build);
         game.CreateBuildFromShop("Arc100028", true, build);
-        Run("tap 7001", "wait 1");
+        Run("wait 1", "tap 7001", "wait 1");
     }
 
     static string Text(string path)

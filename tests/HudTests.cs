@@ -109,7 +109,7 @@ public class HudTests : GameTest
         EnterGame();
         // A travelling merchant (NPCTable ANP100019) brings Buff20001 for its wander time.
         GameManager.Instance.CreateNatives("ANP100019");
-        Run("wait 2");
+        Run("wait 3");
         Assert.True(Shell.Element("MainUiWindow/NPCBuffIcon").activeSelf);
         Assert.StartsWith("00:03:5", HudText("NpcBuffTime"));
         Run("click MainUiWindow/NPCBuffIcon");

@@ -123,7 +123,9 @@ public class SettingsTests : GameTest
         EnterSlot1();
         GameManager game = GameManager.Instance;
         game.PlayerData.Gold = 321;
-        Assert.True(game.BackpackData.AddItem("Amg100007", 4));
+        Assert.True(game.BackpackData.AddItem("Amg100007", 9));
+        Run("click MainUiWindow/BuildBtn", "wait 1", "drag MainUiWindow/Arc100001 MainUiWindow/TipsText", "click PlaceWindow/OK", "wait 1");
+        Assert.Single(game.BuildData.BuidDatas);
         // The clock reaches day 3: a new day opens the save window, which saves.
         game.PlayerData.GameTime = 2 * 480 - 2;
         Run("wait 2.5");
@@ -144,6 +146,8 @@ public class SettingsTests : GameTest
         Assert.Equal(321f, game.PlayerData.Gold);
         Assert.Equal(4, game.BackpackData.Items().Values.Where(item => item.goodsId == "Amg100007").Sum(item => item.goodsCount));
         Assert.Equal("Day 3", Text("MainUiWindow/DayText"));
+        Assert.Equal("Arc100001", game.BuildData.BuidDatas.Values.Single().BuildID);
+        Assert.Single(Object.FindObjectsOfType<BuildInfo>());
         Assert.False(IsOpen("ComicInsetWindow"));
     }
 

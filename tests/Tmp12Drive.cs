@@ -20,15 +20,6 @@ public class Tmp12Drive : GameTest
         try
         {
             EnterGame(tutorial: true);
-            Run("click ContinueGuideWindow/ContinueGuide", "wait 30");
-            Run("drag JoystickWindow/joystick JoystickWindow/AttackBtn", "wait 25");
-            Run("click MainUiWindow/BuildBtn", "wait 1", "drag MainUiWindow/Arc100001 MainUiWindow/TipsText", "wait 0.5",
-                "click PlaceWindow/OK", "wait 1");
-            Run("click MainUiWindow/BuildBtn", "wait 1", "drag MainUiWindow/Arc100005 MainUiWindow/TipsText", "wait 0.5",
-                "tap #Build 0 (3.5, 0.5)", "wait 0.5", "click PlaceWindow/OK", "wait 5");
-            Run("tap #Build 1 (2.5, 1.5)", "wait 0.5", "click PlaceWindow/OK", "wait 1");
-            string station = GameManager.Instance.BuildData.BuidDatas.Values.First(b => b.BuildID == "Arc100001").UUID.ToString();
-            Run("tap " + station, "wait 1", "click BuildTipsWindow/Upgrade", "wait 1", "click BuildUpgradeWindow/Upgrade", "wait 1");
             State();
             foreach (string line in File.ReadAllLines("/tmp/t12/cmds.txt"))
             {
@@ -39,7 +30,13 @@ public class Tmp12Drive : GameTest
                 Console.WriteLine("> " + line);
                 try
                 {
-                    if (line.StartsWith("!find "))
+                    if (line.StartsWith("!tapbuild "))
+                    {
+                        string[] a = line.Split(' ', 3);
+                        string uuid = GameManager.Instance.BuildData.BuidDatas.Values.First(b => b.BuildID == a[1]).UUID.ToString();
+                        Shell.Execute("tap " + uuid + (a.Length > 2 ? " " + a[2] : ""));
+                    }
+                    else if (line.StartsWith("!find "))
                     {
                         string[] a = line.Substring(6).Split('/');
                         foreach (Transform t in UIManager.s_UIs[a[0]][0].GetComponentsInChildren<Transform>(true).Where(t => t.name == a[1]))
@@ -80,6 +77,11 @@ public class Tmp12Drive : GameTest
         GameManager g = GameManager.Instance;
         Console.WriteLine("   STATE step=" + g.GuideData.Task.CurGuideID + "/" + g.GuideData.Task.NextGuideID + " pos=" + g.player.transform.position + " hunger=" + g.PlayerData.HungerValue + " time=" + g.PlayerData.GameTime);
         Console.WriteLine("   items=" + string.Join(" ", g.BackpackData.itemList.Select(i => i.goodsId + "x" + i.goodsCount)));
-        Console.WriteLine("   builds=" + string.Join(" ", g.BuildData.BuidDatas.Values.Select(b => b.BuildID + ":" + b.UUID + " lv" + b.LV)));
+        if (g.CurrBuild)
+        {
+            BuildInfo bi = g.CurrBuild.GetComponent<BuildInfo>();
+            Console.WriteLine("   CURR " + g.CurrBuild.name + "@" + g.CurrBuild.transform.position + (bi ? " lay=" + bi.RangeCode.IsLayDown + " o2=" + bi.RangeCode.IsO2 + " rc=" + bi.RangeCode.gameObject.name + "/" + bi.RangeCode.gameObject.activeInHierarchy + " builds=" + GameObject.FindGameObjectsWithTag("Build").Length : ""));
+        }
+        Console.WriteLine("   light=" + g.PlayerData.IsOpenLight + " builds=" + string.Join(" ", g.BuildData.BuidDatas.Values.Select(b => b.BuildID + ":" + b.UUID + " lv" + b.LV + "@" + b.Pos)));
     }
 }

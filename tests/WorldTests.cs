@@ -39,6 +39,18 @@ public class WorldTests : GameTest
         return (distance / GameManager.Instance.PlayerData.MoveSpeed).ToString("F2", CultureInfo.InvariantCulture);
     }
 
+    /// <summary>
+    /// Lets game time pass until the condition holds (at most 20 seconds).
+    /// </summary>
+    bool Until(Func<bool> condition)
+    {
+        for (int i = 0; i < 100 && !condition(); i++)
+        {
+            Run("wait 0.2");
+        }
+        return condition();
+    }
+
     static T Nearest<T>(Func<T, bool> test) where T : Component
     {
         return UnityEngine.Object.FindObjectsOfType<T>().Where(test)
@@ -80,6 +92,49 @@ public class WorldTests : GameTest
 
         Assert.Equal(before + int.Parse(item.table.m_GetCount[0]), GameManager.Instance.BackpackData.GetItemCount(itemId));
         Assert.Equal(ghp - 1, item.Info.GHP);
+    }
+
+    [Fact]
+    public void AFullBackpackStopsGatheringAndAnEmptiedCollectableGrowsBack()
+    {
+        EnterNextLand();
+        WalkTo(GameManager.Instance.CollectionData.GetCollections()["6/7"].First(c => c.ItemId != "Veg150010").Pos);
+        CollectionItem item = Nearest<CollectionItem>(c => c.table.m_Type != 6);
+        int ghp = item.Info.GHP;
+        // A full backpack (Con0028 units) takes nothing and the gather is not used up.
+        GameManager.Instance.BackpackData.AddItem("Amg100007", GameManager.Instance.BackpackData.AllChequerCount - GameManager.Instance.BackpackData.SelfChequerCount);
+        Run("click JoystickWindow/CollectBtn", "wait 1.5");
+        Assert.Equal(ghp, item.Info.GHP);
+        Assert.Contains(Shell.Texts("MessageBoxWindow"), line => line.EndsWith(": The backpack is full."));
+
+        // With room again it is gathered to the end, and after its RebirthTime it is whole again.
+        GameManager.Instance.BackpackData.RemoveItem("Amg100007", 20);
+        for (int i = 0; i < ghp; i++)
+        {
+            Run("click JoystickWindow/CollectBtn", "wait 1.5");
+        }
+        Assert.Equal(0, item.Info.GHP);
+        Run("wait " + item.table.m_RebirthTime);
+        Assert.Equal(item.table.m_GHP, item.Info.GHP);
+        Run("click JoystickWindow/CollectBtn", "wait 1.5");
+        Assert.Equal(item.table.m_GHP - 1, item.Info.GHP);
+    }
+
+    [Fact]
+    public void AChasingMonsterFollowsThePlayerThenGoesHomeBeyondItsLeash()
+    {
+        EnterNextLand();
+        WalkTo(GameManager.Instance.MonsterData.GetMonsters()["6/7"].First(m => m.MonsterId.StartsWith("AMM10007")).Pos, 8);
+        Monster monster = Nearest<Monster>(m => m.m_nMonsterID.StartsWith("AMM10007"));
+        WalkTo(monster.transform.position, 3);
+        Run("wait 1");
+        Assert.Equal(MonsterState.Attack, monster.currentState);
+
+        // The player runs off: it follows, past its pursuit range from home it turns back, and
+        // at home it wanders again.
+        Run("key S 3");
+        Assert.True(Until(() => monster.currentState == MonsterState.Return));
+        Assert.True(Until(() => monster.currentState == MonsterState.Patrol));
     }
 
     [Fact]

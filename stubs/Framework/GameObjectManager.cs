@@ -1,4 +1,5 @@
 // Replacement for the UI/app framework's GameObjectManager (stand-in): makes objects from prefabs by name.
+using System.Collections;
 using UnityEngine;
 
 /// <summary>
@@ -27,8 +28,15 @@ public static class GameObjectManager
     }
 
     /// <summary>Makes the object and hands it to callback at once.</summary>
+    // Loaded in the background: the object and its callback come on the next frame.
     public static void CreateGameObjectByPoolAsync(string name, CallBack<GameObject> callback, GameObject parent = null)
     {
+        UIManager.Instance.StartCoroutine(CreateLater(name, callback, parent));
+    }
+
+    static IEnumerator CreateLater(string name, CallBack<GameObject> callback, GameObject parent)
+    {
+        yield return null;
         GameObject instance = CreateGameObjectByPool(name, parent);
         if (callback != null)
         {

@@ -25,7 +25,7 @@ public class UIManager : MonoBehaviour
         };
     }
 
-    static UIManager Instance
+    internal static UIManager Instance
     {
         get
         {
