@@ -50,7 +50,7 @@ public class BuildTrigger : MonoBehaviour
         // the blocked state.
         if (other.transform.CompareTag("BuildRange") || other.transform.CompareTag("Collection"))
         {
-            IsLayDown = false; System.Console.WriteLine("TMPDBG block by " + other.name + " parent " + (other.transform.parent ? other.transform.parent.name : "") + " at " + other.transform.position);
+            IsLayDown = false;
         }
 
         if (other.transform.CompareTag("Grid"))
@@ -105,7 +105,7 @@ public class BuildTrigger : MonoBehaviour
 
         if (other.transform.CompareTag("BuildRange") || other.transform.CompareTag("Collection"))
         {
-            IsLayDown = true; System.Console.WriteLine("TMPDBG free by " + other.name + " parent " + (other.transform.parent ? other.transform.parent.name : "") + " at " + other.transform.position);
+            IsLayDown = true;
         }
         if (other.transform.CompareTag("Grid"))
         {
@@ -147,7 +147,7 @@ public class BuildTrigger : MonoBehaviour
 
         if (other.transform.CompareTag("BuildRange") || other.transform.CompareTag("Collection"))
         {
-            IsLayDown = false; System.Console.WriteLine("TMPDBG block by " + other.name + " parent " + (other.transform.parent ? other.transform.parent.name : "") + " at " + other.transform.position);
+            IsLayDown = false;
         }
 
         if (other.transform.CompareTag("Grid"))

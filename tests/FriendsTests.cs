@@ -44,6 +44,8 @@ public class FriendsTests : GameTest
 
     static Dictionary<string, object> LastRequest(string actionId)
     {
+        // The server stand-in takes requests on its own thread: give the last one time to land.
+        System.Threading.Thread.Sleep(100);
         return Scene.GameServer.Requests.Last(request => Convert.ToString(request["actionId"]) == actionId);
     }
 

@@ -78,6 +78,98 @@ public class TutorialTests : GameTest
         Assert.False(Game.ArchiveNameData.GetNoviceGuideValue(Game.ArchiveName));
     }
 
+    /// <summary>
+    /// Taps a placed building of that id.
+    /// </summary>
+    void TapBuild(string buildId)
+    {
+        Run("tap " + Game.BuildData.BuidDatas.Values.First(b => b.BuildID == buildId).UUID, "wait 1");
+    }
+
+    [Fact]
+    public void TutorialRunsFromTheFoodChapterToTheHut()
+    {
+        // Chapters 1 and 2 as above: wake up, walk, build the oxygen and battery stations.
+        EnterGame(tutorial: true);
+        Run("click ContinueGuideWindow/ContinueGuide", "wait 30", "drag JoystickWindow/joystick JoystickWindow/AttackBtn", "wait 25",
+            "click MainUiWindow/BuildBtn", "wait 1", "drag MainUiWindow/Arc100001 MainUiWindow/TipsText", "wait 0.5", "click PlaceWindow/OK", "wait 1",
+            "click MainUiWindow/BuildBtn", "wait 1", "drag MainUiWindow/Arc100005 MainUiWindow/TipsText", "wait 0.5",
+            "tap #Build 0 (3.5, 0.5)", "wait 0.5", "click PlaceWindow/OK", "wait 5", "tap #Build 1 (2.5, 1.5)", "wait 0.5", "click PlaceWindow/OK", "wait 1");
+        TapBuild("Arc100001");
+        Run("click BuildTipsWindow/Upgrade", "wait 1", "click BuildUpgradeWindow/Upgrade", "wait 1");
+        Assert.Equal("Task00301", Step);
+
+        // 3, food: walking up to the mushroom and gathering it, then eating twice from the backpack.
+        Run("key D 1", "key S 1.8");
+        Assert.Equal("Task00302", Step);
+        Run("wait 1", "click JoystickWindow/CollectBtn", "wait 5");
+        Assert.Equal("Task00304", Step);
+        Run("click MainUiWindow/BackpackBtn", "wait 1", "click BackpackWindow/FoodBtn", "wait 0.5",
+            "click BackpackWindow/GoodsInfo", "wait 0.5", "click BackpackWindow/UseBtn", "wait 0.5",
+            "click BackpackWindow/GoodsInfo", "wait 0.5", "click BackpackWindow/UseBtn", "wait 0.5");
+        Assert.Equal("Task00310", Step);
+        Assert.Equal(75, Game.PlayerData.HungerValue);
+        Run("click BackpackWindow/Close", "wait 4");
+        Assert.Equal("Task00401", Step);
+        Assert.Equal(1, Game.BackpackData.GetItemCount("Amg303010"));
+
+        // 4, night and the workbench: the light on, the walk home, the workbench looked at, granted
+        // scrap, placed and tapped.
+        Run("wait 3", "click MainUiWindow/LightBtn");
+        Assert.True(Game.PlayerData.IsOpenLight);
+        Run("wait 8.5", "click MainUiWindow/BuildBtn", "wait 1", "press MainUiWindow/Arc100028 0.5");
+        Assert.Equal("Task00409", Step);
+        Assert.Equal(8, Game.BackpackData.GetItemCount("Amg100007"));
+        Run("wait 4", "drag MainUiWindow/Arc100028 MainUiWindow/TipsText", "wait 0.5", "tap #Build 0 (-2.5, 2.5)", "wait 0.5",
+            "click PlaceWindow/OK", "wait 1");
+        Assert.Equal("Task00410", Step);
+        TapBuild("Arc100028");
+        Assert.Equal("Task00501", Step);
+        Assert.True(Open("CookingWindow"));
+
+        // 5, the work suit recipe and the stone axe: the recipe opened, a material held, the
+        // dropped axe picked up and equipped, the season looked at.
+        Run("click CookingWindow/ONBtn", "wait 1", "press CookingWindow/Cell(Clone) 1", "wait 1");
+        Assert.Equal("Task00504", Step);
+        Run("click CookingWindow/Close", "wait 4", "key D 1.6", "wait 0.5", "click JoystickWindow/CollectBtn", "wait 2");
+        Assert.Equal("Task00506", Step);
+        Run("click MainUiWindow/BackpackBtn", "wait 1", "click BackpackWindow/EweaponlBtn", "wait 0.5",
+            "click BackpackWindow/GoodsInfo", "wait 0.5", "click BackpackWindow/UseBtn", "wait 0.5");
+        Assert.True(Game.BackpackData.GetItem("Amg301004").useType);
+        Run("click BackpackWindow/Close", "wait 4", "click MainUiWindow/Top", "wait 5");
+        Assert.Equal("Task00601", Step);
+
+        // 6, fighting: two mantises beaten and their drops picked up, the work suit made at the
+        // workbench and taken out of the warehouse.
+        Run("wait 3", "click JoystickWindow/AttackBtn", "wait 2");
+        Assert.Equal("Task00603", Step);
+        Run("click JoystickWindow/CollectBtn", "wait 6", "click JoystickWindow/AttackBtn", "wait 3");
+        Assert.Equal("Task00606", Step);
+        Run("click JoystickWindow/CollectBtn", "wait 6");
+        Assert.Equal("Task00608", Step);
+        TapBuild("Arc100028");
+        Assert.Equal("Task00609", Step);
+        Run("click CookingWindow/Execute", "wait 40");
+        Assert.Equal("Task00610", Step);
+        Run("click CookingWindow/Execute", "wait 1", "click CookingWindow/Close", "wait 1");
+        Assert.Equal("Task00611", Step);
+        Run("click MainUiWindow/Warehouse", "wait 1", "click WarehouseWindow/EquiplBtn", "wait 0.5",
+            "click WarehouseWindow/WarehouseInfo", "wait 0.5", "click WarehouseWindow/Backpack", "wait 0.5",
+            "click WarehouseWindow/Confirm", "wait 1", "click WarehouseWindow/Close", "wait 4");
+        Assert.Equal("Task00702", Step);
+        Assert.Equal(1, Game.BackpackData.GetItemCount("Amg302014"));
+
+        // 7, the hut: scrap gathered where the mushroom was, the hut built and tapped.
+        Run("key D 1", "key S 1.8", "wait 1", "click JoystickWindow/CollectBtn", "wait 2");
+        Assert.Equal("Task00703", Step);
+        Run("wait 6", "click MainUiWindow/BuildBtn", "wait 1", "drag MainUiWindow/Arc100033 MainUiWindow/TipsText", "wait 0.5",
+            "tap #Build 0 (-2.5, -2.5)", "wait 0.5", "click PlaceWindow/OK", "wait 1");
+        Assert.Equal("Task00705", Step);
+        TapBuild("Arc100033");
+        Assert.Equal("Task00706", Step);
+        Assert.True(Open("BuildTipsWindow"));
+    }
+
     [Fact]
     public void SkippingTheTutorialMarksTheSlotAndPointsAtTheAirship()
     {
