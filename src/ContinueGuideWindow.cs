@@ -85,7 +85,6 @@ public class ContinueGuideWindow : UIWindowBase
     {  
         GameManager.Instance.Begin = true;
         GameManager.Instance.CloseWindowSFX();
-        UIManager.OpenUIWindow<BaseOperateWindow>();
         GameManager.Instance.collectionParent.SetActive(true);
         GameManager.Instance.mantisParent.SetActive(true);
         // 设置新手引导已完成
@@ -131,6 +130,7 @@ public class ContinueGuideWindow : UIWindowBase
         }
         UIManager.CloseUIWindow(this, true, (UI, objs) =>
         {
+            UIManager.OpenUIWindow<BaseOperateWindow>();
             UIManager.DestroyUI(this);
         });
     }

@@ -36,7 +36,8 @@ public class BackpackTests : GameTest
         Grant("Amg100007", 10);
         Run("click MainUiWindow/BackpackBtn", "wait 1");
         Assert.True(Active("BackpackWindow", "FoodDian"));
-        Assert.True(Shows("BackpackWindow", "35/40"));
+        // The count includes the oxygen tank and flashlight that the first step after the tutorial hands.
+        Assert.True(Shows("BackpackWindow", "37/40"));
 
         // Food tab: 25 mushrooms lie in stacks of StackMax 20 and 5; the tab's dot is cleared.
         Run("click BackpackWindow/FoodBtn");
@@ -48,7 +49,7 @@ public class BackpackTests : GameTest
         Run("drag BackpackWindow/GoodsInfo BackpackWindow/Delete", "click BackpackWindow/AddMax", "click BackpackWindow/Sub",
             "click BackpackWindow/Confirm", "wait 1");
         Assert.Equal(1, Backpack.GetItemCount("Amg112006"));
-        Assert.True(Shows("BackpackWindow", "11/40"));
+        Assert.True(Shows("BackpackWindow", "13/40"));
 
         // More than the free room is refused with the full-backpack message.
         Grant("Amg100007", 30);
@@ -62,7 +63,7 @@ public class BackpackTests : GameTest
         EnterGame();
         Run("click MainUiWindow/BackpackBtn", "wait 1");
         Run("server {\"actionId\":\"20010\",\"num\":1}");
-        Assert.True(Shows("BackpackWindow", "0/50"));
+        Assert.True(Shows("BackpackWindow", "2/50"));
 
         // The expansion window (opened as the backpack's button does) offers a video worth Con0047.
         UIManager.OpenUIWindow<AddBackpackWindow>();
@@ -72,7 +73,7 @@ public class BackpackTests : GameTest
         InterOp.Answer(7, "video");
         Shell.Wait(0.5f);
         Assert.True(Shows("AddBackpackWindow", "60/100"));
-        Assert.True(Shows("BackpackWindow", "0/60"));
+        Assert.True(Shows("BackpackWindow", "2/60"));
 
         // Steps stop at the Con0050 limit, and then the offer is gone.
         for (int i = 0; i < 5; i++)
@@ -122,6 +123,28 @@ public class BackpackTests : GameTest
         // Repair needs a workbench first.
         Run("click BackpackWindow/GoodsInfo", "click BackpackWindow/FixBtn", "click BackpackWindow/sureFixBtn");
         Assert.True(Shows("MainUiWindow", "Build a workbench first."));
+    }
+
+    [Fact]
+    public void RepairAtTheWorkbenchRefillsTheWornTank()
+    {
+        EnterGame();
+        Grant("Amg100007", 10);
+        Run("click MainUiWindow/BuildBtn", "wait 1", "click MainUiWindow/GongNeng", "wait 0.5",
+            "drag MainUiWindow/Arc100028 MainUiWindow/TipsText", "wait 0.5", "click PlaceWindow/OK", "wait 10");
+        PlayerData player = GameManager.Instance.PlayerData;
+        Assert.True(player.CurO2 < 120);
+
+        // Too far from the workbench nothing is repaired; back within 8 units the breathed tank is full again.
+        Run("key D 3", "click MainUiWindow/BackpackBtn", "wait 1", "click BackpackWindow/EquiplBtn", "click BackpackWindow/GoodsInfo",
+            "click BackpackWindow/FixBtn", "click BackpackWindow/sureFixBtn");
+        Assert.True(Shows("MainUiWindow", "Too far from the workbench."));
+        Assert.True(player.CurO2 < 120);
+        Run("click BackpackWindow/Close", "wait 1", "key A 3", "click MainUiWindow/BackpackBtn", "wait 1", "click BackpackWindow/EquiplBtn",
+            "click BackpackWindow/GoodsInfo", "click BackpackWindow/FixBtn", "click BackpackWindow/sureFixBtn");
+        Assert.Equal(120, player.CurO2);
+        Assert.True(Shows("BackpackWindow", "Oxygen left: 100%"));
+        Assert.True(Shows("MainUiWindow", "Repaired."));
     }
 
     [Fact]
@@ -178,9 +201,10 @@ public class BackpackTests : GameTest
     public void FullWarehouseRefusesMore()
     {
         EnterGame();
+        // 38 fill the backpack beside the oxygen tank and flashlight handed after the tutorial.
         for (int i = 0; i < 3; i++)
         {
-            Grant("Amg100007", 40);
+            Grant("Amg100007", 38);
             Run("click MainUiWindow/BackpackBtn", "wait 1", "drag BackpackWindow/GoodsInfo BackpackWindow/Warehouse",
                 "click BackpackWindow/AddMax", "click BackpackWindow/Confirm", "wait 1");
             if (i < 2)
@@ -188,8 +212,8 @@ public class BackpackTests : GameTest
                 Run("click BackpackWindow/Close", "wait 1");
             }
         }
-        Assert.Equal(80, GameManager.Instance.WarehouseData.UseGirdNum);
-        Assert.Equal(40, Backpack.GetItemCount("Amg100007"));
+        Assert.Equal(76, GameManager.Instance.WarehouseData.UseGirdNum);
+        Assert.Equal(38, Backpack.GetItemCount("Amg100007"));
         Assert.True(Shows("MessageBoxWindow", "The warehouse is full."));
     }
 

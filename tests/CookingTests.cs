@@ -97,6 +97,48 @@ public class CookingTests : GameTest
     }
 
     [Fact]
+    public void StovePlacedFromTheBuildBarCooksMushroomsIntoTheWarehouse()
+    {
+        EnterGame();
+        Run("server {\"actionId\":\"10012\",\"items\":[{\"itemId\":\"Amg100007\",\"itemNum\":15},{\"itemId\":\"Amg112006\",\"itemNum\":3}]}",
+            "wait 0.5", "click MainUiWindow/BuildBtn", "wait 1", "click MainUiWindow/ZiYuan", "wait 0.5",
+            "drag MainUiWindow/Arc100001 MainUiWindow/TipsText", "wait 0.5", "click PlaceWindow/OK", "wait 1",
+            "drag MainUiWindow/Arc100016 MainUiWindow/TipsText", "wait 0.5", "tap #Build 0 (2.5, 2.5)", "wait 0.5",
+            "click PlaceWindow/OK", "wait 1", "tap #Build", "wait 1");
+        Assert.Equal("Stove", Text("CookingWindow/Title"));
+        Assert.Contains(Card + "HungerValueBG1/HungerValue: Hunger +50", Shell.Texts("CookingWindow"));
+
+        Run("click CookingWindow/Execute", "wait 1");
+        Assert.Equal(1, GameManager.Instance.BackpackData.GetItemCount("Amg112006"));
+        Assert.Contains(Card + "ExecuteText: Cooking...", Shell.Texts("CookingWindow"));
+        Run("wait 20", "click CookingWindow/Execute", "wait 1");
+        Assert.Equal(1, GameManager.Instance.WarehouseData.GetItemNum("Amg112007"));
+    }
+
+    [Fact]
+    public void AGuardMadeAtTheWorkbenchNeedsAnIdlerAndJoinsTheCrew()
+    {
+        OpenWorkbench(10);
+        CookingInfo guard = Object.FindObjectsOfType<CookingInfo>().Single(c => c.CookTable != null && c.CookTable.m_key == "Mic10111");
+        Assert.False(guard.Execute.GetComponent<UnityEngine.UI.Button>().enabled);
+
+        // With an idle worker the guard can be made; the idler is counted, not taken.
+        GameManager.Instance.PlayerData.IdlerNumber = 1;
+        Run("click CookingWindow/Close", "wait 1", "tap 7001", "wait 1");
+        guard = Object.FindObjectsOfType<CookingInfo>().Single(c => c.CookTable != null && c.CookTable.m_key == "Mic10111");
+        PointerInputClick(guard.Execute.gameObject);
+        Assert.Equal(8, GameManager.Instance.WarehouseData.GetItemNum("Amg100007"));
+        Assert.Equal(1, GameManager.Instance.PlayerData.IdlerNumber);
+
+        // Collected, the type -1 output goes to the crew (ManData), not the warehouse.
+        Run("wait 31");
+        PointerInputClick(guard.Execute.gameObject);
+        Assert.Equal(1, GameManager.Instance.ManData.ManDic["Amg103001"]);
+        Assert.Equal(0, GameManager.Instance.WarehouseData.GetItemNum("Amg103001"));
+        Assert.Equal(0, GameManager.Instance.CookData.Cooks["Mic10111"].Times);
+    }
+
+    [Fact]
     public void ResearchingOxygenTechnologyOpensItsNextLevel()
     {
         EnterGame();

@@ -69,7 +69,6 @@ public class FriendsTests : GameTest
     void Play(bool debug = false)
     {
         EnterGame(debug: debug);
-        Run("click BaseOperateWindow/Close", "wait 1");
     }
 
     [Fact]

@@ -21,7 +21,7 @@ public abstract class GameTest : IDisposable
 
     /// <summary>
     /// Boots and starts a game from the title; the intro comic is skipped, then the tutorial too
-    /// unless a test wants it, both as a player can. debug starts the debug app mode (GM button).
+    /// unless a test wants it (then the controls help is closed), as a player can. debug starts the debug app mode (GM button).
     /// </summary>
     protected void EnterGame(bool tutorial = false, bool debug = false)
     {
@@ -29,7 +29,7 @@ public abstract class GameTest : IDisposable
         Run("click LoginWindow/Start", "wait 3", "click ComicInsetWindow/JumpOver", "wait 2");
         if (!tutorial)
         {
-            Run("click ContinueGuideWindow/CloseGuide", "wait 1");
+            Run("click ContinueGuideWindow/CloseGuide", "wait 1", "click BaseOperateWindow/Close", "wait 1");
         }
     }
 

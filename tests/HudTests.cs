@@ -127,6 +127,26 @@ public class HudTests : GameTest
     }
 
     [Fact]
+    public void FoodBuffFromTheBackpackShowsTicksAndEnds()
+    {
+        EnterGame();
+        // Herb soup (ItemTable Amg112008, use 307) brings Buff40001: immunity +2 every 5 s for 30 s.
+        Run("server {\"actionId\":\"10012\",\"items\":[{\"itemId\":\"Amg112008\",\"itemNum\":1}]}");
+        Data.Immunity = 50;
+        Run("click MainUiWindow/BackpackBtn", "wait 1", "click BackpackWindow/FoodBtn", "click BackpackWindow/GoodsInfo",
+            "click BackpackWindow/UseBtn", "click BackpackWindow/Close", "wait 3", "click MainUiWindow/FoodBuffIcon");
+        Assert.Equal(0, GameManager.Instance.BackpackData.GetItemCount("Amg112008"));
+        Assert.True(Shell.Element("MainUiWindow/FoodBuffIcon").activeSelf);
+        Assert.StartsWith("00:2", HudText("FoodBuffTime"));
+        Assert.Equal("Herbal\nImmunity +2 every 5 seconds for 30 seconds.", HudText("NPCBuffTips"));
+
+        Run("wait 30");
+        Assert.False(GameManager.Instance.MainUiWindow.transform.FindDeep("FoodBuffIcon").gameObject.activeSelf);
+        Assert.Null(GameManager.Instance.player.curBuff);
+        Assert.InRange(Data.Immunity, 50 + 12 - 5, 50 + 12);
+    }
+
+    [Fact]
     public void MovingByKeysAndJoystickWithTheCameraFollowing()
     {
         EnterGame();
@@ -164,8 +184,7 @@ public class HudTests : GameTest
     public void FlashlightBurnsTheLightItemAndGoesOff()
     {
         EnterGame();
-        // The guide's light step rewards a flashlight (ListGuild Task00401: Amg303010,1).
-        GameManager.Instance.BackpackData.AddItem("Amg303010", 1);
+        // The first step after the tutorial hands a flashlight (ListGuild Task10101: Amg303010,1).
         Assert.Equal(300, Data.LightTime);
         Run("click MainUiWindow/LightBtn", "wait 5");
         Assert.True(Data.IsOpenLight);

@@ -174,8 +174,8 @@ public class NpcTests : GameTest
     {
         EnterGame();
         RideCart();
-        Game.BackpackData.AddItem("Amg100007", 40);
-        // The backpack is full: mushrooms picked up while riding go into the cart.
+        Game.BackpackData.AddItem("Amg100007", 38);
+        // With the oxygen tank and flashlight of the first step, the backpack is full: mushrooms picked up while riding go into the cart.
         Assert.True(Game.BackpackData.AddItem("Amg112006", 6));
         Assert.Equal(6, Game.carrierData.GetItem("Amg112006").goodsCount);
         Game.carrierData.SaveData();

@@ -155,7 +155,7 @@ public class SettingsTests : GameTest
     public void ResetGameConfirmReturnsToTheTitle()
     {
         EnterGame();
-        Run("click BaseOperateWindow/Close", "wait 1", "click MainUiWindow/QuitBtn", "wait 1", "click QuitWindow/ResetGame", "wait 1");
+        Run("click MainUiWindow/QuitBtn", "wait 1", "click QuitWindow/ResetGame", "wait 1");
         Assert.Equal(0f, Time.timeScale);
         // The box's close button runs the (empty) cancel callback and keeps the game.
         Run("click MessageBoxWindow/CloseBtn", "wait 1");
@@ -193,7 +193,6 @@ public class SettingsTests : GameTest
     public void PopupsShowTheirTexts()
     {
         EnterGame();
-        Run("click BaseOperateWindow/Close", "wait 1");
         // A server notice, in English as LanguageType 2 says; the button closes it.
         Run("server {\"actionId\":\"20014\",\"noticeName\":\"公告\",\"noticeContent\":\"内容\",\"noticeEnName\":\"News\",\"noticeEnContent\":\"Restart at noon\"}");
         Assert.Equal("News", Text("NoticeWindow/NoticeName"));
@@ -246,10 +245,14 @@ public class SettingsTests : GameTest
     [Fact]
     public void ControlsHelpAdvancesTheGuideOnClose()
     {
-        EnterGame();
-        // The controls help opens on the skip; closing the skip window right after sets the time
-        // scale back to 1 (ContinueGuideWindow.ExitAnim), so time runs while it shows.
+        EnterGame(tutorial: true);
+        Run("click ContinueGuideWindow/CloseGuide", "wait 1");
+        // The controls help opens once the skip window has closed, and time stops under it.
         Assert.True(IsOpen("BaseOperateWindow"));
+        Assert.Equal(0f, Time.timeScale);
+        int time = GameManager.Instance.PlayerData.GameTime;
+        Run("wait 5");
+        Assert.Equal(time, GameManager.Instance.PlayerData.GameTime);
         Assert.Equal("CZJS0_2", Shell.Element("BaseOperateWindow/IMG").GetComponent<Image>().sprite.name);
         Assert.Null(GameManager.Instance.GuideData.Task.CurGuideID);
         Run("click BaseOperateWindow/Close", "wait 1");
@@ -265,7 +268,7 @@ public class SettingsTests : GameTest
     public void HelpTabsAndPages()
     {
         EnterGame();
-        Run("click BaseOperateWindow/Close", "wait 1", "click MainUiWindow/HelpBtn", "wait 1");
+        Run("click MainUiWindow/HelpBtn", "wait 1");
         HelpWindow help = UIManager.s_UIs["HelpWindow"][0].GetComponent<HelpWindow>();
         Assert.Equal(6, help.Pages.Count(page => page.gameObject.activeSelf));
         Assert.Equal("CZJS0_2", help.Pages[0].sprite.name);

@@ -76,7 +76,10 @@ public static class RecordManager
     public static void CleanRecord(string record)
     {
         s_records.Remove(record);
-        File.Delete(RecordPath(record));
+        if (File.Exists(RecordPath(record)))
+        {
+            File.Delete(RecordPath(record));
+        }
     }
 
     public static void CleanRecordKey(string record, string key)
