@@ -811,10 +811,8 @@ public class ItemTips : MonoBehaviour
             {
                 var content = contens[i].Replace("\"", "").Split(',')[0];
                 var num = int.Parse(contens[i].Replace("\"", "").Split(',')[1]);
-                // Deduction is keyed on the repaired item's own type, not on each material's type,
-                // and is done only when that type is -1; backpack items and diamonds are not
-                // deducted here.
-                if (itemTable.m_Type == -1){
+                // Backpack items and diamonds are not deducted here.
+                if (DataGenerateManager<ItemTableGenerate>.GetData(content).m_Type == -1){
                     if (content == "Amg101012"){
                         GameManager.Instance.PlayerData.Gold -= num;
                     }else{

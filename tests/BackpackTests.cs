@@ -142,6 +142,12 @@ public class BackpackTests : GameTest
         Assert.True(player.CurO2 < 120);
         Run("click BackpackWindow/Close", "wait 1", "key A 3", "click MainUiWindow/BackpackBtn", "wait 1", "click BackpackWindow/EquiplBtn",
             "click BackpackWindow/GoodsInfo", "click BackpackWindow/FixBtn", "click BackpackWindow/sureFixBtn");
+        // The refill costs 10 of the base's stored oxygen (EquipTable Fix); short of it, nothing is repaired.
+        Assert.True(Shows("MainUiWindow", "Not enough materials to repair."));
+        Assert.True(player.CurO2 < 120);
+        GameManager.Instance.SpecialResourceData.SetValue("Amg101002", 15);
+        Run("click BackpackWindow/sureFixBtn", "wait 2");
+        Assert.Equal(5, GameManager.Instance.SpecialResourceData.GetValue("Amg101002"));
         Assert.Equal(120, player.CurO2);
         Assert.True(Shows("BackpackWindow", "Oxygen left: 100%"));
         Assert.True(Shows("MainUiWindow", "Repaired."));
