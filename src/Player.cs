@@ -189,6 +189,7 @@ public class Player : MonoBehaviour
             PlayerDie();
         }
         RefreshCarrierMenu();
+        MarkTap();
         if (PlayerStatus == PlayerStatusType.Die || action == PlayerAction.Syncope)
         {
             return;
@@ -821,6 +822,19 @@ public class Player : MonoBehaviour
         {
             isCarrierMenuShown = IsClickCarrier;
             GlobalEvent.DispatchEvent(IsClickCarrier ? UIEventType.ShowCarrier : UIEventType.HideCarrier);
+        }
+    }
+
+    /// <summary>
+    /// A tap on the world, off the UI, is marked by the scene's ClickCursor where it landed.
+    /// </summary>
+    private void MarkTap()
+    {
+        RaycastHit hit;
+        if (ClickCursor.Instance != null && Input.GetMouseButtonDown(0) && Camera.main != null && !EventSystem.current.IsPointerOverGameObject(0)
+            && Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hit))
+        {
+            ClickCursor.Instance.UpClickCursorPos(hit.point);
         }
     }
 

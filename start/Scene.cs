@@ -27,6 +27,7 @@ public static class Scene
         Engine.CreatePlaceholder("FightLand");
         Engine.CreatePlaceholder("MapManager1");
         Engine.CreatePlaceholder("HudText");
+        Engine.CreatePlaceholder("ClickCursor");
         Engine.CreatePlaceholder("GameManager");
         Engine.CreatePlaceholder("NetworkDataManager");
         Engine.CreatePlaceholder("V_Main");

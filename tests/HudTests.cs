@@ -165,6 +165,11 @@ public class HudTests : GameTest
         Run("wait 2");
         Assert.True(Vector3.Distance(player.position, GameObject.Find("MainCameraParent").transform.position) < 0.01f);
 
+        // A tap on the world is marked where it landed.
+        Run("tap " + player.name);
+        Assert.Equal(player.position, ClickCursor.Instance.transform.position);
+        Assert.True(ClickCursor.Instance.ani.gameObject.activeSelf);
+
         // The attack button strikes the monster within reach, a blow each ATKSpeed seconds.
         GameManager.Instance.CreateMonster("AMM109104", player.position + Vector3.right, "7");
         Actor monster = Object.FindObjectsOfType<Actor>().Single();
