@@ -103,8 +103,14 @@ public class CookingTests : GameTest
         Run("server {\"actionId\":\"10012\",\"items\":[{\"itemId\":\"Amg100007\",\"itemNum\":15},{\"itemId\":\"Amg112006\",\"itemNum\":3}]}",
             "wait 0.5", "click MainUiWindow/BuildBtn", "wait 1", "click MainUiWindow/ZiYuan", "wait 0.5",
             "drag MainUiWindow/Arc100001 MainUiWindow/TipsText", "wait 0.5", "click PlaceWindow/OK", "wait 1",
-            "drag MainUiWindow/Arc100016 MainUiWindow/TipsText", "wait 0.5", "tap #Build 0 (2.5, 2.5)", "wait 0.5",
+            "click MainUiWindow/GongNeng", "wait 0.5",
+            "drag MainUiWindow/Arc100033 MainUiWindow/TipsText", "wait 0.5", "tap #Build 0 (2.5, 2.5)", "wait 0.5",
             "click PlaceWindow/OK", "wait 1", "tap #Build", "wait 1");
+        // The stove cooks once a native works it.
+        Run("click BuildTipsWindow/Work", "wait 0.5");
+        Assert.False(UIManager.s_UIs.ContainsKey("CookingWindow") && UIManager.s_UIs["CookingWindow"].Count > 0);
+        GameManager.Instance.PlayerData.IdlerNumber = 1;
+        Run("click BuildTipsWindow/Native", "click BuildTipsWindow/AddNative", "wait 0.5", "click BuildTipsWindow/Work", "wait 1");
         Assert.Equal("Stove", Text("CookingWindow/Title"));
         Assert.Contains(Card + "HungerValueBG1/HungerValue: Hunger +50", Shell.Texts("CookingWindow"));
 

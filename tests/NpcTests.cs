@@ -29,8 +29,8 @@ public class NpcTests : GameTest
     void PlaceHut()
     {
         Game.BackpackData.AddItem("Amg100007", 10);
-        Run("click MainUiWindow/BuildBtn", "wait 1", "click MainUiWindow/GongNeng", "wait 0.5",
-            "drag MainUiWindow/Arc100033 MainUiWindow/TipsText", "wait 0.5", "click PlaceWindow/OK", "wait 1");
+        Run("click MainUiWindow/BuildBtn", "wait 1", "click MainUiWindow/ZiYuan", "wait 0.5",
+            "drag MainUiWindow/Arc100016 MainUiWindow/TipsText", "wait 0.5", "click PlaceWindow/OK", "wait 1");
     }
 
     /// <summary>

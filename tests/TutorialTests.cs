@@ -89,6 +89,14 @@ public class TutorialTests : GameTest
     [Fact]
     public void TutorialRunsFromTheFoodChapterToTheHut()
     {
+        PlayFromTheFoodChapterToTheHut();
+    }
+
+    /// <summary>
+    /// Chapters 3 to 7 up to the stove's tips, checked on the way.
+    /// </summary>
+    void PlayFromTheFoodChapterToTheHut()
+    {
         // Chapters 1 and 2 as above: wake up, walk, build the oxygen and battery stations.
         EnterGame(tutorial: true);
         Run("click ContinueGuideWindow/ContinueGuide", "wait 30", "drag JoystickWindow/joystick JoystickWindow/AttackBtn", "wait 25",
@@ -159,7 +167,7 @@ public class TutorialTests : GameTest
         Assert.Equal("Task00702", Step);
         Assert.Equal(1, Game.BackpackData.GetItemCount("Amg302014"));
 
-        // 7, the hut: scrap gathered where the mushroom was, the hut built and tapped.
+        // 7, the stove: scrap gathered where the mushroom was, the stove built and tapped.
         Run("key D 1", "key S 1.8", "wait 1", "click JoystickWindow/CollectBtn", "wait 2");
         Assert.Equal("Task00703", Step);
         Run("wait 6", "click MainUiWindow/BuildBtn", "wait 1", "drag MainUiWindow/Arc100033 MainUiWindow/TipsText", "wait 0.5",
@@ -168,6 +176,47 @@ public class TutorialTests : GameTest
         TapBuild("Arc100033");
         Assert.Equal("Task00706", Step);
         Assert.True(Open("BuildTipsWindow"));
+    }
+
+    [Fact]
+    public void TutorialRunsFromTheStoveToItsEnd()
+    {
+        PlayFromTheFoodChapterToTheHut();
+
+        // The stove's worker slot: nobody is idle yet, so the guide says who may work there; then a
+        // new day begins and a wandering native arrives.
+        Run("click BuildTipsWindow/Native", "wait 0.5");
+        Assert.False(Open("BuildTipsWindow"));
+        Assert.Contains(Shell.Texts("NativeDialogueWindow"), text => text.EndsWith("PaoPaoText: Natives can work here."));
+        Run("wait 4");
+        Assert.Equal("Task00707", Step);
+        Assert.Contains("MainUiWindow/DayText: Day 2", Shell.Texts("MainUiWindow"));
+        string native = GameObject.FindGameObjectsWithTag("Natives").Single().name;
+
+        // With no hut there is no room: the refusal moves the guide on to building one.
+        Run("click AboriginalNativesWindow/" + native, "click AboriginalNativesWindow/Recruit", "wait 0.5");
+        Assert.Contains("MessageBoxWindow/Infotext: Build a hut before recruiting natives.", Shell.Texts("MessageBoxWindow"));
+        Run("click MessageBoxWindow/CloseBtn", "wait 10");
+        Assert.Equal("Task00711", Step);
+        Run("click MainUiWindow/ZiYuan", "wait 0.5", "drag MainUiWindow/Arc100016 MainUiWindow/TipsText", "wait 0.5",
+            "tap #Build 0 (3.5, -1.5)", "wait 0.5", "click PlaceWindow/OK", "wait 1");
+        Assert.Equal("Task00712", Step);
+        Run("click AboriginalNativesWindow/" + native, "click AboriginalNativesWindow/Recruit", "wait 6");
+        Assert.Equal(1, Game.PlayerData.Population);
+        Assert.Equal("Task00802", Step);
+
+        // 8, power: the generator, then the native put to work at the stove; a visitor brings a gift.
+        Run("drag MainUiWindow/Arc100012 MainUiWindow/TipsText", "wait 0.5", "tap #Build 0 (0.5, -3.5)", "wait 0.5", "click PlaceWindow/OK", "wait 6");
+        Assert.Equal("Task00805", Step);
+        TapBuild("Arc100033");
+        Run("click BuildTipsWindow/Native", "click BuildTipsWindow/AddNative", "wait 10");
+        Assert.Equal("Task00811", Step);
+        Run("key A 0.5", "click JoystickWindow/CollectBtn", "wait 6");
+        Assert.True(Open("EndGuideWindow"));
+        Run("click EndGuideWindow/OK", "wait 1");
+        Assert.Equal("Task10101", Step);
+        Assert.True(Game.ArchiveNameData.GetNoviceGuideValue(Game.ArchiveName));
+        Assert.Equal(1f, Time.timeScale);
     }
 
     [Fact]

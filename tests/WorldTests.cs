@@ -127,8 +127,7 @@ public class WorldTests : GameTest
         WalkTo(GameManager.Instance.MonsterData.GetMonsters()["6/7"].First(m => m.MonsterId.StartsWith("AMM10007")).Pos, 8);
         Monster monster = Nearest<Monster>(m => m.m_nMonsterID.StartsWith("AMM10007"));
         WalkTo(monster.transform.position, 3);
-        Run("wait 1");
-        Assert.Equal(MonsterState.Attack, monster.currentState);
+        Assert.True(Until(() => monster.currentState == MonsterState.Attack));
 
         // The player runs off: it follows, past its pursuit range from home it turns back, and
         // at home it wanders again.
@@ -185,5 +184,50 @@ public class WorldTests : GameTest
         Run("wait " + monster.m_NorMalRefreshTime);
         Assert.NotEqual(MonsterState.Die, monster.currentState);
         Assert.Equal(monster.m_MaxHp, monster.m_Hp);
+    }
+
+    [Fact]
+    public void AMonsterThatReachesABuildingIsHaltedAndKeepsItsDistance()
+    {
+        EnterNextLand();
+        // A water collector (type 3: it needs no oxygen) is built on the spot, 8 short of a wolf's home.
+        Run("server {\"actionId\":\"10012\",\"items\":[{\"itemId\":\"Amg100007\",\"itemNum\":5}]}", "wait 0.5");
+        WalkTo(GameManager.Instance.MonsterData.GetMonsters()["6/7"].First(m => m.MonsterId.StartsWith("AMM10007")).Pos, 8);
+        Vector3 spot = Player.transform.position;
+        Run("click MainUiWindow/BuildBtn", "wait 1", "click MainUiWindow/ZiYuan", "wait 0.5", "drag MainUiWindow/Arc100008 MainUiWindow/TipsText", "wait 0.5",
+            "tap #Build 0 " + new Vector2(Mathf.Floor(spot.x) + 0.5f, Mathf.Floor(spot.z) + 0.5f), "wait 0.5", "click PlaceWindow/OK", "wait 1");
+        BuildInfo collector = UnityEngine.Object.FindObjectsOfType<BuildInfo>().Single();
+
+        // The player rouses the wolf and goes back onto the collector: the wolf that follows is
+        // halted there (BuildTriMonster), the light band becomes its scale x 10, and it backs off
+        // to that band and stays.
+        Monster monster = Nearest<Monster>(m => m.m_nMonsterID.StartsWith("AMM10007"));
+        WalkTo(monster.transform.position, 3);
+        Run("wait 1");
+        WalkTo(collector.transform.position, 0);
+        Assert.True(Until(() => monster.currentState == MonsterState.Stay));
+        Assert.Equal(10, GameManager.Instance.PlayerData.LightDis);
+        Assert.InRange(Vector3.Distance(monster.transform.position, Player.transform.position), 9.5f, 10.5f);
+    }
+
+    [Fact]
+    public void AnOxygenStationCannotBePlacedOverAnotherStationsRange()
+    {
+        EnterGame();
+        Run("server {\"actionId\":\"10012\",\"items\":[{\"itemId\":\"Amg100007\",\"itemNum\":10}]}", "wait 0.5");
+        Run("click MainUiWindow/BuildBtn", "wait 1", "drag MainUiWindow/Arc100001 MainUiWindow/TipsText", "wait 0.5", "click PlaceWindow/OK", "wait 1");
+        Vector3 first = UnityEngine.Object.FindObjectsOfType<BuildInfo>().Single().transform.position;
+
+        // A second station 4 cells off stands in the first one's oxygen range: it is marked red
+        // and cannot be confirmed; 8 cells off it is clear again.
+        Run("click MainUiWindow/BuildBtn", "wait 1", "drag MainUiWindow/Arc100001 MainUiWindow/TipsText", "wait 0.5",
+            "tap #Build 0 " + new Vector2(Mathf.Floor(first.x) + 4.5f, Mathf.Floor(first.z) + 0.5f), "wait 0.5");
+        BuildInfo second = GameManager.Instance.Buildinfo;
+        Assert.Equal(Color.red, second.O2Obj.GetComponent<SpriteRenderer>().color);
+        Assert.False(Shell.Element("PlaceWindow/OK").GetComponent<UnityEngine.UI.Button>().interactable);
+        Run("tap #Build 0 " + new Vector2(Mathf.Floor(first.x) + 8.5f, Mathf.Floor(first.z) + 0.5f), "wait 0.5");
+        Assert.Equal(new Color(0, 1, 1, 1), second.O2Obj.GetComponent<SpriteRenderer>().color);
+        Run("click PlaceWindow/OK", "wait 1");
+        Assert.Equal(2, GameManager.Instance.BuildData.BuidDatas.Count);
     }
 }

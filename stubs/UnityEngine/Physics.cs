@@ -57,8 +57,8 @@ namespace UnityEngine
         private static readonly HashSet<(Collider, Collider)> s_Contacts = new HashSet<(Collider, Collider)>();
 
         // Stand-in helper (the physics step, run by Engine.Frame): colliders whose boxes overlap, at least one of them
-        // on an object with a Rigidbody, send OnTriggerEnter when they meet, OnTriggerStay while they overlap and
-        // OnTriggerExit when they part, to the behaviours of both objects with the other collider.
+        // on an object with a Rigidbody and not both of one body, send OnTriggerEnter when they meet, OnTriggerStay
+        // while they overlap and OnTriggerExit when they part, to the behaviours of both objects with the other collider.
         internal static void RunTriggers()
         {
             List<Collider> colliders = new List<Collider>();
@@ -76,7 +76,7 @@ namespace UnityEngine
                 {
                     Collider a = colliders[i];
                     Collider b = colliders[j];
-                    if (a.gameObject != b.gameObject && (a.GetComponent<Rigidbody>() != null || b.GetComponent<Rigidbody>() != null) && a.Overlaps(b))
+                    if (a.gameObject != b.gameObject && (a.GetComponent<Rigidbody>() != null || b.GetComponent<Rigidbody>() != null) && !SameBody(a, b) && a.Overlaps(b))
                     {
                         now.Add((a, b));
                     }
@@ -95,6 +95,13 @@ namespace UnityEngine
             }
             s_Contacts.Clear();
             s_Contacts.UnionWith(now);
+        }
+
+        // Colliders of one Rigidbody (on it or on its children, a compound body) never touch each other.
+        private static bool SameBody(Collider a, Collider b)
+        {
+            Rigidbody body = a.GetComponentInParent<Rigidbody>();
+            return body != null && body == b.GetComponentInParent<Rigidbody>();
         }
 
         private static void SendTrigger((Collider, Collider) pair, string message)
