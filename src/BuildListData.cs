@@ -79,7 +79,6 @@ public class BuildListData
 
         TableData data = DataGenerateManager<BuildTableGenerate>.GetData(other.BuildID);
         BuildTableGenerate tableData = data as BuildTableGenerate;
-        other.MaxNumber = tableData.m_MaxNumber;
         // This table-based value is always overwritten further down by the computed BuildSort.
         if (tableData.m_IsOpen == 0)
         {

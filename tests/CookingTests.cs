@@ -154,6 +154,8 @@ public class CookingTests : GameTest
 
         Run("click ScienceWindow/ResearchBtn", "wait 1");
         Assert.Contains("Sci10101", GameManager.Instance.ScienceData.StudyScienceIDs);
+        // One more oxygen station may be built (BuildTable's 5 + 1).
+        Assert.Equal(6, GameManager.Instance.BuildListData.BuildList["Arc100001"].MaxNumber);
         Assert.Equal("Sci10102", GameManager.Instance.ScienceData.Survivals[1].ScienceID);
         Assert.Equal("1: 需要存活3天\n2: 需要解锁制氧技术1\n", Text("ScienceWindow/Need"));
         Assert.Equal("不可研究", Text("ScienceWindow/ResearchText"));
