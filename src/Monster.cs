@@ -466,8 +466,8 @@ public class Monster : Actor
                     {
                         is_Normal = true;
                         // The flee target is the away-from-target vector scaled by the warning
-                        // range. It is used as a position, not added to the monster's position.
-                        target = (this.transform.position - this.playerUnit.transform.position) * m_WaringRange;
+                        // range, taken from the monster's position.
+                        target = this.transform.position + (this.transform.position - this.playerUnit.transform.position) * m_WaringRange;
                         TrunDir(target - this.transform.position);
                         if (this.name == "AMM100105")
                         {
@@ -1492,17 +1492,20 @@ public class Monster : Actor
                 break;
             case 1:
                 currentState = MonsterState.Escape;
+                is_Normal = false;
                 break;
             case 2:
                 if (GameManager.Instance.PlayerData.CurrGameDayState == GameDayState.Day)
                 {
                     currentState = MonsterState.Escape;
+                    is_Normal = false;
                 }
                 break;
             case 3:
                 if (GameManager.Instance.PlayerData.CurrGameDayState == GameDayState.Night)
                 {
                     currentState = MonsterState.Escape;
+                    is_Normal = false;
                 }
                 break;
         }

@@ -211,6 +211,29 @@ public class WorldTests : GameTest
     }
 
     [Fact]
+    public void ATimidCreatureFleesThePlayerAndDropsFoodWhenCaught()
+    {
+        EnterNextLand();
+        // A hare (AttackType 0 NoHaveFight, EscapeType 1 always) runs once the player is
+        // within its warning range of its home.
+        Vector3 home = GameManager.Instance.MonsterData.GetMonsters()["6/7"].First(m => m.MonsterId.StartsWith("AMM10011")).Pos;
+        WalkTo(home, 8);
+        Monster hare = Nearest<Monster>(m => m.m_nMonsterID.StartsWith("AMM10011"));
+        WalkTo(home, 2);
+        Assert.True(Until(() => hare.currentState == MonsterState.Escape));
+        float before = Vector3.Distance(hare.transform.position, Player.transform.position);
+        Run("wait 2");
+        Assert.True(Vector3.Distance(hare.transform.position, Player.transform.position) > before + 2);
+
+        // At its flight's end it stands; the player catches up and one blow kills it.
+        Run("wait 8");
+        WalkTo(hare.transform.position, 1);
+        Run("click JoystickWindow/AttackBtn", "wait 2");
+        Assert.Equal(MonsterState.Die, hare.currentState);
+        Assert.Equal("Amg112006", UnityEngine.Object.FindObjectsOfType<ItemInfo>().Single().ItemId);
+    }
+
+    [Fact]
     public void AnOxygenStationCannotBePlacedOverAnotherStationsRange()
     {
         EnterGame();
