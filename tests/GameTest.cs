@@ -33,6 +33,17 @@ public abstract class GameTest : IDisposable
         }
     }
 
+    /// <summary>
+    /// Takes the oxygen tanks (the one the first step after the tutorial hands) out of the backpack.
+    /// </summary>
+    protected static void PutAwayOxygenTanks()
+    {
+        foreach (string tank in GameManager.Instance.BackpackData.Items().Keys.Where(key => key.StartsWith("Amg303000")).ToList())
+        {
+            GameManager.Instance.BackpackData.RemoveItem(tank, 1);
+        }
+    }
+
     protected void Run(params string[] lines)
     {
         foreach (string line in lines)

@@ -49,11 +49,7 @@ public class RewardsTests : GameTest
     {
         PlayerPrefs.SetInt(GameManager.Instance.ArchiveName, 1);
         GameManager.Instance.PlayerData.HP = 1;
-        // The oxygen tank handed after the tutorial is put away first.
-        foreach (string tank in GameManager.Instance.BackpackData.Items().Keys.Where(key => key.StartsWith("Amg303000")).ToList())
-        {
-            GameManager.Instance.BackpackData.RemoveItem(tank, 1);
-        }
+        PutAwayOxygenTanks();
         Shell.Wait(12);
         Assert.False(GameManager.Instance.PlayerData.IsAlive);
         Server("{\"actionId\":\"10102\",\"deadTime\":" + (TimeHelper.NowSeconds() + freeInSeconds) + "}");

@@ -108,8 +108,7 @@ public class ShopTests : GameTest
         // Day 2, out of oxygen, one HP left: the next oxygen tick kills.
         PlayerPrefs.SetInt(GameManager.Instance.ArchiveName, 1);
         GameManager.Instance.PlayerData.HP = 1;
-        // The oxygen tank handed after the tutorial is put away first.
-        GameManager.Instance.BackpackData.RemoveItem(GameManager.Instance.BackpackData.Items().Keys.First(key => key.StartsWith("Amg303000")), 1);
+        PutAwayOxygenTanks();
         int deaths = Sent("10101");
         Shell.Wait(12);
         Assert.False(GameManager.Instance.PlayerData.IsAlive);
