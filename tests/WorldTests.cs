@@ -127,13 +127,13 @@ public class WorldTests : GameTest
         WalkTo(GameManager.Instance.MonsterData.GetMonsters()["6/7"].First(m => m.MonsterId.StartsWith("AMM10007")).Pos, 8);
         Monster monster = Nearest<Monster>(m => m.m_nMonsterID.StartsWith("AMM10007"));
         WalkTo(monster.transform.position, 3);
-        Assert.True(Until(() => monster.currentState == MonsterState.Attack));
+        Assert.True(Until(() => monster.currentState == MonsterState.Attack), "state " + monster.currentState);
 
-        // The player runs off: it follows, past its pursuit range from home it turns back, and
-        // at home it wanders again.
-        Run("key S 3");
-        Assert.True(Until(() => monster.currentState == MonsterState.Return));
-        Assert.True(Until(() => monster.currentState == MonsterState.Patrol));
+        // The player runs off, away from its home: it follows, past its pursuit range from home it
+        // turns back, and at home it wanders again.
+        Run("key " + (Player.transform.position.z < monster.initialPosition.z ? "S" : "W") + " 3");
+        Assert.True(Until(() => monster.currentState == MonsterState.Return), "state " + monster.currentState);
+        Assert.True(Until(() => monster.currentState == MonsterState.Patrol), "state " + monster.currentState);
     }
 
     [Fact]
