@@ -15,6 +15,8 @@ public abstract class GameTest : IDisposable
 
     protected void Boot(float seconds = 2f, bool debug = false)
     {
+        // The same land, spawns and patrols on every run.
+        UnityEngine.Random.InitState(1);
         Scene.Boot(DataPath, false, debug);
         Shell.Wait(seconds);
     }
