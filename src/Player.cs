@@ -499,7 +499,7 @@ public class Player : MonoBehaviour
         TurnDir(target.transform.position - transform.position);
         PlayAnim(AttackAnimName(), true);
         yield return new WaitForSeconds(GameManager.Instance.PlayerData.ATKSpeed);
-        // A full backpack clears IsPickup on the way.
+        // A full backpack stops the gather on the way (PlayerIdle clears the targets and IsPickup).
         if (pickupTarget != null)
         {
             if (GameManager.Instance.BackpackData.AddItem(pickupTarget.ItemId, pickupTarget.count))
@@ -511,7 +511,7 @@ public class Player : MonoBehaviour
         {
             collectTarget.SetDataByState();
             // Gathering the guide's collection ends its gather step.
-            if (collectTarget.Info.UUID == "1" && (IsGuideStep("Task00302") || IsGuideStep("Task00702")))
+            if (collectTarget != null && collectTarget.Info.UUID == "1" && (IsGuideStep("Task00302") || IsGuideStep("Task00702")))
             {
                 NextGuideStep();
             }

@@ -55,6 +55,25 @@ public abstract class GameTest : IDisposable
     }
 
     /// <summary>
+    /// Runs the lines and returns what the game printed meanwhile (an exception logs "[Exception]").
+    /// </summary>
+    protected string Printed(params string[] lines)
+    {
+        TextWriter console = Console.Out;
+        StringWriter printed = new StringWriter();
+        Console.SetOut(printed);
+        try
+        {
+            Run(lines);
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        return printed.ToString();
+    }
+
+    /// <summary>
     /// Waits (in game time) until the game server has received the action, or fails.
     /// </summary>
     protected void WaitForRequest(string actionId)

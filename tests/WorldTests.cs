@@ -103,8 +103,9 @@ public class WorldTests : GameTest
         int ghp = item.Info.GHP;
         // A full backpack (Con0028 units) takes nothing and the gather is not used up.
         GameManager.Instance.BackpackData.AddItem("Amg100007", GameManager.Instance.BackpackData.AllChequerCount - GameManager.Instance.BackpackData.SelfChequerCount);
-        Run("click JoystickWindow/CollectBtn", "wait 1.5");
+        Assert.DoesNotContain("[Exception]", Printed("click JoystickWindow/CollectBtn", "wait 1.5"));
         Assert.Equal(ghp, item.Info.GHP);
+        Assert.False(Player.IsPickup);
         Assert.Contains(Shell.Texts("MessageBoxWindow"), line => line.EndsWith(": The backpack is full."));
 
         // With room again it is gathered to the end, and after its RebirthTime it is whole again.
