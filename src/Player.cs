@@ -443,6 +443,11 @@ public class Player : MonoBehaviour
         {
             return;
         }
+        // A targeted monster shows its name, coloured by the hits it takes to kill.
+        if (fightTarget is Monster)
+        {
+            ((Monster)fightTarget).ShowName();
+        }
         StartCoroutine("AutoFight");
     }
 

@@ -162,6 +162,10 @@ public class WorldTests : GameTest
         Run("wait 5");
         // It warned, chased and struck: one point a blow (attack 6 against defence 5).
         Assert.True(GameManager.Instance.PlayerData.HP < 100);
+        // Struck, it shows its name coloured by the blows it takes: 30 health at 8 a blow, green.
+        Run("click JoystickWindow/AttackBtn", "wait 1.5");
+        Assert.True(monster.MonsterName.gameObject.activeSelf);
+        Assert.Equal(Color.green, monster.MonsterName.color);
         for (int i = 0; i < 10 && monster.currentState != MonsterState.Die; i++)
         {
             Run("click JoystickWindow/AttackBtn", "wait 2");
