@@ -28,9 +28,10 @@ public class MinMapWindow : UIWindowBase
         player.anchorMax = anchor;
         player.anchoredPosition = Vector2.zero;
 
-        // A loaded tile knows its land (the start tile is Land10000); otherwise the saved layout.
+        // A loaded tile knows its land; the tile at the world origin is the base (Land10000, as
+        // Land1.InitLand names it) even when unloaded, as in a fight; otherwise the saved layout.
         Land1 land = map.LandArray[row, col];
-        string landId = land != null ? land.PreLandID : map.LandDataD[row + "/" + col];
+        string landId = land != null ? land.PreLandID : row == map.GRID_COL / 2 && col == map.GRID_ROW / 2 ? "Land10000" : map.LandDataD[row + "/" + col];
         GetText("PosText").text = string.Format("{0:F0}, {1:F0}", pos.x, pos.z);
         GetText("LandText").text = GameManager.Instance.GetLanguageByString(DataGenerateManager<MapTableGenerate>.GetData(landId).m_LandName);
     }

@@ -71,6 +71,10 @@ public class ArenaTests : GameTest
         // The arena monster fights by its table row (FightLand.CreateMonster has to Init it).
         Assert.Equal(row.m_HP, monster.m_Hp);
         Assert.Equal(row.m_ATK, monster.m_Attack);
+        // The mini-map names the camp left behind the base, though its tile is unloaded meanwhile.
+        Run("click MainUiWindow/MapBtn", "wait 1");
+        Assert.Contains("MinMapWindow/LandText: Base", Shell.Texts("MinMapWindow"));
+        Run("click MinMapWindow/CloseBtn", "wait 1");
 
         Run("click JoystickWindow/AttackBtn");
         for (int i = 0; i < 120 && !FightWindowOpen; i++)
