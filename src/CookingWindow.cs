@@ -60,14 +60,13 @@ public class CookingWindow : UIWindowBase
     }
 
     /// <summary>
-    /// Runs Init again on every row with the unlock flag forced to true, whatever the stored unlock
-    /// state is.
+    /// Runs Init again on every row with its recipe's stored unlock state.
     /// </summary>
     public void RefreshCookingInfo()
     {
         foreach (var keyValue in CookingInfos)
         {
-            keyValue.Init(keyValue.CookingWindow,keyValue.CookTable.m_key, true);
+            keyValue.Init(keyValue.CookingWindow,keyValue.CookTable.m_key, GameManager.Instance.CookData.Cooks[keyValue.CookTable.m_key].Unlock);
         }
     }
 

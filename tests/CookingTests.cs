@@ -38,6 +38,9 @@ public class CookingTests : GameTest
         Assert.Equal(7, GameManager.Instance.WarehouseData.GetItemNum("Amg100007"));
         Assert.Equal(GameManager.Instance.PlayerData.GameTime + 29, cook.Times);
         Assert.Contains(Card + "ExecuteText: Making...", Shell.Texts("CookingWindow"));
+        // The refreshed cards keep the flashlight locked behind its science.
+        CookingInfo light = Object.FindObjectsOfType<CookingInfo>().Single(c => c.CookTable != null && c.CookTable.m_key == "Mic10110");
+        Assert.False(light.Execute.GetComponent<UnityEngine.UI.Button>().enabled);
 
         Run("wait 30", "click CookingWindow/Execute", "wait 1");
         Assert.Equal(1, GameManager.Instance.WarehouseData.GetItemNum("Amg302014"));
