@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -31,7 +32,7 @@ public class CookingTests : GameTest
     {
         OpenWorkbench(10);
         Assert.Equal("Workbench", Text("CookingWindow/Title"));
-        Assert.Contains(Card + "Content/Cell(Clone)/Text: <color=#F2EEB4>10</color> <color=#464C15>/ 3</color>", Shell.Texts("CookingWindow"));
+        Assert.Contains(Card + "Materials/Viewport/Content/Cell(Clone)/Text: <color=#F2EEB4>10</color> <color=#464C15>/ 3</color>", Shell.Texts("CookingWindow"));
 
         Run("click CookingWindow/Execute", "wait 1");
         FCookData cook = GameManager.Instance.CookData.Cooks["Mic10109"];
@@ -54,7 +55,7 @@ public class CookingTests : GameTest
         // 2 of 3 scrap: the cell is red and the work suit can't be started; the flashlight
         // waits for the tool science.
         var texts = Shell.Texts("CookingWindow");
-        Assert.Contains(Card + "Content/Cell(Clone)/Text: <color=#DC3300>2</color> <color=#464C15>/ 3</color>", texts);
+        Assert.Contains(Card + "Materials/Viewport/Content/Cell(Clone)/Text: <color=#DC3300>2</color> <color=#464C15>/ 3</color>", texts);
         CookingInfo[] cards = Object.FindObjectsOfType<CookingInfo>().Where(c => c.CookTable != null).ToArray();
         CookingInfo suit = cards.Single(c => c.CookTable.m_key == "Mic10109");
         CookingInfo light = cards.Single(c => c.CookTable.m_key == "Mic10110");
@@ -122,6 +123,38 @@ public class CookingTests : GameTest
         Assert.Contains(Card + "ExecuteText: Cooking...", Shell.Texts("CookingWindow"));
         Run("wait 20", "click CookingWindow/Execute", "wait 1");
         Assert.Equal(1, GameManager.Instance.WarehouseData.GetItemNum("Amg112007"));
+    }
+
+    [Fact]
+    public void EveryOtherWorkshopKindOpensWithItsTitleAndCardAndMakesItsProduct()
+    {
+        EnterGame();
+        GameManager game = GameManager.Instance;
+        game.WarehouseData.AddItem("Amg100007", 1, 63);
+        game.WarehouseData.AddItem("Amg112006", 2, 2);
+        game.WarehouseData.AddItem("Amg215005", 1, 1);
+        game.WarehouseData.AddItem("Amg130001", 1, 1);
+        // The hunters' cabin sends the idler out and brings it back; the training camp counts it.
+        game.PlayerData.IdlerNumber = 1;
+        int Made(string id) => game.WarehouseData.GetItemNum(id) + game.ManData.ManDic.GetValueOrDefault(id);
+        // Building, title, the card's button.
+        string[,] kinds = { { "Arc100051", "Forge", "Forge" }, { "Arc100052", "Hunters' cabin", "Train" }, { "Arc100054", "Clinic", "Make" },
+            { "Arc100055", "Beauty salon", "Make" }, { "Arc100057", "Planting box", "Plant" }, { "Arc100058", "Culture room", "Culture" },
+            { "Arc100059", "Armoury", "Make" }, { "Arc100060", "Equipment store", "Make" }, { "Arc100061", "Training camp", "Train" } };
+        for (int i = 0; i < kinds.GetLength(0); i++)
+        {
+            Run("click MainUiWindow/BuildBtn", "wait 1", "click MainUiWindow/GongNeng", "wait 0.5",
+                "drag MainUiWindow/" + kinds[i, 0] + " MainUiWindow/TipsText", "wait 0.5", "click PlaceWindow/OK", "wait 1", "tap #Build", "wait 1");
+            Assert.Equal(kinds[i, 1], Text("CookingWindow/Title"));
+            Assert.Contains(Card + "ExecuteText: <color=#773800>" + kinds[i, 2] + "</color>", Shell.Texts("CookingWindow"));
+            CookTableGenerate recipe = Object.FindObjectsOfType<CookingInfo>().Single(c => c.CookTable != null).CookTable;
+            Run("click CookingWindow/Execute", "wait 1");
+            int made = Made(recipe.m_Output[0]);
+            Run("wait 5", "click CookingWindow/Execute", "wait 1");
+            Assert.Equal(made + recipe.m_OutputNum[0], Made(recipe.m_Output[0]));
+            // Taken down again, it leaves its spot to the next.
+            Run("click CookingWindow/Close", "wait 1", "tap #Build 1", "wait 0.5", "click PlaceWindow/Delete", "click PlaceWindow/QueDing", "wait 1");
+        }
     }
 
     [Fact]
