@@ -164,19 +164,19 @@ public class BuildingTests : GameTest
     }
 
     [Fact]
-    public void StaffedGeneratorWorksTheTickAndCannotBeDemolished()
+    public void UnstaffedGeneratorWorksTheTick()
     {
         EnterGame();
         Hold(30, 0);
         Place("Arc100001");
         Place("Arc100012", "(2.5, 2.5)");
         FBuildData generator = Game.BuildData.BuidDatas.Values.First(b => b.BuildID == "Arc100012");
-        Game.PlayerData.IdlerNumber = 1;
-        Run("tap #Build", "wait 1", "click BuildTipsWindow/Native", "click BuildTipsWindow/AddNative", "wait 0.5");
-        Assert.Equal(1, generator.Station);
-        Assert.Equal(0, Game.PlayerData.IdlerNumber);
+        // Its tips offer the upgrade, no worker.
+        Run("tap #Build", "wait 1");
+        Assert.Equal(Vector3.zero, Shell.Element("BuildTipsWindow/Native").transform.localScale);
+        Assert.Equal(0, generator.Station);
 
-        // The 8-second tick: the station makes oxygen and the staffed generator power, 8 times the table's rate.
+        // The 8-second tick: the station makes oxygen and the generator power, 8 times the table's rate.
         int o2 = Game.SpecialResourceData.GetValue("Amg101002");
         int power = Game.SpecialResourceData.GetValue("Amg101003");
         Run("wait 8");
@@ -184,10 +184,6 @@ public class BuildingTests : GameTest
         Assert.InRange(ticks, 1, 2);
         Assert.Equal(o2 + 8 * ticks, Game.SpecialResourceData.GetValue("Amg101002"));
         Assert.Equal(power + 16 * ticks, Game.SpecialResourceData.GetValue("Amg101003"));
-
-        Run("tap #Build 1", "wait 0.5", "click PlaceWindow/Delete", "click PlaceWindow/QueDing", "wait 0.5");
-        Assert.Contains("WarningWindow/Content: Dismiss the workers first.", Shell.Texts("WarningWindow"));
-        Assert.True(Game.BuildData.BuidDatas.ContainsKey(generator.UUID.ToString()));
     }
 
     [Fact]

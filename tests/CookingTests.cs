@@ -123,6 +123,10 @@ public class CookingTests : GameTest
         Assert.Contains(Card + "ExecuteText: Cooking...", Shell.Texts("CookingWindow"));
         Run("wait 20", "click CookingWindow/Execute", "wait 1");
         Assert.Equal(1, GameManager.Instance.WarehouseData.GetItemNum("Amg112007"));
+
+        // Staffed, it can't be taken down.
+        Run("click CookingWindow/Close", "wait 1", "tap #Build 1", "wait 0.5", "click PlaceWindow/Delete", "click PlaceWindow/QueDing", "wait 0.5");
+        Assert.Contains("WarningWindow/Content: Dismiss the workers first.", Shell.Texts("WarningWindow"));
     }
 
     [Fact]
