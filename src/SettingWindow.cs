@@ -91,13 +91,11 @@ public class SettingWindow : UIWindowBase
             // Music on sets 0.6, which is applied to the rain and car sources too, since they do
             // not follow MusicVolume.
             AudioPlayManager.MusicVolume = 0.6f;
-            // Reads MainUiWindow and player directly; the null checks cover only the audio
-            // sources.
-            if (GameManager.Instance.MainUiWindow.rainAudioSource!=null)
+            if (GameManager.Instance.MainUiWindow!=null&&GameManager.Instance.MainUiWindow.rainAudioSource!=null)
             {
                 GameManager.Instance.MainUiWindow.rainAudioSource.volume = 0.6f;
             }
-            if (GameManager.Instance.player.carAudioSource!=null)
+            if (GameManager.Instance.player!=null&&GameManager.Instance.player.carAudioSource!=null)
             {
                 GameManager.Instance.player.carAudioSource.volume = 0.6f;
             }
@@ -110,11 +108,11 @@ public class SettingWindow : UIWindowBase
             PlayerPrefs.SetInt("Music", 0);
 
             AudioPlayManager.MusicVolume = 0;
-            if (GameManager.Instance.MainUiWindow.rainAudioSource != null)
+            if (GameManager.Instance.MainUiWindow!=null&&GameManager.Instance.MainUiWindow.rainAudioSource != null)
             {
                 GameManager.Instance.MainUiWindow.rainAudioSource.volume = 0f;
             }
-            if (GameManager.Instance.player.carAudioSource != null)
+            if (GameManager.Instance.player!=null&&GameManager.Instance.player.carAudioSource != null)
             {
                 GameManager.Instance.player.carAudioSource.volume = 0;
             }

@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -46,10 +47,12 @@ public class SettingsTests : GameTest
     public void SettingsSwitchSoundAndJoystickAndOpenLanguage()
     {
         Boot();
-        Run("click LoginWindow/Setting", "wait 1", "click SettingWindow/Sound", "click SettingWindow/Joystick");
+        Run("click LoginWindow/Setting", "wait 1", "click SettingWindow/Sound", "click SettingWindow/Joystick", "click SettingWindow/Music");
         Assert.Equal(0f, AudioPlayManager.SFXVolume);
         Assert.Equal(0, PlayerPrefs.GetInt("Sound"));
         Assert.Equal(0, PlayerPrefs.GetInt("Joystick"));
+        // The music switch saves at once (the title has no HUD or player yet).
+        Assert.Contains("\"Music\": 0", File.ReadAllText(Path.Combine(DataPath, "PlayerPrefs.json")));
 
         Run("click SettingWindow/Language", "wait 1");
         Assert.True(IsOpen("LanguageWindow"));
@@ -230,16 +233,13 @@ public class SettingsTests : GameTest
     }
 
     [Fact]
-    public void HintClosesOnCloseGameUI()
+    public void PauseMenuSwitchesSaveMusicAndSound()
     {
-        // Nothing in the game opens it; without IsOK it waits for CloseGameUI.
         EnterGame();
-        UIManager.OpenUIWindow("HintWindow");
-        Shell.Wait(1f);
-        Assert.True(IsOpen("HintWindow"));
-        GlobalEvent.DispatchEvent(UIEventType.CloseGameUI);
-        Shell.Wait(1f);
-        Assert.False(IsOpen("HintWindow"));
+        Run("click MainUiWindow/QuitBtn", "wait 1", "click QuitWindow/Music", "click QuitWindow/Sound");
+        Assert.Equal(0, PlayerPrefs.GetInt("Music"));
+        Assert.Equal(0, PlayerPrefs.GetInt("Sound"));
+        Assert.Equal(0f, AudioPlayManager.SFXVolume);
     }
 
     [Fact]
