@@ -225,7 +225,8 @@ public class Player : MonoBehaviour
     }
 
     /// <summary>
-    /// Sets PlayerLand when the player walks onto a land tile.
+    /// Sets PlayerLand when the player walks onto a land tile; an oxygen station's range raises
+    /// the count of ranges the player stands in.
     /// </summary>
     private void OnTriggerEnter(Collider other)
     {
@@ -233,6 +234,21 @@ public class Player : MonoBehaviour
         if (land != null)
         {
             PlayerLand = land;
+        }
+        if (other.transform.CompareTag("O2range"))
+        {
+            GameManager.Instance.PlayerData.InO2Range++;
+        }
+    }
+
+    /// <summary>
+    /// Leaving an oxygen station's range lowers the count again.
+    /// </summary>
+    private void OnTriggerExit(Collider other)
+    {
+        if (other.transform.CompareTag("O2range"))
+        {
+            GameManager.Instance.PlayerData.InO2Range--;
         }
     }
 

@@ -127,6 +127,27 @@ public class BuildingTests : GameTest
     }
 
     [Fact]
+    public void StandingInAStationsRangeKeepsTheOxygenAndOpensTheWarehouse()
+    {
+        EnterGame();
+        Hold(5, 0);
+        // Far from the origin, a station is placed beside the player.
+        Run("key W 3");
+        DragOut("Arc100001");
+        Run("tap #Build 0 (0.5, 12.5)", "wait 0.5", "click PlaceWindow/OK", "wait 1");
+        Assert.Equal(1, Game.PlayerData.InO2Range);
+        int o2 = Game.PlayerData.O2;
+        Run("wait 17", "click MainUiWindow/Warehouse", "wait 1");
+        Assert.Equal(o2, Game.PlayerData.O2);
+        Assert.True(UIManager.s_UIs.ContainsKey("WarehouseWindow"));
+
+        // Out of its range the oxygen drains again.
+        Run("click WarehouseWindow/Close", "wait 1", "key W 3", "wait 9");
+        Assert.Equal(0, Game.PlayerData.InO2Range);
+        Assert.True(Game.PlayerData.O2 < o2);
+    }
+
+    [Fact]
     public void TappingOpensTipsLongPressMovesAndDemolishRefundsWreck()
     {
         EnterGame();
