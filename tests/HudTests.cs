@@ -130,6 +130,8 @@ public class HudTests : GameTest
     public void FoodBuffFromTheBackpackShowsTicksAndEnds()
     {
         EnterGame();
+        // Hidden until a food buff begins.
+        Assert.False(GameManager.Instance.MainUiWindow.transform.FindDeep("FoodBuffIcon").gameObject.activeSelf);
         // Herb soup (ItemTable Amg112008, use 307) brings Buff40001: immunity +2 every 5 s for 30 s.
         Run("server {\"actionId\":\"10012\",\"items\":[{\"itemId\":\"Amg112008\",\"itemNum\":1}]}");
         Data.Immunity = 50;
