@@ -1,5 +1,6 @@
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
@@ -123,6 +124,21 @@ public class BackpackTests : GameTest
         // Repair needs a workbench first.
         Run("click BackpackWindow/GoodsInfo", "click BackpackWindow/FixBtn", "click BackpackWindow/sureFixBtn");
         Assert.True(Shows("MainUiWindow", "Build a workbench first."));
+    }
+
+    [Fact]
+    public void TypedCountIsKeptToWhatIsHeld()
+    {
+        EnterGame();
+        Grant("Amg112006", 2);
+        Run("click MainUiWindow/BackpackBtn", "wait 1", "click BackpackWindow/FoodBtn", "drag BackpackWindow/GoodsInfo BackpackWindow/Delete", "wait 0.5");
+        // `type BackpackWindow/Num` would find a row's count first, so the field is typed by its path.
+        InputField num = Shell.Element("BackpackWindow/NumTips").transform.Find("Num").GetComponent<InputField>();
+        num.text = "50";
+        Assert.Equal("2", num.text);
+        Run("click BackpackWindow/Confirm", "wait 1");
+        Assert.Null(Backpack.GetItem("Amg112006"));
+        Assert.True(Shows("BackpackWindow", "2/40"));
     }
 
     [Fact]
