@@ -92,6 +92,11 @@ public class Player : MonoBehaviour
     /// </summary>
     private bool isAutoMove;
     private bool isCarrierTravel;
+    /// <summary>
+    /// Seconds the worn weapon and armour have been worn since they last lost durability.
+    /// </summary>
+    private float weaponWearTime;
+    private float armourWearTime;
     private Actor fightTarget;
     private CollectionItem collectTarget;
     private ItemInfo pickupTarget;
@@ -194,6 +199,8 @@ public class Player : MonoBehaviour
         {
             return;
         }
+        Wear(playerData.CurWeaponItem, ref weaponWearTime, UIEventType.RefreshATK);
+        Wear(playerData.CurEquipItem, ref armourWearTime, UIEventType.RefreshDEF);
         // The guide's food step ends once the player reaches the mushroom it pointed at.
         if (IsGuideStep("Task00301") && System.Array.Exists(Object.FindObjectsOfType<CollectionItem>(), item => item.Info.UUID == "1" && InReach(item.transform)))
         {
@@ -249,6 +256,25 @@ public class Player : MonoBehaviour
         if (other.transform.CompareTag("O2range"))
         {
             GameManager.Instance.PlayerData.InO2Range--;
+        }
+    }
+
+    /// <summary>
+    /// Worn gear loses persistenceReduce durability every persistenceTime seconds (EquipTable
+    /// DurDecay) until it is worn out at 0.
+    /// </summary>
+    private void Wear(GoodItem item, ref float wearTime, UIEventType refresh)
+    {
+        if (string.IsNullOrEmpty(item.goodsId) || item.persistence <= 0)
+        {
+            return;
+        }
+        wearTime += Time.deltaTime;
+        if (wearTime >= item.persistenceTime)
+        {
+            wearTime -= item.persistenceTime;
+            item.persistence = Mathf.Max(0, item.persistence - item.persistenceReduce);
+            GlobalEvent.DispatchEvent(refresh);
         }
     }
 

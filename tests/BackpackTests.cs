@@ -142,6 +142,24 @@ public class BackpackTests : GameTest
     }
 
     [Fact]
+    public void WornWeaponWearsWithTimeDownToZero()
+    {
+        EnterGame();
+        Grant("Amg301001", 1);
+        Run("click MainUiWindow/BackpackBtn", "wait 1", "click BackpackWindow/EweaponlBtn", "click BackpackWindow/GoodsInfo",
+            "click BackpackWindow/UseBtn", "click BackpackWindow/Close", "wait 1");
+        GoodItem knife = GameManager.Instance.PlayerData.CurWeaponItem;
+        // EquipTable DurDecay 60,1: a point a minute.
+        Run("wait 60");
+        Assert.Equal(99, knife.persistence);
+        // The last point (after a hundred minutes of play) goes, and then no more.
+        knife.persistence = 1;
+        Run("wait 125", "click MainUiWindow/BackpackBtn", "wait 1", "click BackpackWindow/EweaponlBtn", "click BackpackWindow/GoodsInfo");
+        Assert.Equal(0, knife.persistence);
+        Assert.True(Shows("BackpackWindow", "Durability: 0.00%"));
+    }
+
+    [Fact]
     public void RepairAtTheWorkbenchRefillsTheWornTank()
     {
         EnterGame();
