@@ -266,6 +266,7 @@ public class BackpackTests : GameTest
             "click BackpackWindow/AddMax", "click BackpackWindow/Confirm", "wait 1", "click BackpackWindow/Close", "wait 1");
         Run("click MainUiWindow/Warehouse", "wait 1", "click WarehouseWindow/Upgrade", "wait 1");
         Assert.True(Shows("WarehouseUpgradeWindow", "Slots: 150"));
+        Assert.Contains("WarehouseUpgradeWindow/UpgradeText: Upgrade", Shell.Texts("WarehouseUpgradeWindow"));
 
         // 20 of the 30 scrap metal needed: refused with its tips.
         Run("click WarehouseUpgradeWindow/Upgrade");

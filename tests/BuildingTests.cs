@@ -196,6 +196,7 @@ public class BuildingTests : GameTest
         Run("tap #Build", "wait 1", "click BuildTipsWindow/Native", "click BuildTipsWindow/AddNative", "wait 0.5");
         Assert.Equal(1, generator.Station);
         Assert.Equal(0, Game.PlayerData.IdlerNumber);
+        Assert.Contains("BuildTipsWindow/WorkText: Working", Shell.Texts("BuildTipsWindow"));
 
         // The 8-second tick: the station makes oxygen and the staffed generator power, 8 times the table's rate.
         int o2 = Game.SpecialResourceData.GetValue("Amg101002");
