@@ -1,5 +1,6 @@
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
@@ -126,6 +127,39 @@ public class BackpackTests : GameTest
     }
 
     [Fact]
+    public void TypedCountIsKeptToWhatIsHeld()
+    {
+        EnterGame();
+        Grant("Amg112006", 2);
+        Run("click MainUiWindow/BackpackBtn", "wait 1", "click BackpackWindow/FoodBtn", "drag BackpackWindow/GoodsInfo BackpackWindow/Delete", "wait 0.5");
+        // `type BackpackWindow/Num` would find a row's count first, so the field is typed by its path.
+        InputField num = Shell.Element("BackpackWindow/NumTips").transform.Find("Num").GetComponent<InputField>();
+        num.text = "50";
+        Assert.Equal("2", num.text);
+        Run("click BackpackWindow/Confirm", "wait 1");
+        Assert.Null(Backpack.GetItem("Amg112006"));
+        Assert.True(Shows("BackpackWindow", "2/40"));
+    }
+
+    [Fact]
+    public void WornWeaponWearsWithTimeDownToZero()
+    {
+        EnterGame();
+        Grant("Amg301001", 1);
+        Run("click MainUiWindow/BackpackBtn", "wait 1", "click BackpackWindow/EweaponlBtn", "click BackpackWindow/GoodsInfo",
+            "click BackpackWindow/UseBtn", "click BackpackWindow/Close", "wait 1");
+        GoodItem knife = GameManager.Instance.PlayerData.CurWeaponItem;
+        // EquipTable DurDecay 60,1: a point a minute.
+        Run("wait 60");
+        Assert.Equal(99, knife.persistence);
+        // The last point (after a hundred minutes of play) goes, and then no more.
+        knife.persistence = 1;
+        Run("wait 125", "click MainUiWindow/BackpackBtn", "wait 1", "click BackpackWindow/EweaponlBtn", "click BackpackWindow/GoodsInfo");
+        Assert.Equal(0, knife.persistence);
+        Assert.True(Shows("BackpackWindow", "Durability: 0.00%"));
+    }
+
+    [Fact]
     public void RepairAtTheWorkbenchRefillsTheWornTank()
     {
         EnterGame();
@@ -232,6 +266,7 @@ public class BackpackTests : GameTest
             "click BackpackWindow/AddMax", "click BackpackWindow/Confirm", "wait 1", "click BackpackWindow/Close", "wait 1");
         Run("click MainUiWindow/Warehouse", "wait 1", "click WarehouseWindow/Upgrade", "wait 1");
         Assert.True(Shows("WarehouseUpgradeWindow", "Slots: 150"));
+        Assert.Contains("WarehouseUpgradeWindow/UpgradeText: Upgrade", Shell.Texts("WarehouseUpgradeWindow"));
 
         // 20 of the 30 scrap metal needed: refused with its tips.
         Run("click WarehouseUpgradeWindow/Upgrade");

@@ -114,7 +114,9 @@ public class CookingTests : GameTest
         Run("click BuildTipsWindow/Work", "wait 0.5");
         Assert.False(UIManager.s_UIs.ContainsKey("CookingWindow") && UIManager.s_UIs["CookingWindow"].Count > 0);
         GameManager.Instance.PlayerData.IdlerNumber = 1;
-        Run("click BuildTipsWindow/Native", "click BuildTipsWindow/AddNative", "wait 0.5", "click BuildTipsWindow/Work", "wait 1");
+        Run("click BuildTipsWindow/Native", "click BuildTipsWindow/AddNative", "wait 0.5");
+        Assert.Contains("BuildTipsWindow/WorkText: Working", Shell.Texts("BuildTipsWindow"));
+        Run("click BuildTipsWindow/Work", "wait 1");
         Assert.Equal("Stove", Text("CookingWindow/Title"));
         Assert.Contains(Card + "HungerValueBG1/HungerValue: Hunger +50", Shell.Texts("CookingWindow"));
 
