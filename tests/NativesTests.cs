@@ -53,7 +53,7 @@ public class NativesTests : GameTest
         PlayerData player = GameManager.Instance.PlayerData;
         player.MaxPopulation = 4;
         player.Population = 4;
-        Run("click AboriginalNativesWindow/" + uuid, "click AboriginalNativesWindow/Recruit", "wait 0.5");
+        Run("click MessageBoxWindow/CloseBtn", "wait 0.5", "click AboriginalNativesWindow/" + uuid, "click AboriginalNativesWindow/Recruit", "wait 0.5");
         Assert.Equal("The population is full.", ((WarningWindow)UIManager.s_UIs["WarningWindow"][0]).Content.text);
         Assert.Equal(4, player.Population);
         Assert.Equal(0, player.IdlerNumber);

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The start: boot, login state, title, save slots and entering the game.
+/// The start: boot, login state, title, save slots, entering the game, and what its input reaches.
 /// </summary>
 public class StartTests : GameTest
 {
@@ -58,7 +58,7 @@ public class StartTests : GameTest
     }
 
     [Fact]
-    public void PastTrialCutoffShowsTheExpiryBoxWhoseButtonsQuit()
+    public void PastTrialCutoffShowsTheExpiryBoxOverTheTitleWhoseButtonsQuit()
     {
         string defaults = Engine.ResourcesPath;
         string tables = Path.Combine(DataPath, "Resources");
@@ -70,6 +70,9 @@ public class StartTests : GameTest
         {
             Boot();
             Assert.Contains("MessageBoxWindow/Infotext: This version has expired.", Shell.Texts("MessageBoxWindow"));
+            // The box's full-screen background takes the click meant for the title's Start.
+            Run("click LoginWindow/Start", "wait 3");
+            Assert.False(UIManager.s_UIs.ContainsKey("MainUiWindow") || Requested("10007"));
             Run("click MessageBoxWindow/CloseBtn");
             Assert.True(Engine.QuitRequested);
         }
@@ -110,6 +113,15 @@ public class StartTests : GameTest
         Assert.NotNull(GameObject.Find("FeiChuan"));
         WaitForRequest("10007");
         WaitForRequest("10123");
+    }
+
+    [Fact]
+    public void AButtonScaledToNothingTakesNoClick()
+    {
+        // In the tutorial the HUD's video offer is scaled to zero.
+        EnterGame(tutorial: true);
+        Run("click MainUiWindow/AdVideoAwardBtn", "wait 1");
+        Assert.False(UIManager.s_UIs.ContainsKey("VideoWindow"));
     }
 
     static void CopyFolder(string from, string to)

@@ -42,7 +42,7 @@ public class TutorialTests : GameTest
         // The natives walked in, talked and left; now the stick is pointed at, and its step
         // lists a detail window.
         Assert.Equal("Task00109", Step);
-        Assert.Contains("JoystickWindow/LeftText: Drag the stick to move.", Shell.Texts("JoystickWindow"));
+        Assert.Contains("JoystickWindow/LeftTextBG/LeftText: Drag the stick to move.", Shell.Texts("JoystickWindow"));
         Run("click MainUiWindow/GuideInfo", "wait 0.5");
         Assert.Contains("Guide1Window/Text: Hold the stick on the left and drag it: you walk that way.", Shell.Texts("Guide1Window"));
         Run("click Guide1Window/Close", "wait 0.5");

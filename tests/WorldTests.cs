@@ -106,6 +106,7 @@ public class WorldTests : GameTest
         Run("click JoystickWindow/CollectBtn", "wait 1.5");
         Assert.Equal(ghp, item.Info.GHP);
         Assert.Contains(Shell.Texts("MessageBoxWindow"), line => line.EndsWith(": The backpack is full."));
+        Run("click MessageBoxWindow/CloseBtn", "wait 0.5");
 
         // With room again it is gathered to the end, and after its RebirthTime it is whole again.
         GameManager.Instance.BackpackData.RemoveItem("Amg100007", 20);

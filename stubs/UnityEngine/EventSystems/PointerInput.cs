@@ -2,6 +2,7 @@
 // clicks and drags to the IPointer*/IDrag* handlers as ExecuteEvents does, and holds Input's mouse button 0 meanwhile.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine.EventSystems
 {
@@ -157,10 +158,36 @@ namespace UnityEngine.EventSystems
             return new Vector2(p.x, p.y);
         }
 
-        // A raycast reaches target unless its own Graphic ignores raycasts or a CanvasGroup above blocks them.
+        // Unity's raycast hands the pointer to the topmost raycast target under it: target takes it unless a
+        // raycast target covering the screen (not one of target's own children) is drawn above it.
         private static bool CanHit(GameObject target)
         {
+            if (!Reaches(target))
+            {
+                return false;
+            }
+            List<Transform> drawn = DrawOrder();
+            for (int i = drawn.IndexOf(target.transform) + 1; i < drawn.Count; i++)
+            {
+                if (drawn[i].GetComponents<UI.Graphic>().Length > 0 && !Within(drawn[i], target.transform)
+                    && CoversScreen(drawn[i]) && Reaches(drawn[i].gameObject))
+                {
+                    return false;
+                }
+            }
+            return true;
+        }
+
+        // A raycast reaches target unless it or a parent is scaled to nothing, its own Graphic ignores raycasts
+        // or a CanvasGroup above blocks them.
+        private static bool Reaches(GameObject target)
+        {
             if (target == null || !target.activeInHierarchy)
+            {
+                return false;
+            }
+            Vector3 scale = target.transform.lossyScale;
+            if (scale.x == 0f || scale.y == 0f)
             {
                 return false;
             }
@@ -179,6 +206,56 @@ namespace UnityEngine.EventSystems
                     {
                         return false;
                     }
+                }
+            }
+            return true;
+        }
+
+        // The active objects in the order they are drawn: each root in creation order, a parent before its
+        // children; what sits under a Canvas with overrideSorting comes after the rest of its sortingOrder.
+        private static List<Transform> DrawOrder()
+        {
+            return Engine.s_Objects.Where(go => go.transform.parent == null)
+                .SelectMany(go => go.GetComponentsInChildren<Transform>())
+                .OrderBy(t => Sorting(t)).ToList();
+        }
+
+        private static (int, int) Sorting(Transform t)
+        {
+            for (; t != null; t = t.parent)
+            {
+                foreach (Canvas canvas in t.GetComponents<Canvas>())
+                {
+                    if (canvas.enabled && canvas.overrideSorting)
+                    {
+                        return (canvas.sortingOrder, 1);
+                    }
+                }
+            }
+            return (0, 0);
+        }
+
+        // t is parent or lies below it.
+        private static bool Within(Transform t, Transform parent)
+        {
+            for (; t != null; t = t.parent)
+            {
+                if (t == parent)
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        // A rectangle stretched over its parent, and that one over its own, up to the UI root, covers the screen.
+        private static bool CoversScreen(Transform t)
+        {
+            for (RectTransform rect = t as RectTransform; rect != null; rect = rect.parent as RectTransform)
+            {
+                if (rect.anchorMin != Vector2.zero || rect.anchorMax != Vector2.one)
+                {
+                    return false;
                 }
             }
             return true;
