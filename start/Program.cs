@@ -49,6 +49,8 @@ public static class Program
             }
             else if (lines.IsCompleted)
             {
+                // The end of piped input quits as the quit command does.
+                Shell.Execute("quit");
                 break;
             }
             else if (realTime)

@@ -89,7 +89,10 @@ public static class Shell
                 Wait(0.5f);
                 break;
             case "quit":
-                return false;
+                // As the game's Quit button: the frame ends with OnApplicationQuit and PlayerPrefs written.
+                Application.Quit();
+                Engine.Frame();
+                break;
             default:
                 Console.WriteLine(Help);
                 break;

@@ -116,6 +116,19 @@ public class StartTests : GameTest
     }
 
     [Fact]
+    public void QuitWritesThePreferencesTheNextStartReads()
+    {
+        Boot();
+        Run("click LoginWindow/Setting", "wait 1", "click SettingWindow/Language", "wait 1", "click LanguageWindow/简体中文", "quit");
+        // The next start, on what the quit left in the data folder.
+        string next = DataPath + "-next";
+        CopyFolder(DataPath, next);
+        Scene.Boot(next);
+        Shell.Wait(2);
+        Assert.Contains("LoginWindow/Text (1): 开始游戏", Shell.Texts("LoginWindow"));
+    }
+
+    [Fact]
     public void AButtonScaledToNothingTakesNoClick()
     {
         // In the tutorial the HUD's video offer is scaled to zero.
