@@ -15,7 +15,7 @@ public static class Shell
     public const string Help =
         "commands: windows | texts <Window> | click [Window/]<Element> | drag [Window/]<Element> [Window/]<Target> | " +
         "press [Window/]<Element> <seconds> | type [Window/]<Field> <text> | tap <WorldObject> [<seconds> [<WorldObject>]] | key <KeyCode> <seconds> | wait <seconds> | " +
-        "server <json>|stop|start | quit";
+        "server <json>|stop|start | quit; <Element>#2 is the second element of that name";
 
     /// <summary>
     /// Runs one command; false once the game should end.
@@ -66,7 +66,7 @@ public static class Shell
                 break;
             case "type":
                 // type [Window/]<Field> <text>: the text typed into an input field.
-                Element(args[0]).GetComponent<InputField>().text = rest.Substring(args[0].Length).Trim();
+                Element(args[0], true).GetComponent<InputField>().text = rest.Substring(args[0].Length).Trim();
                 Engine.Frame();
                 break;
             case "wait":
@@ -125,33 +125,40 @@ public static class Shell
     }
 
     /// <summary>
-    /// An element of an open window by name, "Window/Element" or "Element" (newest window first).
+    /// An element of an open window by name, "Window/Element" or "Element" (newest window first);
+    /// "Element#2" is the second of that name. inputField: only elements holding an InputField.
     /// </summary>
-    public static GameObject Element(string name)
+    public static GameObject Element(string name, bool inputField = false)
     {
         string[] parts = name.Split(new[] { '/' }, 2);
         IEnumerable<UIWindowBase> windows = parts.Length == 2
             ? new[] { Window(parts[0]) }
             : UIManager.s_UIs.Values.Select(list => list[list.Count - 1]).Reverse();
         string element = parts[parts.Length - 1];
-        foreach (UIWindowBase window in windows)
+        int hash = element.LastIndexOf('#');
+        int nth;
+        if (hash > 0 && int.TryParse(element.Substring(hash + 1), out nth))
         {
-            Transform found = Search(window.transform, element);
-            if (found != null)
-            {
-                return found.gameObject;
-            }
+            element = element.Substring(0, hash);
         }
-        // Else the text showing that name (the rows of a list differ only by their labels).
-        foreach (UIWindowBase window in windows)
+        else
         {
-            Text label = window.GetComponentsInChildren<Text>().FirstOrDefault(text => text.text == element);
-            if (label != null)
-            {
-                return label.gameObject;
-            }
+            nth = 1;
         }
-        throw new ArgumentException("no element " + name + " in the open windows");
+        Func<GameObject, bool> fits = go => !inputField || go.GetComponents<InputField>().Length > 0;
+        List<GameObject> found = windows.SelectMany(window => window.GetComponentsInChildren<Transform>().Skip(1))
+            .Where(t => t.name == element).Select(t => t.gameObject).Where(fits).ToList();
+        if (found.Count == 0)
+        {
+            // Else the texts showing that name (the rows of a list differ only by their labels).
+            found = windows.SelectMany(window => window.GetComponentsInChildren<Text>())
+                .Where(text => text.text == element).Select(text => text.gameObject).Where(fits).ToList();
+        }
+        if (found.Count < nth)
+        {
+            throw new ArgumentException("no element " + name + " in the open windows");
+        }
+        return found[nth - 1];
     }
 
     static UIWindowBase Window(string name)
@@ -197,24 +204,6 @@ public static class Shell
         Input.SetMouse(0, false, Input.mousePosition);
         Engine.Frame();
         Physics.PointedObject = null;
-    }
-
-    static Transform Search(Transform parent, string name)
-    {
-        for (int i = 0; i < parent.childCount; i++)
-        {
-            Transform child = parent.GetChild(i);
-            if (child.gameObject.activeInHierarchy && child.name == name)
-            {
-                return child;
-            }
-            Transform found = Search(child, name);
-            if (found != null)
-            {
-                return found;
-            }
-        }
-        return null;
     }
 
     static string Path(Transform root, Transform node)

@@ -65,17 +65,17 @@ public class CookingTests : GameTest
 
         // Dead: nothing is taken.
         GameManager.Instance.PlayerData.IsAlive = false;
-        PointerInputClick(light.Execute.gameObject);
+        Run("click CookingWindow/Execute#2", "wait 0.2");
         Assert.Equal(2, GameManager.Instance.WarehouseData.GetItemNum("Amg100007"));
         Assert.Equal(0, GameManager.Instance.CookData.Cooks["Mic10110"].Times);
 
         // Alive, the flashlight is made; with the warehouse full it stays uncollected.
         GameManager.Instance.PlayerData.IsAlive = true;
-        PointerInputClick(light.Execute.gameObject);
+        Run("click CookingWindow/Execute#2", "wait 0.2");
         Assert.Equal(0, GameManager.Instance.WarehouseData.GetItemNum("Amg100007"));
         GameManager.Instance.WarehouseData.AddItem("Amg100007", 1, GameManager.Instance.WarehouseData.GirdNum - GameManager.Instance.WarehouseData.UseGirdNum);
         Run("wait 63");
-        PointerInputClick(light.Execute.gameObject);
+        Run("click CookingWindow/Execute#2", "wait 0.2");
         Assert.Equal(0, GameManager.Instance.WarehouseData.GetItemNum("Amg303010"));
         Assert.Equal("Not enough warehouse space.", UIManager.s_UIs["WarningWindow"][0].GetComponent<WarningWindow>().Content.text);
     }
@@ -130,15 +130,13 @@ public class CookingTests : GameTest
 
         // With an idle worker the guard can be made; the idler is counted, not taken.
         GameManager.Instance.PlayerData.IdlerNumber = 1;
-        Run("click CookingWindow/Close", "wait 1", "tap 7001", "wait 1");
-        guard = Object.FindObjectsOfType<CookingInfo>().Single(c => c.CookTable != null && c.CookTable.m_key == "Mic10111");
-        PointerInputClick(guard.Execute.gameObject);
+        Run("click CookingWindow/Close", "wait 1", "tap 7001", "wait 1", "click CookingWindow/Execute#3", "wait 0.2");
         Assert.Equal(8, GameManager.Instance.WarehouseData.GetItemNum("Amg100007"));
         Assert.Equal(1, GameManager.Instance.PlayerData.IdlerNumber);
 
         // Collected, the type -1 output goes to the crew (ManData), not the warehouse.
         Run("wait 31");
-        PointerInputClick(guard.Execute.gameObject);
+        Run("click CookingWindow/Execute#3", "wait 0.2");
         Assert.Equal(1, GameManager.Instance.ManData.ManDic["Amg103001"]);
         Assert.Equal(0, GameManager.Instance.WarehouseData.GetItemNum("Amg103001"));
         Assert.Equal(0, GameManager.Instance.CookData.Cooks["Mic10111"].Times);
@@ -188,11 +186,5 @@ public class CookingTests : GameTest
         Run("click ScienceWindow/ResearchBtn", "wait 1");
         Assert.Contains("Sci30101", science.StudyScienceIDs);
         Assert.Equal("已研究", Text("ScienceWindow/ResearchText"));
-    }
-
-    static void PointerInputClick(GameObject target)
-    {
-        UnityEngine.EventSystems.PointerInput.Click(target);
-        Shell.Wait(0.2f);
     }
 }
