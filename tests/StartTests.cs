@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The start: boot, login state, title, save slots and entering the game.
+/// The start: boot, login state, title, save slots, entering the game, and what its input reaches.
 /// </summary>
 public class StartTests : GameTest
 {
@@ -58,7 +58,7 @@ public class StartTests : GameTest
     }
 
     [Fact]
-    public void PastTrialCutoffShowsTheExpiryBoxWhoseButtonsQuit()
+    public void PastTrialCutoffShowsTheExpiryBoxOverTheTitleWhoseButtonsQuit()
     {
         string defaults = Engine.ResourcesPath;
         string tables = Path.Combine(DataPath, "Resources");
@@ -70,6 +70,9 @@ public class StartTests : GameTest
         {
             Boot();
             Assert.Contains("MessageBoxWindow/Infotext: This version has expired.", Shell.Texts("MessageBoxWindow"));
+            // The box's full-screen background takes the click meant for the title's Start.
+            Run("click LoginWindow/Start", "wait 3");
+            Assert.False(UIManager.s_UIs.ContainsKey("MainUiWindow") || Requested("10007"));
             Run("click MessageBoxWindow/CloseBtn");
             Assert.True(Engine.QuitRequested);
         }
@@ -110,6 +113,28 @@ public class StartTests : GameTest
         Assert.NotNull(GameObject.Find("FeiChuan"));
         WaitForRequest("10007");
         WaitForRequest("10123");
+    }
+
+    [Fact]
+    public void QuitWritesThePreferencesTheNextStartReads()
+    {
+        Boot();
+        Run("click LoginWindow/Setting", "wait 1", "click SettingWindow/Language", "wait 1", "click LanguageWindow/简体中文", "quit");
+        // The next start, on what the quit left in the data folder.
+        string next = DataPath + "-next";
+        CopyFolder(DataPath, next);
+        Scene.Boot(next);
+        Shell.Wait(2);
+        Assert.Contains("LoginWindow/Text (1): 开始游戏", Shell.Texts("LoginWindow"));
+    }
+
+    [Fact]
+    public void AButtonScaledToNothingTakesNoClick()
+    {
+        // In the tutorial the HUD's video offer is scaled to zero.
+        EnterGame(tutorial: true);
+        Run("click MainUiWindow/AdVideoAwardBtn", "wait 1");
+        Assert.False(UIManager.s_UIs.ContainsKey("VideoWindow"));
     }
 
     static void CopyFolder(string from, string to)
