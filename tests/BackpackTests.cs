@@ -132,10 +132,8 @@ public class BackpackTests : GameTest
         EnterGame();
         Grant("Amg112006", 2);
         Run("click MainUiWindow/BackpackBtn", "wait 1", "click BackpackWindow/FoodBtn", "drag BackpackWindow/GoodsInfo BackpackWindow/Delete", "wait 0.5");
-        // `type BackpackWindow/Num` would find a row's count first, so the field is typed by its path.
-        InputField num = Shell.Element("BackpackWindow/NumTips").transform.Find("Num").GetComponent<InputField>();
-        num.text = "50";
-        Assert.Equal("2", num.text);
+        Run("type BackpackWindow/Num 50");
+        Assert.Equal("2", Shell.Element("BackpackWindow/NumTips").transform.Find("Num").GetComponent<InputField>().text);
         Run("click BackpackWindow/Confirm", "wait 1");
         Assert.Null(Backpack.GetItem("Amg112006"));
         Assert.True(Shows("BackpackWindow", "2/40"));
