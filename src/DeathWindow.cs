@@ -145,6 +145,9 @@ public class DeathWindow : UIWindowBase
 
             if (GameManager.Instance.ArchiveNameData != null)
             {
+                // The slot is dead (its title slot shows the revive shop) until a revive clears it.
+                GameManager.Instance.ArchiveNameData.SetValue(GameManager.Instance.ArchiveName, true);
+                GameManager.Instance.ArchiveNameData.SaveRecord();
                 // Saves position and data only once the guide for this archive is done; visitors
                 // never upload the save.
                 if (GameManager.Instance.ArchiveNameData.GetGuideValue(GameManager.Instance.ArchiveName))

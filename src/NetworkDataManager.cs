@@ -482,6 +482,8 @@ public class NetworkDataManager : MonoBehaviour {
         GameManager.Instance.ArchiveNameData.SetValue(GameManager.Instance.ArchiveName, -1);
       }
 
+      GameManager.Instance.ArchiveNameData.SetValue(GameManager.Instance.ArchiveName, false);
+
       UIManager.CloseUIWindow<DeathWindow>(true, (UI, objs) => { Destroy(UI as DeathWindow); });
 
       GameManager.Instance.Begin = true;

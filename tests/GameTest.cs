@@ -13,22 +13,24 @@ public abstract class GameTest : IDisposable
 {
     protected readonly string DataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
 
-    protected void Boot(float seconds = 2f, bool debug = false)
+    protected void Boot(float seconds = 2f, bool debug = false, bool pc = false)
     {
         // The same land, spawns and patrols on every run.
         UnityEngine.Random.InitState(1);
-        Scene.Boot(DataPath, false, debug);
+        Scene.Boot(DataPath, pc, debug);
         Shell.Wait(seconds);
     }
 
     /// <summary>
     /// Boots and starts a game from the title; the intro comic is skipped, then the tutorial too
-    /// unless a test wants it (then the controls help is closed), as a player can. debug starts the debug app mode (GM button).
+    /// unless a test wants it (then the controls help is closed), as a player can. debug starts the debug app mode (GM button);
+    /// pc the PC build, in save slot 1.
     /// </summary>
-    protected void EnterGame(bool tutorial = false, bool debug = false)
+    protected void EnterGame(bool tutorial = false, bool debug = false, bool pc = false)
     {
-        Boot(2f, debug);
-        Run("click LoginWindow/Start", "wait 3", "click ComicInsetWindow/JumpOver", "wait 2");
+        Boot(2f, debug, pc);
+        Run(pc ? "click LoginWindow_PC/Start" : "click LoginWindow/Start", pc ? "click ArchiveWindow/ArchiveBtn1" : "",
+            "wait 3", "click ComicInsetWindow/JumpOver", "wait 2");
         if (!tutorial)
         {
             Run("click ContinueGuideWindow/CloseGuide", "wait 1", "click BaseOperateWindow/Close", "wait 1");
@@ -59,11 +61,19 @@ public abstract class GameTest : IDisposable
     /// </summary>
     protected void WaitForRequest(string actionId)
     {
-        for (int i = 0; i < 100 && !Requested(actionId); i++)
+        WaitUntil(() => Requested(actionId), "the game server got no " + actionId);
+    }
+
+    /// <summary>
+    /// Waits (in game time) until the condition holds, e.g. a server message has been handled, or fails.
+    /// </summary>
+    protected static void WaitUntil(Func<bool> condition, string what)
+    {
+        for (int i = 0; i < 100 && !condition(); i++)
         {
             Shell.Wait(0.1f);
         }
-        Assert.True(Requested(actionId), "the game server got no " + actionId);
+        Assert.True(condition(), what);
     }
 
     protected static bool Requested(string actionId)

@@ -35,12 +35,13 @@ public class RewardsTests : GameTest
         File.WriteAllText(Path.Combine(DataPath, "Record", record + ".json"), json);
     }
 
-    /// <summary>The PC title with slot 1 holding a dead run; its revive offer is opened.</summary>
+    /// <summary>The PC title (started again) shows slot 1's run dead; its revive offer is opened.</summary>
     void OpenDeadSlot(int savedRevives)
     {
-        Saved("ArchiveNameData", "{\"ArchiveNames\":[\"Archive1\"],\"ArchiveStateDic\":{\"Archive1\":true},\"ReviveCount\":{\"Archive1\":" + savedRevives + "}}");
         Scene.Boot(DataPath, true);
-        Run("wait 2", "click LoginWindow_PC/Start", "wait 1", "click ArchiveWindow/ArchiveBtn1", "wait 1");
+        Run("wait 2", "click LoginWindow_PC/Start", "wait 1");
+        Assert.True(Shell.Element("ArchiveWindow/DieImg1").activeSelf);
+        Run("click ArchiveWindow/ArchiveBtn1", "wait 1");
         Assert.Equal("Revives held: " + savedRevives, Text("ShopWindow/Serve1/DiamondText"));
     }
 
@@ -53,6 +54,7 @@ public class RewardsTests : GameTest
         Shell.Wait(12);
         Assert.False(GameManager.Instance.PlayerData.IsAlive);
         Server("{\"actionId\":\"10102\",\"deadTime\":" + (TimeHelper.NowSeconds() + freeInSeconds) + "}");
+        WaitUntil(() => Open("DeathWindow"), "no death window");
     }
 
     static void RepairAirship()
@@ -66,6 +68,9 @@ public class RewardsTests : GameTest
     [Fact]
     public void DeadSlotIsRevivedOnlyByAConfirmedPurchase()
     {
+        // The player dies in slot 1 of the PC build, and the game is started again.
+        EnterGame(pc: true);
+        Die(600);
         OpenDeadSlot(0);
         // The host never takes the payment: nothing is granted, the slot stays dead.
         Run("click ShopWindow/Serve1", "wait 1");
@@ -87,6 +92,7 @@ public class RewardsTests : GameTest
     [Fact]
     public void SavedReviveIsUsedWithoutBuying()
     {
+        Saved("ArchiveNameData", "{\"ArchiveNames\":[\"Archive1\"],\"ArchiveStateDic\":{\"Archive1\":true},\"ReviveCount\":{\"Archive1\":1}}");
         OpenDeadSlot(1);
         Run("click ShopWindow/Serve1", "wait 2");
         Assert.True(Open("MainUiWindow"));
@@ -225,6 +231,7 @@ public class RewardsTests : GameTest
         Server("{\"actionId\":\"10104\"}");
         Assert.True(GameManager.Instance.PlayerData.IsAlive);
         Assert.Equal(0, GameManager.Instance.ArchiveNameData.GetValue(GameManager.Instance.ArchiveName));
+        Assert.False(GameManager.Instance.ArchiveNameData.ArchiveStateDic[GameManager.Instance.ArchiveName]);
 
         // Again, with no item left: the free revive comes when the countdown ends.
         Die(2);
