@@ -574,7 +574,8 @@ public class BackpackData
 						items.Remove(key);
 					}
 				}
-				else if (items.ContainsKey(key) && Convert.ToBoolean(DataGenerateManager<EquipTableGenerate>.GetData(key.Split('_')[0]).m_IsUseUp))
+				// Thrown away (or sold), gear goes; otherwise only gear that is used up (lights, oxygen) is taken.
+				else if (items.ContainsKey(key) && (isThrow || Convert.ToBoolean(DataGenerateManager<EquipTableGenerate>.GetData(key.Split('_')[0]).m_IsUseUp)))
 				{
 					items[key].goodsCount--;
 					if (items[key].goodsCount <= 0)

@@ -396,9 +396,9 @@ public class ShopItemInfo : MonoBehaviour
         }
         // Sell price is the per-unit m_SellGold picked in InitData when the sell button was
         // active.
-        if (GameManager.Instance.BackpackData.GetItemCount(ItemUUID) >= CurrNum)
+        if (GameManager.Instance.BackpackData.GetItemCount(ItemUUID.Split('_')[0]) >= CurrNum)
         {
-            GameManager.Instance.BackpackData.RemoveItem(ItemUUID, CurrNum, false, false);
+            GameManager.Instance.BackpackData.RemoveItem(ItemUUID, CurrNum, false, true);
             GameManager.Instance.PlayerData.Gold += CurrNum * price;
 
             GlobalEvent.DispatchEvent(UIEventType.RefreshShopItem, true);

@@ -70,6 +70,18 @@ public class ShopTests : GameTest
     }
 
     [Fact]
+    public void GearSellsForItsPrice()
+    {
+        EnterGame();
+        Server("{\"actionId\":\"10012\",\"items\":[{\"itemId\":\"Amg301001\",\"itemNum\":1}]}");
+        WaitUntil(() => GameManager.Instance.BackpackData.GetItemCount("Amg301001") == 1, "no knife");
+        float gold = GameManager.Instance.PlayerData.Gold;
+        Run("click MainUiWindow/ShopBtn", "wait 1", "click ShopWindow/SellBtn", "click ShopWindow/GoodsInfo", "click ShopWindow/SellItemBtn");
+        Assert.Equal(gold + 10, GameManager.Instance.PlayerData.Gold);
+        Assert.Equal(0, GameManager.Instance.BackpackData.GetItemCount("Amg301001"));
+    }
+
+    [Fact]
     public void ShopRefusesWhatCannotBeBoughtOrHeld()
     {
         EnterGame();
