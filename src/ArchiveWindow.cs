@@ -21,6 +21,8 @@ public class ArchiveWindow : UIWindowBase
         {
             AddOnClickListener("ArchiveBtn" + i, OnClickArchiveBtn);
         }
+        // The deaths of every slot (DeathRecordData is shared); closing it comes back here.
+        AddOnClickListener("DeathRecordBtn", e => UIManager.OpenUIWindow<DeathRecordWindow>());
         RefreshSlots();
     }
 

@@ -242,9 +242,9 @@ public class RewardsTests : GameTest
         Server("{\"actionId\":\"10104\"}");
         Assert.True(GameManager.Instance.PlayerData.IsAlive);
 
-        // The death record lists both deaths (nothing in the game opens it; opened as a button would).
-        UIManager.OpenUIWindow<DeathRecordWindow>();
-        Shell.Wait(1);
+        // Started again, the PC title's save slots open the death records: both deaths are listed.
+        Scene.Boot(DataPath, true);
+        Run("wait 2", "click LoginWindow_PC/Start", "wait 1", "click ArchiveWindow/DeathRecordBtn", "wait 1");
         Assert.Equal(2, Shell.Texts("DeathRecordWindow").Count(line => line.EndsWith("DeathText: Suffocated")));
     }
 
