@@ -68,8 +68,12 @@ public partial class V_Main : MonoBehaviour
                 else if (messageID == 7)
                 {
                     // Rewarded video finished. The reward depends on which video type the game
-                    // stored before the video was requested.
-                    if (GameManager.Instance.GoogleVideoType == GoogleVideoType.Box)
+                    // stored before the video was requested (ADVideoMode for a Vivo video).
+                    if (message == "Vivo")
+                    {
+                        PayVivoVideo();
+                    }
+                    else if (GameManager.Instance.GoogleVideoType == GoogleVideoType.Box)
                     {
                         UIManager.OpenUIWindow<RewardWindow>();
                     }

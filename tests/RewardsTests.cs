@@ -181,27 +181,48 @@ public class RewardsTests : GameTest
     }
 
     [Fact]
-    public void FinishedVideoOpensTheWaitingBox()
+    public void EachVideoPaysItsRewardOnceWithinTheDaysAllowance()
     {
+        // One gold video is left today (a day that never turns here).
+        Saved("DeathRecordData", "{\"TodayTime\":99991231,\"GoldNum\":1}");
         EnterGame();
-        Server("{\"actionId\":\"10012\",\"items\":[{\"itemId\":\"Amg401012\",\"itemNum\":1}]}");
-        Run("click MainUiWindow/BackpackBtn", "wait 1", "click BackpackWindow/GoodsInfo", "click BackpackWindow/UseBtn",
-            "wait 0.5", "click MessageBoxWindow/CloseBtn", "wait 0.5");
+        DeathRecordData record = GameManager.Instance.DeathRecordData;
+        float gold = GameManager.Instance.PlayerData.Gold;
 
-        // The video offer; no ad is there to watch, so nothing is granted.
+        // Gold: what the offer shows, with its diamonds from the server; then none is left today.
         Run("click MainUiWindow/AdVideoAwardBtn", "wait 1");
-        Assert.Equal("50", Text("VideoWindow/CurGoldText"));
+        Assert.Equal("275", Text("VideoWindow/CurGoldText"));
         Run("click VideoWindow/PlayVideoBtn", "wait 1");
+        Assert.Equal(gold + 275, GameManager.Instance.PlayerData.Gold);
+        WaitForRequest("10013");
+        Assert.Equal(55, Convert.ToInt32(Scene.GameServer.Requests.Single(r => Convert.ToString(r["actionId"]) == "10013")["num"]));
+        Run("click MainUiWindow/AdVideoAwardBtn", "wait 1");
         Assert.False(Open("VideoWindow"));
-        Assert.False(Open("RewardWindow"));
+        Assert.True(Open("MessageBoxWindow"));
+        Run("click MessageBoxWindow/CloseBtn", "wait 0.5");
 
-        // The host reports a finished video: the box opens at once and its weighted roll is granted.
-        InterOp.Answer(7, "video");
-        Shell.Wait(1);
-        Run("click RewardWindow/sureBtn", "wait 0.5");
+        // The box and light videos are offered only with an ad id, which nothing in the game sets.
+        GameManager.Instance.VivoProb = 1;
+        // A waiting box opens at once.
+        Server("{\"actionId\":\"10012\",\"items\":[{\"itemId\":\"Amg401012\",\"itemNum\":1}]}");
+        WaitUntil(() => GameManager.Instance.boxData.BoxItems.Count == 1, "no box");
+        Run("click MainUiWindow/BackpackBtn", "wait 1", "click BackpackWindow/GoodsInfo", "click BackpackWindow/UseBtn", "wait 1",
+            "click RewardWindow/sureBtn", "wait 0.5", "click BackpackWindow/Close", "wait 1");
         Assert.Empty(GameManager.Instance.boxData.BoxItems);
-        Assert.True(GameManager.Instance.PlayerData.Gold >= 100 || GameManager.Instance.BackpackData.GetItemCount("Amg100007") >= 5
-            || Requested("10013"));
+
+        // Light: a flashlight, one of the day's three.
+        int lights = GameManager.Instance.BackpackData.GetItemCount("Amg303010");
+        Run("click MainUiWindow/ADLightBtn", "wait 1");
+        Assert.Equal(lights + 1, GameManager.Instance.BackpackData.GetItemCount("Amg303010"));
+        Assert.Equal(2, record.LightNum);
+
+        // Revive: the video ends the countdown at once, and the server is told (one of the day's three).
+        Die(600);
+        Run("click DeathWindow/CountDownReviveBtn", "wait 0.5");
+        Assert.True(GameManager.Instance.PlayerData.IsAlive);
+        Assert.False(Open("DeathWindow"));
+        WaitForRequest("10103");
+        Assert.Equal(2, record.ReviveNum);
     }
 
     [Fact]
@@ -212,12 +233,6 @@ public class RewardsTests : GameTest
         EnterGame();
         DeathRecordData record = GameManager.Instance.DeathRecordData;
         Assert.Equal(new[] { 10, 3, 3 }, new[] { record.GoldNum, record.ReviveNum, record.LightNum });
-
-        // None left today: the offer is refused.
-        record.SetGoldNum(0);
-        Run("click MainUiWindow/AdVideoAwardBtn", "wait 1");
-        Assert.False(Open("VideoWindow"));
-        Assert.True(Open("MessageBoxWindow"));
     }
 
     [Fact]

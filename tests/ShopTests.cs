@@ -133,9 +133,9 @@ public class ShopTests : GameTest
         Assert.Equal(GameManager.Instance.GetLanguageByString("DiaD_10003"), Text("DeathWindow/DeathCauseText"));
         Assert.Equal("窒息", GameManager.Instance.DeathRecordData.DeathRecords.Last().Death);
 
-        // No ad, no revive item, no diamonds: still dead, nothing sent.
+        // No revive item, no diamonds: still dead, nothing sent.
         int revives = Sent("10103");
-        Run("click DeathWindow/CountDownReviveBtn", "click DeathWindow/PropReviveBtn", "click DeathWindow/DiamondReviveBtn");
+        Run("click DeathWindow/PropReviveBtn", "click DeathWindow/DiamondReviveBtn");
         Assert.Equal(revives, Sent("10103"));
         Assert.DoesNotContain("MessageBoxWindow", UIManager.s_UIs.Keys);
 
