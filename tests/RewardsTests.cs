@@ -35,12 +35,13 @@ public class RewardsTests : GameTest
         File.WriteAllText(Path.Combine(DataPath, "Record", record + ".json"), json);
     }
 
-    /// <summary>The PC title with slot 1 holding a dead run; its revive offer is opened.</summary>
+    /// <summary>The PC title (started again) shows slot 1's run dead; its revive offer is opened.</summary>
     void OpenDeadSlot(int savedRevives)
     {
-        Saved("ArchiveNameData", "{\"ArchiveNames\":[\"Archive1\"],\"ArchiveStateDic\":{\"Archive1\":true},\"ReviveCount\":{\"Archive1\":" + savedRevives + "}}");
         Scene.Boot(DataPath, true);
-        Run("wait 2", "click LoginWindow_PC/Start", "wait 1", "click ArchiveWindow/ArchiveBtn1", "wait 1");
+        Run("wait 2", "click LoginWindow_PC/Start", "wait 1");
+        Assert.True(Shell.Element("ArchiveWindow/DieImg1").activeSelf);
+        Run("click ArchiveWindow/ArchiveBtn1", "wait 1");
         Assert.Equal("Revives held: " + savedRevives, Text("ShopWindow/Serve1/DiamondText"));
     }
 
@@ -53,6 +54,7 @@ public class RewardsTests : GameTest
         Shell.Wait(12);
         Assert.False(GameManager.Instance.PlayerData.IsAlive);
         Server("{\"actionId\":\"10102\",\"deadTime\":" + (TimeHelper.NowSeconds() + freeInSeconds) + "}");
+        WaitUntil(() => Open("DeathWindow"), "no death window");
     }
 
     static void RepairAirship()
@@ -66,6 +68,9 @@ public class RewardsTests : GameTest
     [Fact]
     public void DeadSlotIsRevivedOnlyByAConfirmedPurchase()
     {
+        // The player dies in slot 1 of the PC build, and the game is started again.
+        EnterGame(pc: true);
+        Die(600);
         OpenDeadSlot(0);
         // The host never takes the payment: nothing is granted, the slot stays dead.
         Run("click ShopWindow/Serve1", "wait 1");
@@ -87,6 +92,7 @@ public class RewardsTests : GameTest
     [Fact]
     public void SavedReviveIsUsedWithoutBuying()
     {
+        Saved("ArchiveNameData", "{\"ArchiveNames\":[\"Archive1\"],\"ArchiveStateDic\":{\"Archive1\":true},\"ReviveCount\":{\"Archive1\":1}}");
         OpenDeadSlot(1);
         Run("click ShopWindow/Serve1", "wait 2");
         Assert.True(Open("MainUiWindow"));
@@ -175,27 +181,48 @@ public class RewardsTests : GameTest
     }
 
     [Fact]
-    public void FinishedVideoOpensTheWaitingBox()
+    public void EachVideoPaysItsRewardOnceWithinTheDaysAllowance()
     {
+        // One gold video is left today (a day that never turns here).
+        Saved("DeathRecordData", "{\"TodayTime\":99991231,\"GoldNum\":1}");
         EnterGame();
-        Server("{\"actionId\":\"10012\",\"items\":[{\"itemId\":\"Amg401012\",\"itemNum\":1}]}");
-        Run("click MainUiWindow/BackpackBtn", "wait 1", "click BackpackWindow/GoodsInfo", "click BackpackWindow/UseBtn",
-            "wait 0.5", "click MessageBoxWindow/CloseBtn", "wait 0.5");
+        DeathRecordData record = GameManager.Instance.DeathRecordData;
+        float gold = GameManager.Instance.PlayerData.Gold;
 
-        // The video offer; no ad is there to watch, so nothing is granted.
+        // Gold: what the offer shows, with its diamonds from the server; then none is left today.
         Run("click MainUiWindow/AdVideoAwardBtn", "wait 1");
-        Assert.Equal("50", Text("VideoWindow/CurGoldText"));
+        Assert.Equal("275", Text("VideoWindow/CurGoldText"));
         Run("click VideoWindow/PlayVideoBtn", "wait 1");
+        Assert.Equal(gold + 275, GameManager.Instance.PlayerData.Gold);
+        WaitForRequest("10013");
+        Assert.Equal(55, Convert.ToInt32(Scene.GameServer.Requests.Single(r => Convert.ToString(r["actionId"]) == "10013")["num"]));
+        Run("click MainUiWindow/AdVideoAwardBtn", "wait 1");
         Assert.False(Open("VideoWindow"));
-        Assert.False(Open("RewardWindow"));
+        Assert.True(Open("MessageBoxWindow"));
+        Run("click MessageBoxWindow/CloseBtn", "wait 0.5");
 
-        // The host reports a finished video: the box opens at once and its weighted roll is granted.
-        InterOp.Answer(7, "video");
-        Shell.Wait(1);
-        Run("click RewardWindow/sureBtn", "wait 0.5");
+        // The box and light videos are offered only with an ad id, which nothing in the game sets.
+        GameManager.Instance.VivoProb = 1;
+        // A waiting box opens at once.
+        Server("{\"actionId\":\"10012\",\"items\":[{\"itemId\":\"Amg401012\",\"itemNum\":1}]}");
+        WaitUntil(() => GameManager.Instance.boxData.BoxItems.Count == 1, "no box");
+        Run("click MainUiWindow/BackpackBtn", "wait 1", "click BackpackWindow/GoodsInfo", "click BackpackWindow/UseBtn", "wait 1",
+            "click RewardWindow/sureBtn", "wait 0.5", "click BackpackWindow/Close", "wait 1");
         Assert.Empty(GameManager.Instance.boxData.BoxItems);
-        Assert.True(GameManager.Instance.PlayerData.Gold >= 100 || GameManager.Instance.BackpackData.GetItemCount("Amg100007") >= 5
-            || Requested("10013"));
+
+        // Light: a flashlight, one of the day's three.
+        int lights = GameManager.Instance.BackpackData.GetItemCount("Amg303010");
+        Run("click MainUiWindow/ADLightBtn", "wait 1");
+        Assert.Equal(lights + 1, GameManager.Instance.BackpackData.GetItemCount("Amg303010"));
+        Assert.Equal(2, record.LightNum);
+
+        // Revive: the video ends the countdown at once, and the server is told (one of the day's three).
+        Die(600);
+        Run("click DeathWindow/CountDownReviveBtn", "wait 0.5");
+        Assert.True(GameManager.Instance.PlayerData.IsAlive);
+        Assert.False(Open("DeathWindow"));
+        WaitForRequest("10103");
+        Assert.Equal(2, record.ReviveNum);
     }
 
     [Fact]
@@ -206,12 +233,6 @@ public class RewardsTests : GameTest
         EnterGame();
         DeathRecordData record = GameManager.Instance.DeathRecordData;
         Assert.Equal(new[] { 10, 3, 3 }, new[] { record.GoldNum, record.ReviveNum, record.LightNum });
-
-        // None left today: the offer is refused.
-        record.SetGoldNum(0);
-        Run("click MainUiWindow/AdVideoAwardBtn", "wait 1");
-        Assert.False(Open("VideoWindow"));
-        Assert.True(Open("MessageBoxWindow"));
     }
 
     [Fact]
@@ -225,6 +246,7 @@ public class RewardsTests : GameTest
         Server("{\"actionId\":\"10104\"}");
         Assert.True(GameManager.Instance.PlayerData.IsAlive);
         Assert.Equal(0, GameManager.Instance.ArchiveNameData.GetValue(GameManager.Instance.ArchiveName));
+        Assert.False(GameManager.Instance.ArchiveNameData.ArchiveStateDic[GameManager.Instance.ArchiveName]);
 
         // Again, with no item left: the free revive comes when the countdown ends.
         Die(2);
@@ -235,9 +257,9 @@ public class RewardsTests : GameTest
         Server("{\"actionId\":\"10104\"}");
         Assert.True(GameManager.Instance.PlayerData.IsAlive);
 
-        // The death record lists both deaths (nothing in the game opens it; opened as a button would).
-        UIManager.OpenUIWindow<DeathRecordWindow>();
-        Shell.Wait(1);
+        // Started again, the PC title's save slots open the death records: both deaths are listed.
+        Scene.Boot(DataPath, true);
+        Run("wait 2", "click LoginWindow_PC/Start", "wait 1", "click ArchiveWindow/DeathRecordBtn", "wait 1");
         Assert.Equal(2, Shell.Texts("DeathRecordWindow").Count(line => line.EndsWith("DeathText: Suffocated")));
     }
 

@@ -70,6 +70,18 @@ public class ShopTests : GameTest
     }
 
     [Fact]
+    public void GearSellsForItsPrice()
+    {
+        EnterGame();
+        Server("{\"actionId\":\"10012\",\"items\":[{\"itemId\":\"Amg301001\",\"itemNum\":1}]}");
+        WaitUntil(() => GameManager.Instance.BackpackData.GetItemCount("Amg301001") == 1, "no knife");
+        float gold = GameManager.Instance.PlayerData.Gold;
+        Run("click MainUiWindow/ShopBtn", "wait 1", "click ShopWindow/SellBtn", "click ShopWindow/GoodsInfo", "click ShopWindow/SellItemBtn");
+        Assert.Equal(gold + 10, GameManager.Instance.PlayerData.Gold);
+        Assert.Equal(0, GameManager.Instance.BackpackData.GetItemCount("Amg301001"));
+    }
+
+    [Fact]
     public void ShopRefusesWhatCannotBeBoughtOrHeld()
     {
         EnterGame();
@@ -121,9 +133,9 @@ public class ShopTests : GameTest
         Assert.Equal(GameManager.Instance.GetLanguageByString("DiaD_10003"), Text("DeathWindow/DeathCauseText"));
         Assert.Equal("窒息", GameManager.Instance.DeathRecordData.DeathRecords.Last().Death);
 
-        // No ad, no revive item, no diamonds: still dead, nothing sent.
+        // No revive item, no diamonds: still dead, nothing sent.
         int revives = Sent("10103");
-        Run("click DeathWindow/CountDownReviveBtn", "click DeathWindow/PropReviveBtn", "click DeathWindow/DiamondReviveBtn");
+        Run("click DeathWindow/PropReviveBtn", "click DeathWindow/DiamondReviveBtn");
         Assert.Equal(revives, Sent("10103"));
         Assert.DoesNotContain("MessageBoxWindow", UIManager.s_UIs.Keys);
 
