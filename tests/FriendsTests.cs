@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -102,7 +101,8 @@ public class FriendsTests : GameTest
         WaitForRequest("10035");
         Assert.Equal(42L, LastRequest("10035")["playerId"]);
 
-        // A visit to Bob's camp, then home again.
+        // A visit to Bob's camp, then home again to the own camp as it was.
+        int items = GameManager.Instance.BackpackData.Items().Values.Sum(item => item.goodsCount);
         Run("click FriendWindow/Friends", "click FriendWindow/VisitorBtn");
         WaitForRequest("10041");
         Assert.Equal(7L, LastRequest("10041")["playerId"]);
@@ -115,6 +115,8 @@ public class FriendsTests : GameTest
         Assert.True(GameManager.Instance.isSelfStar);
         Assert.Empty(GameObject.FindGameObjectsWithTag("OtherPlayer"));
         Assert.True(Window("MainUiWindow").GetGameObject("root").activeSelf);
+        Assert.Equal(items, GameManager.Instance.BackpackData.Items().Values.Sum(item => item.goodsCount));
+        Assert.True(GameManager.Instance.GuideData.IsHaveBox);
     }
 
     [Fact]
@@ -335,13 +337,10 @@ public class FriendsTests : GameTest
         Run("server {\"actionId\":\"10016\",\"isMG\":\"False\"}");
         Assert.True(GameManager.Instance.IsMGRecharge);
 
-        // Signed out by the server: the panel empties and the local records go.
-        Run("server {\"actionId\":\"10020\",\"data\":\"{\\\"StartPlayerData\\\":{\\\"Gold\\\":7}}\"}");
-        Assert.True(Directory.Exists(Path.Combine(DataPath, "Record")));
+        // Signed out by the server: the panel empties.
         Run("server {\"actionId\":\"10018\",\"code\":7}", "server {\"actionId\":\"10018\",\"code\":8}");
         Assert.False(Window("AccountWindow").GetGameObject("AccountPanel").activeSelf);
         Assert.Equal("", Window("AccountWindow").GetText("NameText").text);
-        Assert.False(Directory.Exists(Path.Combine(DataPath, "Record")));
         List<string> notices = new List<string>();
         for (string notice; (notice = GUIData.GetNotifyData_Attr()) != null;)
         {

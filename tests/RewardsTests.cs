@@ -31,8 +31,8 @@ public class RewardsTests : GameTest
     /// <summary>A record saved by an earlier session, written before the boot.</summary>
     void Saved(string record, string json)
     {
-        Directory.CreateDirectory(Path.Combine(DataPath, "Record"));
-        File.WriteAllText(Path.Combine(DataPath, "Record", record + ".json"), json);
+        Directory.CreateDirectory(Path.Combine(DataPath, "Saves"));
+        File.WriteAllText(Path.Combine(DataPath, "Saves", record + ".json"), json);
     }
 
     /// <summary>The PC title with slot 1 holding a dead run; its revive offer is opened.</summary>

@@ -133,6 +133,7 @@ public class SettingsTests : GameTest
         Run("wait 3");
         Assert.False(IsOpen("SaveWindow"));
         Assert.Equal(2, RecordManager.GetIntRecord("Archive1PlayerData", "GameTime", 0) / 480);
+        string[] land = MapManager1.Instance.LandDataD.Values.ToArray();
 
         Run("click MainUiWindow/QuitBtn", "wait 1", "click QuitWindow/SaveQuit");
         Assert.True(Engine.QuitRequested);
@@ -146,6 +147,8 @@ public class SettingsTests : GameTest
         Assert.Equal(321f, game.PlayerData.Gold);
         Assert.Equal(4, game.BackpackData.Items().Values.Where(item => item.goodsId == "Amg100007").Sum(item => item.goodsCount));
         Assert.Equal("Day 3", Text("MainUiWindow/DayText"));
+        // The land keeps its layout.
+        Assert.Equal(land, MapManager1.Instance.LandDataD.Values);
         Assert.Equal("Arc100001", game.BuildData.BuidDatas.Values.Single().BuildID);
         Assert.Single(Object.FindObjectsOfType<BuildInfo>());
         Assert.False(IsOpen("ComicInsetWindow"));

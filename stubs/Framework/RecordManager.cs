@@ -1,4 +1,4 @@
-// Replacement for the UI/app framework's RecordManager (stand-in): saved game records as JSON files under persistentDataPath/Record.
+// Replacement for the UI/app framework's RecordManager (stand-in): saved game records as JSON files under persistentDataPath/Saves.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -7,8 +7,9 @@ using Newtonsoft.Json.Linq;
 using UnityEngine;
 
 /// <summary>
-/// A record is a set of key -> value kept in Record/&lt;record&gt;.json (values as JSON), read on
-/// first use and written on every change. A record whose file was deleted (FileTool) reads empty.
+/// A record is a set of key -> value kept in Saves/&lt;record&gt;.json (values as JSON), read on
+/// first use and written on every change. The game's deletes of persistentDataPath/Record (the
+/// recordings) don't reach it; a record whose file was deleted reads empty.
 /// </summary>
 public static class RecordManager
 {
@@ -27,7 +28,7 @@ public static class RecordManager
 
     static string RecordDirectory
     {
-        get { return Path.Combine(Application.persistentDataPath, "Record"); }
+        get { return Path.Combine(Application.persistentDataPath, "Saves"); }
     }
 
     public static void SaveRecord<T>(string record, string key, T value)
