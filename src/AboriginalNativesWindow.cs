@@ -127,14 +127,15 @@ public class AboriginalNativesWindow : UIWindowBase
     }
 
     /// <summary>
-    /// Hides through scale, not SetActive, so the marker stays active.
-    /// GetComponent&lt;NativesItem&gt; assumes every entry is a toggle; an item-name entry would
-    /// have no NativesItem.
+    /// Hides through scale, not SetActive, so the marker stays active. Entries without a
+    /// NativesItem (the item-name labels) are passed by.
     /// </summary>
     private void HideNativeGuide(params object[] args)
     {
         foreach (var item in ToggleDic.Values)
         {
+            if (item.GetComponent<NativesItem>() == null)
+                continue;
             item.transform.Find("Guide").localScale = new Vector3(0, 0, 0);
             item.GetComponent<NativesItem>().RecruitGuide.localScale=new Vector3(0, 0, 0);
         }
