@@ -547,8 +547,8 @@ public class PlayerData
         curLightTime = RecordManager.GetTRecord<int>(dataName, "curLightTime", 0);
         CurLightUUID = RecordManager.GetStringRecord(dataName, "CurLightUUID", "");
         IsOpenLight = RecordManager.GetBoolRecord(dataName, "IsOpenLight", IsOpenLight);
-        // Saved from a float but read back as an int, so fractions are dropped.
-        EnergyValue = RecordManager.GetTRecord<int>(dataName, "EnergyValue", 0);
+        // Read back as the float it is saved as, fractions included.
+        EnergyValue = RecordManager.GetTRecord<float>(dataName, "EnergyValue", 0);
         CurEquipItem = RecordManager.GetTRecord<GoodItem>(dataName, "CurEquipItem", new GoodItem());
         CurWeaponItem = RecordManager.GetTRecord<GoodItem>(dataName, "CurWeaponItem", new GoodItem());
         MapPos = RecordManager.GetVector3Record(dataName, "MapPos", new Vector3(0f,0f,-2f));

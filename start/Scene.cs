@@ -31,6 +31,9 @@ public static class Scene
         Engine.CreatePlaceholder("GameManager");
         Engine.CreatePlaceholder("NetworkDataManager");
         Engine.CreatePlaceholder("V_Main");
+        // The arena building at the base (a tap opens FightWindow), holding the time machine
+        // tagged FuHuo (a tap opens TimebackWindow).
+        Engine.CreatePlaceholder("Arena");
         // The scene's app mode: Debug shows the GM button.
         Engine.CreatePlaceholder("ApplicationManager").GetComponent<ApplicationManager>().m_AppMode =
             debug ? ApplicationData.AppMode.Debug : ApplicationData.AppMode.Release;

@@ -4,8 +4,8 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The arena: a fight building opens FightWindow; the player enters the arena, fights its monster,
-/// wins or loses, and leaves back to the camp.
+/// The arena: the fight building at the base opens FightWindow; the player enters the arena, fights
+/// its monster, wins or loses, and leaves back to the camp.
 /// </summary>
 public class ArenaTests : GameTest
 {
@@ -20,17 +20,13 @@ public class ArenaTests : GameTest
     }
 
     /// <summary>
-    /// A save in progress, as the game loads one: a fight building (type 16, never in the build
-    /// bar) stands at the base and the energy bar holds `energy`. Then the player taps it.
+    /// A save in progress whose energy bar is full; the player taps the arena at the base.
     /// </summary>
-    void OpenArena(float energy)
+    void OpenArena()
     {
         EnterGame();
-        Game.PlayerData.EnergyValue = energy;
-        FBuildData build = new FBuildData { UUID = 7001, BuildID = "Arc100042", Pos = new Vector3(4, 0, 4), LV = 1 };
-        Game.BuildData.UpDataValue(build);
-        Game.CreateBuildFromShop("Arc100042", true, build);
-        Run("wait 1", "tap 7001", "wait 1");
+        Game.PlayerData.EnergyValue = 1;
+        Run("tap Arena", "wait 1");
     }
 
     /// <summary>
@@ -47,9 +43,9 @@ public class ArenaTests : GameTest
         return monster;
     }
 
-    static bool Shown(string part)
+    static bool Shown(string part, string window = "FightWindow")
     {
-        return UIManager.s_UIs["FightWindow"].Last().GetGameObject(part).activeSelf;
+        return UIManager.s_UIs[window].Last().GetGameObject(part).activeSelf;
     }
 
     static bool InArena(Vector3 position)
@@ -61,7 +57,7 @@ public class ArenaTests : GameTest
     [Fact]
     public void WinningAnArenaFightGivesLootAndLeavesBackToTheCamp()
     {
-        OpenArena(1);
+        OpenArena();
         Vector3 camp = Game.player.transform.position;
         FightMonster monster = StartFight();
         MonsterTableGenerate row = DataGenerateManager<MonsterTableGenerate>.GetData(Game.FightData.MonsterId);
@@ -96,16 +92,19 @@ public class ArenaTests : GameTest
     [Fact]
     public void TheArenaNeedsFullEnergyAndAFallenPlayerLosesAndLeavesEmptyHanded()
     {
-        // Below a full bar the entry is refused.
-        OpenArena(0.5f);
-        Run("click FightWindow/EnterBtn", "wait 0.5");
+        // Below a full bar the entry is refused, also when the part-full bar was saved and loaded.
+        EnterGame();
+        Game.PlayerData.EnergyValue = 0.55f;
+        Run("click MainUiWindow/QuitBtn", "wait 1", "click QuitWindow/SaveQuit");
+        Boot();
+        Run("click LoginWindow/Start", "wait 3", "tap Arena", "wait 1", "click FightWindow/EnterBtn", "wait 0.5");
         Assert.True(Shown("Enter"));
         Assert.False(Shown("Fight"));
         Run("click FightWindow/CloseBtn", "wait 1");
 
         // With a full bar the player goes in and lets the monster win.
         Game.PlayerData.EnergyValue = 1;
-        Run("tap 7001", "wait 1");
+        Run("tap Arena", "wait 1");
         Vector3 camp = Game.player.transform.position;
         StartFight();
         for (int i = 0; i < 300 && Game.PlayerData.IsAlive; i++)

@@ -90,7 +90,7 @@ public class BuildingTests : GameTest
         Run("click PlaceWindow/OK", "click PlaceWindow/Close", "wait 1");
         Assert.False(UIManager.s_UIs.ContainsKey("PlaceWindow"));
         Assert.Empty(Game.BuildData.BuidDatas);
-        Assert.Null(GameObject.FindGameObjectWithTag("Build"));
+        Assert.Empty(Game.buildParent.GetComponentsInChildren<BuildInfo>());
         Assert.Equal(10, Held());
 
         // Without the scrap the confirm shows Place_10004 and places nothing.

@@ -150,7 +150,7 @@ public class SettingsTests : GameTest
         // The land keeps its layout.
         Assert.Equal(land, MapManager1.Instance.LandDataD.Values);
         Assert.Equal("Arc100001", game.BuildData.BuidDatas.Values.Single().BuildID);
-        Assert.Single(Object.FindObjectsOfType<BuildInfo>());
+        Assert.Single(game.buildParent.GetComponentsInChildren<BuildInfo>());
         Assert.False(IsOpen("ComicInsetWindow"));
     }
 

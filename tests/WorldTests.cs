@@ -196,7 +196,7 @@ public class WorldTests : GameTest
         Vector3 spot = Player.transform.position;
         Run("click MainUiWindow/BuildBtn", "wait 1", "click MainUiWindow/ZiYuan", "wait 0.5", "drag MainUiWindow/Arc100008 MainUiWindow/TipsText", "wait 0.5",
             "tap #Build 0 " + new Vector2(Mathf.Floor(spot.x) + 0.5f, Mathf.Floor(spot.z) + 0.5f), "wait 0.5", "click PlaceWindow/OK", "wait 1");
-        BuildInfo collector = UnityEngine.Object.FindObjectsOfType<BuildInfo>().Single();
+        BuildInfo collector = GameManager.Instance.buildParent.GetComponentsInChildren<BuildInfo>().Single();
 
         // The player rouses the wolf and goes back onto the collector: the wolf that follows is
         // halted there (BuildTriMonster), the light band becomes its scale x 10, and it backs off
@@ -239,7 +239,7 @@ public class WorldTests : GameTest
         EnterGame();
         Run("server {\"actionId\":\"10012\",\"items\":[{\"itemId\":\"Amg100007\",\"itemNum\":10}]}", "wait 0.5");
         Run("click MainUiWindow/BuildBtn", "wait 1", "drag MainUiWindow/Arc100001 MainUiWindow/TipsText", "wait 0.5", "click PlaceWindow/OK", "wait 1");
-        Vector3 first = UnityEngine.Object.FindObjectsOfType<BuildInfo>().Single().transform.position;
+        Vector3 first = GameManager.Instance.buildParent.GetComponentsInChildren<BuildInfo>().Single().transform.position;
 
         // A second station 4 cells off stands in the first one's oxygen range: it is marked red
         // and cannot be confirmed; 8 cells off it is clear again.
