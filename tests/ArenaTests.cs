@@ -5,7 +5,7 @@ using Xunit;
 
 /// <summary>
 /// The arena: the fight building at the base opens FightWindow; the player enters the arena, fights
-/// its monster, wins or loses, and leaves back to the camp.
+/// its monster, wins or loses, and leaves back to the camp. The time machine it holds.
 /// </summary>
 public class ArenaTests : GameTest
 {
@@ -124,5 +124,35 @@ public class ArenaTests : GameTest
         Assert.Equal(camp, Game.player.transform.position);
         Assert.Null(Object.FindObjectOfType<FightMonster>());
         Assert.Equal(items, Game.BackpackData.itemList.Count);
+    }
+
+    [Fact]
+    public void TheTimeMachineOnTheArenaIsRepairedWithItsMaterialsButRefusesToCharge()
+    {
+        EnterGame(debug: true);
+        Run("tap FuHuo", "wait 1");
+        Assert.True(UIManager.s_UIs.ContainsKey("TimebackWindow"));
+
+        // Without the materials the part stays and the tip says so.
+        Run("click TimebackWindow/AirShip21", "click TimebackWindow/RepairBtn");
+        Assert.True(Shown("Tips", "TimebackWindow"));
+        Assert.True(Shown("AirShip21", "TimebackWindow"));
+        Run("click TimebackWindow/Tips", "click TimebackWindow/CloseGoodBtn");
+
+        // Scrap metal from the GM window: each part takes 5.
+        int scrap = Game.BackpackData.GetItemCount("Amg100007");
+        Run("click MainUiWindow/GM", "type GMWindow/InputField Amg100007+15+1", "click GMWindow/OK", "click GMWindow/Close", "wait 1");
+        foreach (string part in new[] { "AirShip21", "AirShip22", "AirShip23" })
+        {
+            Run("click TimebackWindow/" + part, "click TimebackWindow/RepairBtn");
+            Assert.False(Shown(part, "TimebackWindow"));
+        }
+        Assert.True(Game.timebackData.GetIsStart());
+        Assert.Equal(scrap, Game.BackpackData.GetItemCount("Amg100007"));
+
+        // Charging is refused while time-back is not active.
+        Run("click TimebackWindow/Item1", "click TimebackWindow/AddStoneBtn", "wait 1");
+        Assert.Equal(Game.GetLanguageByString("MessageBox_10006"), UIManager.s_UIs["MessageBoxWindow"].Last().GetText("Infotext").text);
+        Assert.Equal(0, Game.PlayerData.curReviveEnergy);
     }
 }
