@@ -65,8 +65,10 @@ public static class Shell
                 Engine.Frame();
                 break;
             case "type":
-                // type [Window/]<Field> <text>: the text typed into an input field.
-                Element(args[0], true).GetComponent<InputField>().text = rest.Substring(args[0].Length).Trim();
+                // type [Window/]<Field> <text>: the text typed into an input field, then its editing ends.
+                InputField field = Element(args[0], true).GetComponent<InputField>();
+                field.text = rest.Substring(args[0].Length).Trim();
+                field.onEndEdit.Invoke(field.text);
                 Engine.Frame();
                 break;
             case "wait":

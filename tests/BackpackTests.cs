@@ -223,9 +223,9 @@ public class BackpackTests : GameTest
         Run("click MainUiWindow/Warehouse", "wait 1");
         Assert.True(Shows("WarehouseWindow", "30 / 100"));
 
-        // Back to the backpack by dragging (2 of them), thrown away by tapping the slot and Delete (1).
+        // Back to the backpack by dragging (2 of them), thrown away by tapping the slot and Delete (a typed 0 is kept at 1).
         Run("drag WarehouseWindow/WarehouseInfo WarehouseWindow/Backpack", "click WarehouseWindow/Add", "click WarehouseWindow/Confirm", "wait 1");
-        Run("click WarehouseWindow/WarehouseInfo", "click WarehouseWindow/Delete", "click WarehouseWindow/Confirm", "wait 1");
+        Run("click WarehouseWindow/WarehouseInfo", "click WarehouseWindow/Delete", "type WarehouseWindow/Num 0", "click WarehouseWindow/Confirm", "wait 1");
         Assert.True(Shows("WarehouseWindow", "27 / 100"));
         Assert.Equal(2, Backpack.GetItemCount("Amg100007"));
         Run("click WarehouseWindow/Close", "wait 1");

@@ -195,7 +195,7 @@ public class NpcTests : GameTest
         Assert.Contains("MessageBoxWindow/Infotext: The backpack is full.", Shell.Texts("MessageBoxWindow"));
         Assert.Equal(4, Game.carrierData.GetItem("Amg112006").goodsCount);
         Run("click MessageBoxWindow/CloseBtn", "wait 0.5", "drag CarrierBackpackWindow/GoodsInfo CarrierBackpackWindow/Delete",
-            "click CarrierBackpackWindow/AddMax", "click CarrierBackpackWindow/Confirm", "wait 1");
+            "type CarrierBackpackWindow/Num 99", "click CarrierBackpackWindow/Confirm", "wait 1");
         Assert.Equal(0, Game.carrierData.CurSelfChequerCount);
         Assert.Equal(0, Game.BackpackData.GetItemCount("Amg112006"));
         Assert.Equal(2, Game.WarehouseData.GetItemNum("Amg112006"));

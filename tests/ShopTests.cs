@@ -64,7 +64,7 @@ public class ShopTests : GameTest
         Assert.Equal(47, GameManager.Instance.shopData.ShopDic["Amg100007"]);
 
         // Two sold back at 2 gold each.
-        Run("click ShopWindow/SellBtn", "click ShopWindow/GoodsInfo", "click ShopWindow/Add", "click ShopWindow/SellItemBtn");
+        Run("click ShopWindow/SellBtn", "click ShopWindow/GoodsInfo", "type ShopWindow/Num 2", "click ShopWindow/SellItemBtn");
         Assert.Equal(89f, GameManager.Instance.PlayerData.Gold);
         Assert.Equal(1, GameManager.Instance.BackpackData.GetItemCount("Amg100007"));
     }

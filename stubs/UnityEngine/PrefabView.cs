@@ -12,7 +12,7 @@ namespace UnityEngine
     // Path is a child below the prefab ("" for the prefab itself); Active 0 starts it inactive; a
     // Component is added to it; a Field of that component (or, with no Component, of the object: tag) gets Value (a number, text, a path to an
     // object of the prefab, an asset name, "x,y[,z]" for a vector, nothing for none, or '|'-separated items for an array or list);
-    // a Field naming an event (onClick, onValueChanged) gets the persistent call "Component.Method" of the prefab's root ("Path/Component.Method" below it), "Component.Method(1)" with an argument; a Value "/" is the root itself.
+    // a Field naming an event (onClick, onValueChanged, onEndEdit) gets the persistent call "Component.Method" of the prefab's root ("Path/Component.Method" below it), "Component.Method(1)" with an argument; a Value "/" is the root itself.
     internal static class PrefabView
     {
         internal static void Apply(GameObject root)
@@ -58,7 +58,7 @@ namespace UnityEngine
             }
         }
 
-        // An event property (onClick, onValueChanged) wired in the prefab to "Component.Method" of the prefab's root,
+        // An event property (onClick, onValueChanged, onEndEdit) wired in the prefab to "Component.Method" of the prefab's root,
         // or to "Path/Component.Method" of an object below it.
         private static void AddPersistentCall(GameObject root, object owner, string eventName, string call)
         {

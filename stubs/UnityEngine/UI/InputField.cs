@@ -1,11 +1,11 @@
-// Stand-in for UnityEngine.UI.InputField (Unity UI): holds the typed text and raises onValueChanged when it changes; no on-screen keyboard.
+// Stand-in for UnityEngine.UI.InputField (Unity UI): holds the typed text and raises onEndEdit when typing ends; no on-screen keyboard.
 using UnityEngine.Events;
 
 namespace UnityEngine.UI
 {
     public class InputField : Selectable
     {
-        public class OnChangeEvent : UnityEvent<string>
+        public class SubmitEvent : UnityEvent<string>
         {
         }
 
@@ -14,25 +14,19 @@ namespace UnityEngine.UI
         // The Text child that shows what is typed (wired in the prefab).
         [SerializeField] private Text m_TextComponent;
 
-        public OnChangeEvent onValueChanged { get; set; } = new OnChangeEvent();
+        // Raised with the text once the player has typed it (not when a script sets the text).
+        public SubmitEvent onEndEdit { get; set; } = new SubmitEvent();
 
-        // As in Unity, a different text (typed or set by a script) notifies onValueChanged; the same text does nothing.
         public string text
         {
             get { return m_Text; }
             set
             {
-                value = value ?? string.Empty;
-                if (m_Text == value)
-                {
-                    return;
-                }
-                m_Text = value;
+                m_Text = value ?? string.Empty;
                 if (m_TextComponent != null)
                 {
                     m_TextComponent.text = m_Text;
                 }
-                onValueChanged.Invoke(m_Text);
             }
         }
 
