@@ -2,9 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Threading;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using WebSocketSharp;
 
 /// <summary>
 /// Typed input, one command a line, turned into the player's input: clicks, drags and presses on
@@ -16,6 +18,13 @@ public static class Shell
         "commands: windows | texts <Window> | click [Window/]<Element> | drag [Window/]<Element> [Window/]<Target> | " +
         "press [Window/]<Element> <seconds> | type [Window/]<Field> <text> | tap <WorldObject> [<seconds> [<WorldObject>]] | key <KeyCode> <seconds> | wait <seconds> | " +
         "server <json>|stop|start | quit; <Element>#2 is the second element of that name";
+
+    /// <summary>
+    /// Messages received by the game's socket (counted after the game's own handler has queued
+    /// each), and the socket counted on: the game opens a new one on each login.
+    /// </summary>
+    static int received;
+    static WebSocket counted;
 
     /// <summary>
     /// Runs one command; false once the game should end.
@@ -84,7 +93,19 @@ public static class Shell
                 }
                 else
                 {
+                    // The game's socket queues a message on its own thread, and the next frame
+                    // (WebworkManager.Update) hands it to the game: it is waited for before time passes.
+                    if (WebworkManager.webSocket != null && WebworkManager.webSocket != counted)
+                    {
+                        counted = WebworkManager.webSocket;
+                        counted.OnMessage += (sender, e) => Interlocked.Increment(ref received);
+                    }
+                    int before = Volatile.Read(ref received);
                     Scene.GameServer.Send(rest);
+                    for (int i = 0; i < 5000 && Volatile.Read(ref received) == before; i++)
+                    {
+                        Thread.Sleep(1);
+                    }
                 }
                 Wait(0.5f);
                 break;
