@@ -51,6 +51,16 @@ public class WorldTests : GameTest
         return condition();
     }
 
+    /// <summary>
+    /// Walks to 8 short of the home of the land's first wolf, and returns that wolf.
+    /// </summary>
+    Monster ApproachWolf()
+    {
+        Vector3 home = GameManager.Instance.MonsterData.GetMonsters()["6/7"].First(m => m.MonsterId.StartsWith("AMM10007")).Pos;
+        WalkTo(home, 8);
+        return UnityEngine.Object.FindObjectsOfType<Monster>().OrderBy(m => Vector3.Distance(m.initialPosition, home)).First();
+    }
+
     static T Nearest<T>(Func<T, bool> test) where T : Component
     {
         return UnityEngine.Object.FindObjectsOfType<T>().Where(test)
@@ -126,9 +136,9 @@ public class WorldTests : GameTest
     public void AChasingMonsterFollowsThePlayerThenGoesHomeBeyondItsLeash()
     {
         EnterNextLand();
-        WalkTo(GameManager.Instance.MonsterData.GetMonsters()["6/7"].First(m => m.MonsterId.StartsWith("AMM10007")).Pos, 8);
-        Monster monster = Nearest<Monster>(m => m.m_nMonsterID.StartsWith("AMM10007"));
-        WalkTo(monster.transform.position, 3);
+        Monster monster = ApproachWolf();
+        // On its home the player is within its warning range wherever it wanders.
+        WalkTo(monster.initialPosition, 0);
         Assert.True(Until(() => monster.currentState == MonsterState.Attack), "state " + monster.currentState);
 
         // The player runs off, away from its home: it follows, past its pursuit range from home it
@@ -157,15 +167,13 @@ public class WorldTests : GameTest
     public void MonsterChasesAttacksAndDiesToThePlayersBlowsThenRespawns()
     {
         EnterNextLand();
-        WalkTo(GameManager.Instance.MonsterData.GetMonsters()["6/7"].First(m => m.MonsterId.StartsWith("AMM10007")).Pos, 8);
-        Monster monster = Nearest<Monster>(m => m.m_nMonsterID.StartsWith("AMM10007"));
-        WalkTo(monster.transform.position, 3);
-        Run("wait 5");
+        WalkTo(ApproachWolf().initialPosition, 0);
         // It warned, chased and struck: one point a blow (attack 6 against defence 5).
-        Assert.True(GameManager.Instance.PlayerData.HP < 100);
-        // Struck, it shows its name coloured by the blows it takes: 30 health at 8 a blow, green.
+        Assert.True(Until(() => GameManager.Instance.PlayerData.HP < 100));
+        // Struck, the nearest wolf (a neighbour may have come too) shows its name coloured by the
+        // blows it takes: 30 health at 8 a blow, green.
         Run("click JoystickWindow/AttackBtn", "wait 1.5");
-        Assert.True(monster.MonsterName.gameObject.activeSelf);
+        Monster monster = UnityEngine.Object.FindObjectsOfType<Monster>().Single(m => m.MonsterName.gameObject.activeSelf);
         Assert.Equal(Color.green, monster.MonsterName.color);
         for (int i = 0; i < 10 && monster.currentState != MonsterState.Die; i++)
         {
@@ -196,22 +204,21 @@ public class WorldTests : GameTest
     public void AMonsterThatReachesABuildingIsHaltedAndKeepsItsDistance()
     {
         EnterNextLand();
-        // A water collector (type 3: it needs no oxygen) is built on the spot, 8 short of a wolf's home.
         Run("server {\"actionId\":\"10012\",\"items\":[{\"itemId\":\"Amg100007\",\"itemNum\":5}]}", "wait 0.5");
-        WalkTo(GameManager.Instance.MonsterData.GetMonsters()["6/7"].First(m => m.MonsterId.StartsWith("AMM10007")).Pos, 8);
+        Monster monster = ApproachWolf();
         Vector3 spot = Player.transform.position;
+        // The player rouses the wolf on its home and goes back, 8 short of it; the wolf follows.
+        WalkTo(monster.initialPosition, 0);
+        Assert.True(Until(() => monster.currentState == MonsterState.Attack), "state " + monster.currentState);
+        WalkTo(spot, 0);
+
+        // A water collector (type 3: it needs no oxygen) is built on the spot and the player steps
+        // onto it: the wolf that follows is halted there (BuildTriMonster), the light band becomes
+        // its scale x 10, and it backs off to that band and stays.
         Run("click MainUiWindow/BuildBtn", "wait 1", "click MainUiWindow/ZiYuan", "wait 0.5", "drag MainUiWindow/Arc100008 MainUiWindow/TipsText", "wait 0.5",
             "tap #Build 0 " + new Vector2(Mathf.Floor(spot.x) + 0.5f, Mathf.Floor(spot.z) + 0.5f), "wait 0.5", "click PlaceWindow/OK", "wait 1");
-        BuildInfo collector = UnityEngine.Object.FindObjectsOfType<BuildInfo>().Single();
-
-        // The player rouses the wolf and goes back onto the collector: the wolf that follows is
-        // halted there (BuildTriMonster), the light band becomes its scale x 10, and it backs off
-        // to that band and stays.
-        Monster monster = Nearest<Monster>(m => m.m_nMonsterID.StartsWith("AMM10007"));
-        WalkTo(monster.transform.position, 3);
-        Run("wait 1");
-        WalkTo(collector.transform.position, 0);
-        Assert.True(Until(() => monster.currentState == MonsterState.Stay));
+        WalkTo(UnityEngine.Object.FindObjectsOfType<BuildInfo>().Single().transform.position, 0);
+        Assert.True(Until(() => monster.currentState == MonsterState.Stay), "state " + monster.currentState);
         Assert.Equal(10, GameManager.Instance.PlayerData.LightDis);
         Assert.InRange(Vector3.Distance(monster.transform.position, Player.transform.position), 9.5f, 10.5f);
     }
@@ -228,11 +235,15 @@ public class WorldTests : GameTest
         WalkTo(home, 2);
         Assert.True(Until(() => hare.currentState == MonsterState.Escape));
         float before = Vector3.Distance(hare.transform.position, Player.transform.position);
-        Run("wait 2");
-        Assert.True(Vector3.Distance(hare.transform.position, Player.transform.position) > before + 2);
+        Assert.True(Until(() => Vector3.Distance(hare.transform.position, Player.transform.position) > before + 2));
 
         // At its flight's end it stands; the player catches up and one blow kills it.
-        Run("wait 8");
+        Vector3 standing = Vector3.zero;
+        for (int i = 0; i < 100 && hare.transform.position != standing; i++)
+        {
+            standing = hare.transform.position;
+            Run("wait 0.2");
+        }
         WalkTo(hare.transform.position, 1);
         Run("click JoystickWindow/AttackBtn", "wait 2");
         Assert.Equal(MonsterState.Die, hare.currentState);
