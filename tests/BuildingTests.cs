@@ -299,11 +299,6 @@ public class BuildingTests : GameTest
         Assert.NotNull(GameObject.Find("7001"));
     }
 
-    static int Count(string actionId)
-    {
-        return Scene.GameServer.Requests.Count(request => System.Convert.ToString(request["actionId"]) == actionId);
-    }
-
     [Fact]
     public void ANativeGrowsThePlotAndTheHarvestGoesToTheWarehouse()
     {
@@ -327,7 +322,8 @@ public class BuildingTests : GameTest
         Assert.InRange(Game.TillData.TillItemDic["7001"].growTime, 0, 1);
 
         // The native leaves the plot again.
-        Run("tap 7001", "wait 1", "click BuildTipsWindow/Native", "click BuildTipsWindow/Ok", "wait 0.5");
+        Run("tap 7001", "wait 1", "click BuildTipsWindow/Native", "click BuildTipsWindow/Ok");
+        WaitForRequest("10121", 2);
         Assert.Equal(2, Count("10121"));
         Run("server {\"actionId\":\"10122\",\"tillUid\":\"7001\",\"type\":2}");
         Assert.Equal(2, Game.TillData.TillDic["7001"].aboriginal);
@@ -338,7 +334,7 @@ public class BuildingTests : GameTest
     public void PlotListOnEnteringAndRemovingAPlot()
     {
         EnterGame();
-        Assert.True(Requested("10123"));
+        WaitForRequest("10123");
         Run("server {\"actionId\":\"10124\",\"tillArray\":[{\"tillUid\":\"7002\",\"tillType\":\"Arc110001\",\"posX\":2,\"posY\":3,\"growTime\":0,\"aboriginals\":2,\"OldO2UUID\":\"\"}]}");
         Assert.Equal(new Vector3(2, 0, 3), GameObject.Find("7002").transform.localPosition);
         Assert.Equal(1, Game.TillData.TillListDic["Arc110001"].CurNumber);

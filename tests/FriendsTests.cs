@@ -42,16 +42,13 @@ public class FriendsTests : GameTest
         return GameManager.Instance.GetLanguageByString(key);
     }
 
-    static Dictionary<string, object> LastRequest(string actionId)
+    /// <summary>
+    /// The last request of that action, once the game server has received count of them.
+    /// </summary>
+    Dictionary<string, object> LastRequest(string actionId, int count = 1)
     {
-        // The server stand-in takes requests on its own thread: give the last one time to land.
-        System.Threading.Thread.Sleep(100);
+        WaitForRequest(actionId, count);
         return Scene.GameServer.Requests.Last(request => Convert.ToString(request["actionId"]) == actionId);
-    }
-
-    static int Count(string actionId)
-    {
-        return Scene.GameServer.Requests.Count(request => Convert.ToString(request["actionId"]) == actionId);
     }
 
     /// <summary>
@@ -86,7 +83,7 @@ public class FriendsTests : GameTest
 
         // A request accepted: the server's answer moves Cat to the friends.
         Run("click FriendWindow/Requests", "click FriendWindow/ToBePassedBtn", "wait 0.5");
-        Assert.Equal(3L, LastRequest("10109")["page"]);
+        Assert.Equal(3L, LastRequest("10109", 2)["page"]);
         Assert.Equal(9L, LastRequest("10037")["playerId"]);
         Assert.Equal(0L, LastRequest("10037")["isAgree"]);
         Run("server {\"actionId\":\"10038\",\"isAgree\":0,\"playerId\":10001,\"askerId\":9,\"visitorTime\":1700000001}");
@@ -287,7 +284,7 @@ public class FriendsTests : GameTest
     {
         Play();
         Run("wait 15");
-        Assert.True(Requested("10003"));
+        WaitForRequest("10003");
         try
         {
             // Three tries (2 s, 10 s, 18 s), then the manual panel again and no more tries.

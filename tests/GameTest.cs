@@ -74,20 +74,28 @@ public abstract class GameTest : IDisposable
     }
 
     /// <summary>
-    /// Waits (in game time) until the game server has received the action, or fails.
+    /// Waits (in game time) until the game server has received the action (count times), or fails.
     /// </summary>
-    protected void WaitForRequest(string actionId)
+    protected void WaitForRequest(string actionId, int count = 1)
     {
-        for (int i = 0; i < 100 && !Requested(actionId); i++)
+        for (int i = 0; i < 100 && Count(actionId) < count; i++)
         {
             Shell.Wait(0.1f);
         }
-        Assert.True(Requested(actionId), "the game server got no " + actionId);
+        Assert.True(Count(actionId) >= count, "the game server got no " + actionId);
     }
 
     protected static bool Requested(string actionId)
     {
-        return Scene.GameServer.Requests.Any(request => Convert.ToString(request["actionId"]) == actionId);
+        return Count(actionId) > 0;
+    }
+
+    /// <summary>
+    /// How many requests of that action the game server has received since the boot.
+    /// </summary>
+    protected static int Count(string actionId)
+    {
+        return Scene.GameServer.Requests.Count(request => Convert.ToString(request["actionId"]) == actionId);
     }
 
     public void Dispose()
