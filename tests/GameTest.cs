@@ -13,11 +13,11 @@ public abstract class GameTest : IDisposable
 {
     protected readonly string DataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
 
-    protected void Boot(float seconds = 2f, bool debug = false)
+    protected void Boot(float seconds = 2f, bool debug = false, bool pc = false)
     {
         // The same land, spawns and patrols on every run.
         UnityEngine.Random.InitState(1);
-        Scene.Boot(DataPath, false, debug);
+        Scene.Boot(DataPath, pc, debug);
         Shell.Wait(seconds);
     }
 

@@ -10,15 +10,6 @@ using Xunit;
 public class SettingsTests : GameTest
 {
     /// <summary>
-    /// Boots the desktop build (its title has the save slots and the PC settings).
-    /// </summary>
-    void BootPc()
-    {
-        Scene.Boot(DataPath, true);
-        Shell.Wait(2f);
-    }
-
-    /// <summary>
     /// From the PC title: save slot 1, intro comic and tutorial skipped, controls help closed.
     /// </summary>
     void EnterSlot1()
@@ -66,7 +57,7 @@ public class SettingsTests : GameTest
     [Fact]
     public void PcSettingsTabsMusicAndScreenMode()
     {
-        BootPc();
+        Boot(pc: true);
         Run("click LoginWindow_PC/Setting", "wait 1", "click SettingWindow_PC/YinXiao", "click SettingWindow_PC/Music");
         Assert.Equal(0f, AudioPlayManager.MusicVolume);
         Assert.Equal(0, PlayerPrefs.GetInt("Music"));
@@ -108,7 +99,7 @@ public class SettingsTests : GameTest
     [Fact]
     public void PcLanguageIsAppliedOnlyOnConfirm()
     {
-        BootPc();
+        Boot(pc: true);
         Run("click LoginWindow_PC/Setting", "wait 1", "click SettingWindow_PC/Complex");
         Assert.Equal(2, PlayerPrefs.GetInt("LanguageType"));
         Assert.Equal("Settings", Text("SettingWindow_PC/Title"));
@@ -122,7 +113,7 @@ public class SettingsTests : GameTest
     [Fact]
     public void SaveAndQuitThenTheSameSlotBringsTheGameBack()
     {
-        BootPc();
+        Boot(pc: true);
         EnterSlot1();
         GameManager game = GameManager.Instance;
         game.PlayerData.Gold = 321;
@@ -141,7 +132,7 @@ public class SettingsTests : GameTest
         Assert.True(Engine.QuitRequested);
 
         // The program starts again on the same data folder and the player picks the same slot.
-        BootPc();
+        Boot(pc: true);
         Run("click LoginWindow_PC/Start", "wait 1");
         Assert.Equal("3", Text("ArchiveWindow/ArchiveText1"));
         Run("click ArchiveWindow/ArchiveBtn1", "wait 3");

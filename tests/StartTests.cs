@@ -51,8 +51,7 @@ public class StartTests : GameTest
         Run("click LoginWindow/Quit");
         Assert.True(Engine.QuitRequested);
 
-        Scene.Boot(DataPath, true);
-        Shell.Wait(2);
+        Boot(pc: true);
         Run("click LoginWindow_PC/Setting", "wait 1");
         Assert.True(UIManager.s_UIs.ContainsKey("SettingWindow_PC"));
     }
@@ -85,8 +84,7 @@ public class StartTests : GameTest
     [Fact]
     public void SaveSlotIsChosenOrCreatedAndTheGameEntersOnIt()
     {
-        Scene.Boot(DataPath, true);
-        Shell.Wait(2);
+        Boot(pc: true);
         Run("click LoginWindow_PC/Start", "wait 1");
         Assert.Contains("ArchiveWindow/ArchiveText2: Start Game", Shell.Texts("ArchiveWindow"));
         Run("click ArchiveWindow/ArchiveBtn2", "wait 3");
