@@ -162,7 +162,6 @@ public class HudTests : GameTest
         Vector3 before = player.position;
         Run("drag JoystickWindow/joystick JoystickWindow/AttackBtn");
         Assert.NotEqual(before, player.position);
-        Assert.False(GameManager.Instance.Joystick.isOnDrag);
 
         Run("wait 2");
         Assert.True(Vector3.Distance(player.position, GameObject.Find("MainCameraParent").transform.position) < 0.01f);

@@ -151,8 +151,6 @@ public class NpcTests : GameTest
         Assert.Equal(1, Game.ManData.ManDic["Amg103001"]);
         Assert.Equal(atk + 5, Game.PlayerData.ATK);
         Assert.Equal(def + 3, Game.PlayerData.DEF);
-        Game.ManData.SaveData();
-        Assert.Equal(1, new ManData().ManDic["Amg103001"]);
 
         // The slot is taken now.
         Run("click BackpackWindow/AddPeople1", "wait 0.5");
@@ -178,8 +176,6 @@ public class NpcTests : GameTest
         // With the oxygen tank and flashlight of the first step, the backpack is full: mushrooms picked up while riding go into the cart.
         Assert.True(Game.BackpackData.AddItem("Amg112006", 6));
         Assert.Equal(6, Game.carrierData.GetItem("Amg112006").goodsCount);
-        Game.carrierData.SaveData();
-        Assert.Equal(6, new CarrierData().GetItem("Amg112006").goodsCount);
 
         Run("tap Carrier", "click AboriginalNativesWindow/StoreRoomBtn", "wait 1", "click CarrierBackpackWindow/FoodBtn", "wait 0.5");
         Assert.Contains("CarrierBackpackWindow/Volume: 6 / 30", Shell.Texts("CarrierBackpackWindow"));

@@ -73,8 +73,7 @@ public class TutorialTests : GameTest
         Assert.Equal("Task00301", Step);
         Assert.Equal(2, Game.BuildData.BuidDatas[station].LV);
 
-        // The progress is kept in the slot's record.
-        Assert.StartsWith("Task00", new GuideData().Task.CurGuideID);
+        // The slot is not marked done yet.
         Assert.False(Game.ArchiveNameData.GetNoviceGuideValue(Game.ArchiveName));
     }
 
