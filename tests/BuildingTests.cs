@@ -115,18 +115,6 @@ public class BuildingTests : GameTest
     }
 
     [Fact]
-    public void OxygenCoverageFollowsBuildings()
-    {
-        EnterGame();
-        PlaceStationAndBattery("(3.5, 0.5)");
-        Assert.Equal(2, Game.BuildData.BuidDatas.Count);
-        FBuildData station = Game.BuildData.BuidDatas.Values.First(b => b.BuildID == "Arc100001");
-        FBuildData battery = Game.BuildData.BuidDatas.Values.First(b => b.BuildID == "Arc100005");
-        Assert.Equal(station.UUID + ",", battery.OldO2UUID);
-        Assert.Equal(new[] { battery.UUID.ToString() }, Game.BuildData.HaveBuilds[station.UUID.ToString()]);
-    }
-
-    [Fact]
     public void StandingInAStationsRangeKeepsTheOxygenAndOpensTheWarehouse()
     {
         EnterGame();
@@ -152,7 +140,11 @@ public class BuildingTests : GameTest
     {
         EnterGame();
         PlaceStationAndBattery("(3.5, 0.5)");
+        // The battery in the station's range is covered by it.
+        FBuildData station = Game.BuildData.BuidDatas.Values.First(b => b.BuildID == "Arc100001");
         FBuildData battery = Game.BuildData.BuidDatas.Values.First(b => b.BuildID == "Arc100005");
+        Assert.Equal(station.UUID + ",", battery.OldO2UUID);
+        Assert.Equal(new[] { battery.UUID.ToString() }, Game.BuildData.HaveBuilds[station.UUID.ToString()]);
         Run("tap #Build", "wait 1");
         Assert.True(UIManager.s_UIs.ContainsKey("BuildTipsWindow"));
 

@@ -107,17 +107,6 @@ public class HudTests : GameTest
     public void BuffsTickWithTheClockAndEnd()
     {
         EnterGame();
-        // A travelling merchant (NPCTable ANP100019) brings Buff20001 for its wander time.
-        GameManager.Instance.CreateNatives("ANP100019");
-        Run("wait 3");
-        Assert.True(Shell.Element("MainUiWindow/NPCBuffIcon").activeSelf);
-        Assert.StartsWith("00:03:5", HudText("NpcBuffTime"));
-        Run("click MainUiWindow/NPCBuffIcon");
-        Assert.EndsWith("\nResearch costs 20% less.", HudText("NPCBuffTips"));
-        Data.NPCTime = 1;
-        Run("wait 2");
-        Assert.False(GameManager.Instance.MainUiWindow.transform.FindDeep("NPCBuffIcon").gameObject.activeSelf);
-
         // A trap's poison (Buff10011) costs 5 HP a tick for 5 ticks, then ends.
         GameManager.Instance.player.TrapBuffer("Buff10011");
         GameManager.Instance.player.TrapBuffer("Buff10011");

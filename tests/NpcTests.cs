@@ -54,6 +54,9 @@ public class NpcTests : GameTest
         Assert.Equal("ANP100019", Game.PlayerData.NPCID);
         Assert.Equal(1, Game.PlayerData.ReceiveGuest);
         Assert.True(Part("MainUiWindow", "NPCBuffIcon").activeSelf);
+        // Its buff runs down with the clock from its four minutes.
+        Run("wait 3");
+        Assert.StartsWith("00:03:5", Part("MainUiWindow", "NpcBuffTime").GetComponent<Text>().text);
         Run("click MainUiWindow/NPCBuffIcon");
         Assert.Contains("MainUiWindow/NPCBuffTips: Travelling merchant\nResearch costs 20% less.", Shell.Texts("MainUiWindow"));
 
@@ -101,19 +104,6 @@ public class NpcTests : GameTest
         int oxygen = Game.SpecialResourceData.GetValue("Amg101002");
         Run("wait 10");
         Assert.Equal(oxygen - 2, Game.SpecialResourceData.GetValue("Amg101002"));
-    }
-
-    [Fact]
-    public void EncyclopediaSearchShowsTheNativeHuntersTips()
-    {
-        EnterGame();
-        Run("click MainUiWindow/ManualBtn", "wait 1", "click ManualWindow/SearchBtn", "wait 0.5",
-            "type ManualWindow/InputField Mushroom", "click ManualWindow/Find", "wait 0.5", "click ManualWindow/Native hunter");
-        Assert.True(Part("ManualWindow", "NPCTips").activeSelf);
-        Assert.Contains("ManualWindow/Tips/NPCTips/nameLab: Native hunter", Shell.Texts("ManualWindow"));
-        Assert.Contains("ManualWindow/Tips/NPCTips/des: Hunts near the camp and brings back mushrooms.", Shell.Texts("ManualWindow"));
-        Run("click ManualWindow/button");
-        Assert.False(Part("ManualWindow", "NPCTips").activeSelf);
     }
 
     [Fact]

@@ -238,6 +238,10 @@ public class SettingsTests : GameTest
     {
         EnterGame(tutorial: true);
         Run("click ContinueGuideWindow/CloseGuide", "wait 1");
+        // Skipping the tutorial marks the slot.
+        Assert.True(GameManager.Instance.ArchiveNameData.GetNoviceGuideValue(GameManager.Instance.ArchiveName));
+        Assert.True(GameManager.Instance.ArchiveNameData.GetGuideValue(GameManager.Instance.ArchiveName));
+        WaitForRequest("11001");
         // The controls help opens once the skip window has closed, and time stops under it.
         Assert.True(IsOpen("BaseOperateWindow"));
         Assert.Equal(0f, Time.timeScale);

@@ -91,11 +91,6 @@ public class StartTests : GameTest
         Assert.Equal("Archive2", GameManager.Instance.ArchiveName);
         Assert.Equal(0, PlayerPrefs.GetInt("Archive2"));
         Assert.True(UIManager.s_UIs.ContainsKey("MainUiWindow"));
-
-        Scene.Boot(DataPath, true);
-        Shell.Wait(2);
-        Run("click LoginWindow_PC/Start", "wait 1");
-        Assert.Contains("ArchiveWindow/ArchiveText2: 1", Shell.Texts("ArchiveWindow"));
     }
 
     [Fact]

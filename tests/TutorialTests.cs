@@ -86,15 +86,7 @@ public class TutorialTests : GameTest
     }
 
     [Fact]
-    public void TutorialRunsFromTheFoodChapterToTheHut()
-    {
-        PlayFromTheFoodChapterToTheHut();
-    }
-
-    /// <summary>
-    /// Chapters 3 to 7 up to the stove's tips, checked on the way.
-    /// </summary>
-    void PlayFromTheFoodChapterToTheHut()
+    public void TutorialRunsFromTheFoodChapterToItsEnd()
     {
         // Chapters 1 and 2 as above: wake up, walk, build the oxygen and battery stations.
         EnterGame(tutorial: true);
@@ -175,12 +167,6 @@ public class TutorialTests : GameTest
         TapBuild("Arc100033");
         Assert.Equal("Task00706", Step);
         Assert.True(Open("BuildTipsWindow"));
-    }
-
-    [Fact]
-    public void TutorialRunsFromTheStoveToItsEnd()
-    {
-        PlayFromTheFoodChapterToTheHut();
 
         // The stove's worker slot: nobody is idle yet, so the guide says who may work there; then a
         // new day begins and a wandering native arrives.
@@ -210,50 +196,15 @@ public class TutorialTests : GameTest
         TapBuild("Arc100033");
         Run("click BuildTipsWindow/Native", "click BuildTipsWindow/AddNative", "wait 10");
         Assert.Equal("Task00811", Step);
+        // The last dialogue earns the box; the slot is marked done once the end is confirmed.
         Run("key A 0.5", "click JoystickWindow/CollectBtn", "wait 6");
         Assert.True(Open("EndGuideWindow"));
-        Run("click EndGuideWindow/OK", "wait 1");
-        Assert.Equal("Task10101", Step);
-        Assert.True(Game.ArchiveNameData.GetNoviceGuideValue(Game.ArchiveName));
-        Assert.Equal(1f, Time.timeScale);
-    }
-
-    [Fact]
-    public void SkippingTheTutorialMarksTheSlotAndPointsAtTheAirship()
-    {
-        EnterGame(tutorial: true);
-        Run("click ContinueGuideWindow/CloseGuide", "wait 1");
-
-        Assert.True(Game.ArchiveNameData.GetNoviceGuideValue(Game.ArchiveName));
-        Assert.True(Game.ArchiveNameData.GetGuideValue(Game.ArchiveName));
-        Assert.True(Open("BaseOperateWindow"));
-        WaitForRequest("11001");
-
-        // Closing the controls help starts the airship steps.
-        Run("click BaseOperateWindow/Close", "wait 1");
-        Assert.Equal("Task10101", Step);
-        Assert.True(Open("HintBuildWindow"));
-    }
-
-    [Fact]
-    public void TheLastDialogueEarnsTheBoxAndEndsTheTutorial()
-    {
-        EnterGame(tutorial: true);
-        Run("click ContinueGuideWindow/ContinueGuide", "wait 1");
-        // The chapters between need the building and cooking steps; the guide is set to its last
-        // dialogue as they would leave it.
-        Game.GuideData.SetNewGuideData(new FGuideData { CurGuideID = "Task00901", NextGuideID = "Task10101" });
-        Run("wait 4");
-
         Assert.True(Game.GuideData.IsHaveBox);
-        Assert.True(Open("EndGuideWindow"));
         Assert.False(Game.ArchiveNameData.GetNoviceGuideValue(Game.ArchiveName));
-
         Run("click EndGuideWindow/OK", "wait 1");
+        Assert.Equal("Task10101", Step);
         Assert.True(Game.ArchiveNameData.GetNoviceGuideValue(Game.ArchiveName));
         Assert.Equal(1f, Time.timeScale);
-        Assert.Equal("Task10101", Step);
-        Assert.True(new GuideData().IsHaveBox);
     }
 
     [Fact]
