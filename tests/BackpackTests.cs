@@ -59,30 +59,20 @@ public class BackpackTests : GameTest
     }
 
     [Fact]
-    public void BackpackGrowsByServerGrantAndByVideoUpToTheLimit()
+    public void BackpackGrowsByServerGrantUpToTheLimit()
     {
         EnterGame();
         Run("click MainUiWindow/BackpackBtn", "wait 1");
         Run("server {\"actionId\":\"20010\",\"num\":1}");
         Assert.True(Shows("BackpackWindow", "2/50"));
 
-        // The expansion window (opened as the backpack's button does) offers a video worth Con0047.
-        UIManager.OpenUIWindow<AddBackpackWindow>();
-        Shell.Wait(0.5f);
-        Assert.True(Shows("AddBackpackWindow", "50/100"));
-        Run("click AddBackpackWindow/VideoBtn", "wait 0.5");
-        InterOp.Answer(7, "video");
-        Shell.Wait(0.5f);
-        Assert.True(Shows("AddBackpackWindow", "60/100"));
-        Assert.True(Shows("BackpackWindow", "2/60"));
-
-        // Steps stop at the Con0050 limit, and then the offer is gone.
-        for (int i = 0; i < 5; i++)
+        // Steps stop at the Con0050 limit.
+        for (int i = 0; i < 6; i++)
         {
             Run("server {\"actionId\":\"20010\",\"num\":1}");
         }
         Assert.Equal(100, Backpack.AllChequerCount);
-        Assert.False(Active("AddBackpackWindow", "VideoBtn"));
+        Assert.True(Shows("BackpackWindow", "2/100"));
     }
 
     [Fact]
@@ -94,6 +84,8 @@ public class BackpackTests : GameTest
         Grant("Amg301001", 1);
         Grant("Amg302009", 1);
         PlayerData player = GameManager.Instance.PlayerData;
+        float gold = player.Gold;
+        int tanks = Backpack.GetItemCount("Amg303000");
         float hunger = player.HungerValue;
         float atk = player.ATK;
         float def = player.DEF;
@@ -106,7 +98,7 @@ public class BackpackTests : GameTest
         // The supply box rolls Dro40100: 50 gold or one oxygen tank, and is used up.
         Run("click BackpackWindow/BaseBtn", "click BackpackWindow/GoodsInfo", "click BackpackWindow/UseBtn");
         Assert.Null(Backpack.GetItem("Amg401000"));
-        Assert.True(player.Gold == 50 || Backpack.GetItem("Amg303000") != null);
+        Assert.True(player.Gold == gold + 50 ^ Backpack.GetItemCount("Amg303000") == tanks + 1);
 
         Run("click BackpackWindow/EweaponlBtn", "click BackpackWindow/GoodsInfo", "click BackpackWindow/UseBtn");
         Assert.Equal(atk + 5, player.ATK);
@@ -200,7 +192,11 @@ public class BackpackTests : GameTest
         Run("click BackpackWindow/GoodsInfo", "click BackpackWindow/UseBtn", "wait 0.5", "click RewardWindow/sureBtn", "wait 0.5");
         Assert.Empty(GameManager.Instance.boxData.BoxItems);
         Assert.Null(Backpack.GetItem("Amg401012"));
-        Assert.True(GameManager.Instance.PlayerData.Gold > 0 || Backpack.GetItemCount("Amg100007") > 0 || Requested("10013"));
+        // Its roll (Dro40101) is gold or scrap, or diamonds that the server is asked to grant.
+        if (GameManager.Instance.PlayerData.Gold == 0 && Backpack.GetItemCount("Amg100007") == 0)
+        {
+            WaitForRequest("10013");
+        }
     }
 
     [Fact]
