@@ -245,11 +245,10 @@ public class BuildingTests : GameTest
     [Fact]
     public void BroadcastStationIsStaffedWithinItsCap()
     {
-        EnterGame();
+        EnterGame(debug: true);
         Hold(30, 0);
         // Three natives live in the base, all idle; the tower needs a population of 2.
-        Game.PlayerData.Population = 3;
-        Game.PlayerData.IdlerNumber = 3;
+        Gm("Amg101001+3+1");
         Place("Arc100001");
         Place("Arc100020", "(2.5, 2.5)");
         Run("tap #Build", "wait 1");
@@ -294,9 +293,9 @@ public class BuildingTests : GameTest
     [Fact]
     public void ANativeGrowsThePlotAndTheHarvestGoesToTheWarehouse()
     {
-        EnterGame();
+        EnterGame(debug: true);
         PlantPlot();
-        Game.PlayerData.IdlerNumber = 1;
+        Gm("Amg101001+1+1");
         Run("tap 7001", "wait 1", "click BuildTipsWindow/Native", "click BuildTipsWindow/AddNative");
         WaitForRequest("10121");
         Run("server {\"actionId\":\"10122\",\"tillUid\":\"7001\",\"type\":1}");

@@ -8,18 +8,15 @@ public class CookingTests : GameTest
     const string Card = "CookingWindow/ScrollView/Content/CookingInfo(Clone)/";
 
     /// <summary>
-    /// A save in progress, as the game loads one: a workbench stands at the base and the warehouse
-    /// holds scrap. Then the player taps the workbench.
+    /// The player is granted scrap, builds a workbench from the build bar (8 scrap), keeps the
+    /// rest in the backpack and taps the workbench.
     /// </summary>
-    void OpenWorkbench(int scrap)
+    void OpenWorkbench(int scrap, bool debug = false)
     {
-        EnterGame();
-        GameManager game = GameManager.Instance;
-        game.WarehouseData.AddItem("Amg100007", 1, scrap);
-        FBuildData build = new FBuildData { UUID = 7001, BuildID = "Arc100028", Pos = new Vector3(4, 0, 4), LV = 1 };
-        game.BuildData.UpDataValue(build);
-        game.CreateBuildFromShop("Arc100028", true, build);
-        Run("wait 1", "tap 7001", "wait 1");
+        EnterGame(debug: debug);
+        Run("server {\"actionId\":\"10012\",\"items\":[{\"itemId\":\"Amg100007\",\"itemNum\":" + (scrap + 8) + "}]}",
+            "click MainUiWindow/BuildBtn", "wait 1", "click MainUiWindow/GongNeng", "wait 0.5",
+            "drag MainUiWindow/Arc100028 MainUiWindow/TipsText", "wait 0.5", "click PlaceWindow/OK", "wait 1", "tap #Build", "wait 1");
     }
 
     static string Text(string path)
@@ -36,7 +33,7 @@ public class CookingTests : GameTest
 
         Run("click CookingWindow/Execute", "wait 1");
         FCookData cook = GameManager.Instance.CookData.Cooks["Mic10109"];
-        Assert.Equal(7, GameManager.Instance.WarehouseData.GetItemNum("Amg100007"));
+        Assert.Equal(7, GameManager.Instance.BackpackData.GetItemCount("Amg100007"));
         Assert.Equal(GameManager.Instance.PlayerData.GameTime + 29, cook.Times);
         Assert.Contains(Card + "ExecuteText: Making...", Shell.Texts("CookingWindow"));
         // The refreshed cards keep the flashlight locked behind its science.
@@ -63,20 +60,20 @@ public class CookingTests : GameTest
         Assert.False(light.Execute.GetComponent<UnityEngine.UI.Button>().enabled);
 
         GameManager.Instance.ScienceData.SetStudyScienceValue("Sci30101");
-        Run("click CookingWindow/Close", "wait 1", "tap 7001", "wait 1");
+        Run("click CookingWindow/Close", "wait 1", "tap #Build", "wait 1");
         light = Object.FindObjectsOfType<CookingInfo>().Single(c => c.CookTable != null && c.CookTable.m_key == "Mic10110");
         Assert.True(light.Execute.GetComponent<UnityEngine.UI.Button>().enabled);
 
         // Dead: nothing is taken.
         GameManager.Instance.PlayerData.IsAlive = false;
         Run("click CookingWindow/Execute#2", "wait 0.2");
-        Assert.Equal(2, GameManager.Instance.WarehouseData.GetItemNum("Amg100007"));
+        Assert.Equal(2, GameManager.Instance.BackpackData.GetItemCount("Amg100007"));
         Assert.Equal(0, GameManager.Instance.CookData.Cooks["Mic10110"].Times);
 
         // Alive, the flashlight is made; with the warehouse full it stays uncollected.
         GameManager.Instance.PlayerData.IsAlive = true;
         Run("click CookingWindow/Execute#2", "wait 0.2");
-        Assert.Equal(0, GameManager.Instance.WarehouseData.GetItemNum("Amg100007"));
+        Assert.Equal(0, GameManager.Instance.BackpackData.GetItemCount("Amg100007"));
         GameManager.Instance.WarehouseData.AddItem("Amg100007", 1, GameManager.Instance.WarehouseData.GirdNum - GameManager.Instance.WarehouseData.UseGirdNum);
         Run("wait 63");
         Run("click CookingWindow/Execute#2", "wait 0.2");
@@ -91,7 +88,7 @@ public class CookingTests : GameTest
         FCookData cook = GameManager.Instance.CookData.Cooks["Mic10109"];
         Run("click CookingWindow/SelfImg", "wait 1");
         Assert.True(cook.IsSelfMotion);
-        Assert.Equal(7, GameManager.Instance.WarehouseData.GetItemNum("Amg100007"));
+        Assert.Equal(7, GameManager.Instance.BackpackData.GetItemCount("Amg100007"));
         Assert.Equal(GameManager.Instance.PlayerData.GameTime + 29, cook.Times);
 
         Run("click CookingWindow/SelfImg", "wait 1");
@@ -103,7 +100,9 @@ public class CookingTests : GameTest
     [Fact]
     public void StovePlacedFromTheBuildBarCooksMushroomsIntoTheWarehouse()
     {
-        EnterGame();
+        EnterGame(debug: true);
+        // A native, idle.
+        Gm("Amg101001+1+1");
         Run("server {\"actionId\":\"10012\",\"items\":[{\"itemId\":\"Amg100007\",\"itemNum\":15},{\"itemId\":\"Amg112006\",\"itemNum\":3}]}",
             "wait 0.5", "click MainUiWindow/BuildBtn", "wait 1", "click MainUiWindow/ZiYuan", "wait 0.5",
             "drag MainUiWindow/Arc100001 MainUiWindow/TipsText", "wait 0.5", "click PlaceWindow/OK", "wait 1",
@@ -113,7 +112,6 @@ public class CookingTests : GameTest
         // The stove cooks once a native works it.
         Run("click BuildTipsWindow/Work", "wait 0.5");
         Assert.False(UIManager.s_UIs.ContainsKey("CookingWindow") && UIManager.s_UIs["CookingWindow"].Count > 0);
-        GameManager.Instance.PlayerData.IdlerNumber = 1;
         Run("click BuildTipsWindow/Native", "click BuildTipsWindow/AddNative", "wait 0.5");
         Assert.Contains("BuildTipsWindow/WorkText: Working", Shell.Texts("BuildTipsWindow"));
         Run("click BuildTipsWindow/Work", "wait 1");
@@ -134,14 +132,14 @@ public class CookingTests : GameTest
     [Fact]
     public void EveryOtherWorkshopKindOpensWithItsTitleAndCardAndMakesItsProduct()
     {
-        EnterGame();
+        EnterGame(debug: true);
         GameManager game = GameManager.Instance;
         game.WarehouseData.AddItem("Amg100007", 1, 63);
         game.WarehouseData.AddItem("Amg112006", 2, 2);
         game.WarehouseData.AddItem("Amg215005", 1, 1);
         game.WarehouseData.AddItem("Amg130001", 1, 1);
         // The hunters' cabin sends the idler out and brings it back; the training camp counts it.
-        game.PlayerData.IdlerNumber = 1;
+        Gm("Amg101001+1+1");
         int Made(string id) => game.WarehouseData.GetItemNum(id) + game.ManData.ManDic.GetValueOrDefault(id);
         // Building, title, the card's button.
         string[,] kinds = { { "Arc100051", "Forge", "Forge" }, { "Arc100052", "Hunters' cabin", "Train" }, { "Arc100054", "Clinic", "Make" },
@@ -166,14 +164,15 @@ public class CookingTests : GameTest
     [Fact]
     public void AGuardMadeAtTheWorkbenchNeedsAnIdlerAndJoinsTheCrew()
     {
-        OpenWorkbench(10);
+        OpenWorkbench(10, true);
         CookingInfo guard = Object.FindObjectsOfType<CookingInfo>().Single(c => c.CookTable != null && c.CookTable.m_key == "Mic10111");
         Assert.False(guard.Execute.GetComponent<UnityEngine.UI.Button>().enabled);
 
         // With an idle worker the guard can be made; the idler is counted, not taken.
-        GameManager.Instance.PlayerData.IdlerNumber = 1;
-        Run("click CookingWindow/Close", "wait 1", "tap 7001", "wait 1", "click CookingWindow/Execute#3", "wait 0.2");
-        Assert.Equal(8, GameManager.Instance.WarehouseData.GetItemNum("Amg100007"));
+        Run("click CookingWindow/Close", "wait 1");
+        Gm("Amg101001+1+1");
+        Run("tap #Build", "wait 1", "click CookingWindow/Execute#3", "wait 0.2");
+        Assert.Equal(8, GameManager.Instance.BackpackData.GetItemCount("Amg100007"));
         Assert.Equal(1, GameManager.Instance.PlayerData.IdlerNumber);
 
         // Collected, the type -1 output goes to the crew (ManData), not the warehouse.

@@ -73,7 +73,7 @@ public class FriendsTests : GameTest
     {
         Play(true);
         // The tutorial's supply box, which a visit needs, from the GM window.
-        Run("click MainUiWindow/GM", "type GMWindow/InputField Amg401000+1+1", "click GMWindow/OK", "click GMWindow/Close", "wait 1");
+        Gm("Amg401000+1+1");
         Run("click MainUiWindow/FriendBtn");
         WaitForRequest("10031");
         Run("server " + Lists);
@@ -239,11 +239,16 @@ public class FriendsTests : GameTest
     {
         Play();
         Run("click MainUiWindow/HP", "click MainUiWindow/ChangeNameBtn", "wait 1", "click ChangeNameWindow/ChangeNameBtn");
-        Run("type ChangeNameWindow/EnterInputField Abcdefg", "click ChangeNameWindow/ChangeNameBtn");
-        SeesNotice("Name_10005");
-        Run("type ChangeNameWindow/EnterInputField A b!", "click ChangeNameWindow/ChangeNameBtn");
-        SeesNotice("Name_10006");
-        Run("wait 0.5");
+        // Refused in a row, the notices take turns of 1.8 s; the third, past its 3 s before its
+        // turn, is dropped unread.
+        Run("type ChangeNameWindow/EnterInputField Abcdefg", "click ChangeNameWindow/ChangeNameBtn",
+            "type ChangeNameWindow/EnterInputField A b!", "click ChangeNameWindow/ChangeNameBtn",
+            "type ChangeNameWindow/EnterInputField Abcdefg", "click ChangeNameWindow/ChangeNameBtn");
+        Assert.Equal(Lang("Name_10005"), Text("MainUiWindow/NoticeText"));
+        Run("wait 2");
+        Assert.Equal(Lang("Name_10006"), Text("MainUiWindow/NoticeText"));
+        Run("wait 2.5");
+        Assert.Equal("", Text("MainUiWindow/NoticeText"));
         Assert.False(Requested("10023"));
         // The server refuses a taken name, or a paid rename without the diamonds.
         Run("server {\"actionId\":\"20006\",\"errorId\":9}");

@@ -36,6 +36,15 @@ public abstract class GameTest : IDisposable
     }
 
     /// <summary>
+    /// Types a command into the GM window of the debug app mode, e.g. "Amg101001+2+1": two more
+    /// natives, idle (as many as recruiting them would give).
+    /// </summary>
+    protected void Gm(string command)
+    {
+        Run("click MainUiWindow/GM", "wait 1", "type GMWindow/InputField " + command, "click GMWindow/OK", "click GMWindow/Close", "wait 1");
+    }
+
+    /// <summary>
     /// Takes the oxygen tanks (the one the first step after the tutorial hands) out of the backpack.
     /// </summary>
     protected static void PutAwayOxygenTanks()

@@ -208,22 +208,6 @@ public class SettingsTests : GameTest
     }
 
     [Fact]
-    public void NoticeQueueFiltersRepeatsAndExpires()
-    {
-        while (GUIData.GetNotifyData() != null)
-        {
-        }
-        GUIData.AddNotifyData("a");
-        GUIData.AddNotifyData("a", 1.8f, true);
-        GUIData.AddNotifyData("b", 1.8f, true);
-        GUIData.AddNotifyData("a", 1.8f, true);
-        GUIData.NoticeTick(1f);
-        Assert.Equal("a", GUIData.GetNotifyData());
-        GUIData.NoticeTick(1f);
-        Assert.Null(GUIData.GetNotifyData());
-    }
-
-    [Fact]
     public void PauseMenuSwitchesSaveMusicAndSound()
     {
         EnterGame();
