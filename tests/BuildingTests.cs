@@ -115,18 +115,6 @@ public class BuildingTests : GameTest
     }
 
     [Fact]
-    public void OxygenCoverageFollowsBuildings()
-    {
-        EnterGame();
-        PlaceStationAndBattery("(3.5, 0.5)");
-        Assert.Equal(2, Game.BuildData.BuidDatas.Count);
-        FBuildData station = Game.BuildData.BuidDatas.Values.First(b => b.BuildID == "Arc100001");
-        FBuildData battery = Game.BuildData.BuidDatas.Values.First(b => b.BuildID == "Arc100005");
-        Assert.Equal(station.UUID + ",", battery.OldO2UUID);
-        Assert.Equal(new[] { battery.UUID.ToString() }, Game.BuildData.HaveBuilds[station.UUID.ToString()]);
-    }
-
-    [Fact]
     public void StandingInAStationsRangeKeepsTheOxygenAndOpensTheWarehouse()
     {
         EnterGame();
@@ -152,7 +140,11 @@ public class BuildingTests : GameTest
     {
         EnterGame();
         PlaceStationAndBattery("(3.5, 0.5)");
+        // The battery in the station's range is covered by it.
+        FBuildData station = Game.BuildData.BuidDatas.Values.First(b => b.BuildID == "Arc100001");
         FBuildData battery = Game.BuildData.BuidDatas.Values.First(b => b.BuildID == "Arc100005");
+        Assert.Equal(station.UUID + ",", battery.OldO2UUID);
+        Assert.Equal(new[] { battery.UUID.ToString() }, Game.BuildData.HaveBuilds[station.UUID.ToString()]);
         Run("tap #Build", "wait 1");
         Assert.True(UIManager.s_UIs.ContainsKey("BuildTipsWindow"));
 
@@ -253,11 +245,10 @@ public class BuildingTests : GameTest
     [Fact]
     public void BroadcastStationIsStaffedWithinItsCap()
     {
-        EnterGame();
+        EnterGame(debug: true);
         Hold(30, 0);
         // Three natives live in the base, all idle; the tower needs a population of 2.
-        Game.PlayerData.Population = 3;
-        Game.PlayerData.IdlerNumber = 3;
+        Gm("Amg101001+3+1");
         Place("Arc100001");
         Place("Arc100020", "(2.5, 2.5)");
         Run("tap #Build", "wait 1");
@@ -299,17 +290,12 @@ public class BuildingTests : GameTest
         Assert.NotNull(GameObject.Find("7001"));
     }
 
-    static int Count(string actionId)
-    {
-        return Scene.GameServer.Requests.Count(request => System.Convert.ToString(request["actionId"]) == actionId);
-    }
-
     [Fact]
     public void ANativeGrowsThePlotAndTheHarvestGoesToTheWarehouse()
     {
-        EnterGame();
+        EnterGame(debug: true);
         PlantPlot();
-        Game.PlayerData.IdlerNumber = 1;
+        Gm("Amg101001+1+1");
         Run("tap 7001", "wait 1", "click BuildTipsWindow/Native", "click BuildTipsWindow/AddNative");
         WaitForRequest("10121");
         Run("server {\"actionId\":\"10122\",\"tillUid\":\"7001\",\"type\":1}");
@@ -327,7 +313,8 @@ public class BuildingTests : GameTest
         Assert.InRange(Game.TillData.TillItemDic["7001"].growTime, 0, 1);
 
         // The native leaves the plot again.
-        Run("tap 7001", "wait 1", "click BuildTipsWindow/Native", "click BuildTipsWindow/Ok", "wait 0.5");
+        Run("tap 7001", "wait 1", "click BuildTipsWindow/Native", "click BuildTipsWindow/Ok");
+        WaitForRequest("10121", 2);
         Assert.Equal(2, Count("10121"));
         Run("server {\"actionId\":\"10122\",\"tillUid\":\"7001\",\"type\":2}");
         Assert.Equal(2, Game.TillData.TillDic["7001"].aboriginal);
@@ -338,7 +325,7 @@ public class BuildingTests : GameTest
     public void PlotListOnEnteringAndRemovingAPlot()
     {
         EnterGame();
-        Assert.True(Requested("10123"));
+        WaitForRequest("10123");
         Run("server {\"actionId\":\"10124\",\"tillArray\":[{\"tillUid\":\"7002\",\"tillType\":\"Arc110001\",\"posX\":2,\"posY\":3,\"growTime\":0,\"aboriginals\":2,\"OldO2UUID\":\"\"}]}");
         Assert.Equal(new Vector3(2, 0, 3), GameObject.Find("7002").transform.localPosition);
         Assert.Equal(1, Game.TillData.TillListDic["Arc110001"].CurNumber);

@@ -41,16 +41,13 @@ public class FriendsTests : GameTest
         return GameManager.Instance.GetLanguageByString(key);
     }
 
-    static Dictionary<string, object> LastRequest(string actionId)
+    /// <summary>
+    /// The last request of that action, once the game server has received count of them.
+    /// </summary>
+    Dictionary<string, object> LastRequest(string actionId, int count = 1)
     {
-        // The server stand-in takes requests on its own thread: give the last one time to land.
-        System.Threading.Thread.Sleep(100);
+        WaitForRequest(actionId, count);
         return Scene.GameServer.Requests.Last(request => Convert.ToString(request["actionId"]) == actionId);
-    }
-
-    static int Count(string actionId)
-    {
-        return Scene.GameServer.Requests.Count(request => Convert.ToString(request["actionId"]) == actionId);
     }
 
     /// <summary>
@@ -75,7 +72,7 @@ public class FriendsTests : GameTest
     {
         Play(true);
         // The tutorial's supply box, which a visit needs, from the GM window.
-        Run("click MainUiWindow/GM", "type GMWindow/InputField Amg401000+1+1", "click GMWindow/OK", "click GMWindow/Close", "wait 1");
+        Gm("Amg401000+1+1");
         Run("click MainUiWindow/FriendBtn");
         WaitForRequest("10031");
         Run("server " + Lists);
@@ -85,7 +82,7 @@ public class FriendsTests : GameTest
 
         // A request accepted: the server's answer moves Cat to the friends.
         Run("click FriendWindow/Requests", "click FriendWindow/ToBePassedBtn", "wait 0.5");
-        Assert.Equal(3L, LastRequest("10109")["page"]);
+        Assert.Equal(3L, LastRequest("10109", 2)["page"]);
         Assert.Equal(9L, LastRequest("10037")["playerId"]);
         Assert.Equal(0L, LastRequest("10037")["isAgree"]);
         Run("server {\"actionId\":\"10038\",\"isAgree\":0,\"playerId\":10001,\"askerId\":9,\"visitorTime\":1700000001}");
@@ -244,11 +241,16 @@ public class FriendsTests : GameTest
     {
         Play();
         Run("click MainUiWindow/HP", "click MainUiWindow/ChangeNameBtn", "wait 1", "click ChangeNameWindow/ChangeNameBtn");
-        Run("type ChangeNameWindow/EnterInputField Abcdefg", "click ChangeNameWindow/ChangeNameBtn");
-        SeesNotice("Name_10005");
-        Run("type ChangeNameWindow/EnterInputField A b!", "click ChangeNameWindow/ChangeNameBtn");
-        SeesNotice("Name_10006");
-        Run("wait 0.5");
+        // Refused in a row, the notices take turns of 1.8 s; the third, past its 3 s before its
+        // turn, is dropped unread.
+        Run("type ChangeNameWindow/EnterInputField Abcdefg", "click ChangeNameWindow/ChangeNameBtn",
+            "type ChangeNameWindow/EnterInputField A b!", "click ChangeNameWindow/ChangeNameBtn",
+            "type ChangeNameWindow/EnterInputField Abcdefg", "click ChangeNameWindow/ChangeNameBtn");
+        Assert.Equal(Lang("Name_10005"), Text("MainUiWindow/NoticeText"));
+        Run("wait 2");
+        Assert.Equal(Lang("Name_10006"), Text("MainUiWindow/NoticeText"));
+        Run("wait 2.5");
+        Assert.Equal("", Text("MainUiWindow/NoticeText"));
         Assert.False(Requested("10023"));
         // The server refuses a taken name, or a paid rename without the diamonds.
         Run("server {\"actionId\":\"20006\",\"errorId\":9}");
@@ -289,7 +291,7 @@ public class FriendsTests : GameTest
     {
         Play();
         Run("wait 15");
-        Assert.True(Requested("10003"));
+        WaitForRequest("10003");
         try
         {
             // Three tries (2 s, 10 s, 18 s), then the manual panel again and no more tries.

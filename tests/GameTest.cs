@@ -38,6 +38,15 @@ public abstract class GameTest : IDisposable
     }
 
     /// <summary>
+    /// Types a command into the GM window of the debug app mode, e.g. "Amg101001+2+1": two more
+    /// natives, idle (as many as recruiting them would give).
+    /// </summary>
+    protected void Gm(string command)
+    {
+        Run("click MainUiWindow/GM", "wait 1", "type GMWindow/InputField " + command, "click GMWindow/OK", "click GMWindow/Close", "wait 1");
+    }
+
+    /// <summary>
     /// Takes the oxygen tanks (the one the first step after the tutorial hands) out of the backpack.
     /// </summary>
     protected static void PutAwayOxygenTanks()
@@ -76,11 +85,11 @@ public abstract class GameTest : IDisposable
     }
 
     /// <summary>
-    /// Waits (in game time) until the game server has received the action, or fails.
+    /// Waits (in game time) until the game server has received the action (count times), or fails.
     /// </summary>
-    protected void WaitForRequest(string actionId)
+    protected void WaitForRequest(string actionId, int count = 1)
     {
-        WaitUntil(() => Requested(actionId), "the game server got no " + actionId);
+        WaitUntil(() => Count(actionId) >= count, "the game server got no " + actionId);
     }
 
     /// <summary>
@@ -97,7 +106,15 @@ public abstract class GameTest : IDisposable
 
     protected static bool Requested(string actionId)
     {
-        return Scene.GameServer.Requests.Any(request => Convert.ToString(request["actionId"]) == actionId);
+        return Count(actionId) > 0;
+    }
+
+    /// <summary>
+    /// How many requests of that action the game server has received since the boot.
+    /// </summary>
+    protected static int Count(string actionId)
+    {
+        return Scene.GameServer.Requests.Count(request => Convert.ToString(request["actionId"]) == actionId);
     }
 
     public void Dispose()

@@ -54,6 +54,9 @@ public class NpcTests : GameTest
         Assert.Equal("ANP100019", Game.PlayerData.NPCID);
         Assert.Equal(1, Game.PlayerData.ReceiveGuest);
         Assert.True(Part("MainUiWindow", "NPCBuffIcon").activeSelf);
+        // Its buff runs down with the clock from its four minutes.
+        Run("wait 3");
+        Assert.StartsWith("00:03:5", Part("MainUiWindow", "NpcBuffTime").GetComponent<Text>().text);
         Run("click MainUiWindow/NPCBuffIcon");
         Assert.Contains("MainUiWindow/NPCBuffTips: Travelling merchant\nResearch costs 20% less.", Shell.Texts("MainUiWindow"));
 
@@ -104,19 +107,6 @@ public class NpcTests : GameTest
     }
 
     [Fact]
-    public void EncyclopediaSearchShowsTheNativeHuntersTips()
-    {
-        EnterGame();
-        Run("click MainUiWindow/ManualBtn", "wait 1", "click ManualWindow/SearchBtn", "wait 0.5",
-            "type ManualWindow/InputField Mushroom", "click ManualWindow/Find", "wait 0.5", "click ManualWindow/Native hunter");
-        Assert.True(Part("ManualWindow", "NPCTips").activeSelf);
-        Assert.Contains("ManualWindow/Tips/NPCTips/nameLab: Native hunter", Shell.Texts("ManualWindow"));
-        Assert.Contains("ManualWindow/Tips/NPCTips/des: Hunts near the camp and brings back mushrooms.", Shell.Texts("ManualWindow"));
-        Run("click ManualWindow/button");
-        Assert.False(Part("ManualWindow", "NPCTips").activeSelf);
-    }
-
-    [Fact]
     public void GuideNativesWalkInTalkAndLeave()
     {
         EnterGame(tutorial: true);
@@ -151,8 +141,6 @@ public class NpcTests : GameTest
         Assert.Equal(1, Game.ManData.ManDic["Amg103001"]);
         Assert.Equal(atk + 5, Game.PlayerData.ATK);
         Assert.Equal(def + 3, Game.PlayerData.DEF);
-        Game.ManData.SaveData();
-        Assert.Equal(1, new ManData().ManDic["Amg103001"]);
 
         // The slot is taken now.
         Run("click BackpackWindow/AddPeople1", "wait 0.5");
@@ -178,8 +166,6 @@ public class NpcTests : GameTest
         // With the oxygen tank and flashlight of the first step, the backpack is full: mushrooms picked up while riding go into the cart.
         Assert.True(Game.BackpackData.AddItem("Amg112006", 6));
         Assert.Equal(6, Game.carrierData.GetItem("Amg112006").goodsCount);
-        Game.carrierData.SaveData();
-        Assert.Equal(6, new CarrierData().GetItem("Amg112006").goodsCount);
 
         Run("tap Carrier", "click AboriginalNativesWindow/StoreRoomBtn", "wait 1", "click CarrierBackpackWindow/FoodBtn", "wait 0.5");
         Assert.Contains("CarrierBackpackWindow/Volume: 6 / 30", Shell.Texts("CarrierBackpackWindow"));

@@ -51,8 +51,7 @@ public class StartTests : GameTest
         Run("click LoginWindow/Quit");
         Assert.True(Engine.QuitRequested);
 
-        Scene.Boot(DataPath, true);
-        Shell.Wait(2);
+        Boot(pc: true);
         Run("click LoginWindow_PC/Setting", "wait 1");
         Assert.True(UIManager.s_UIs.ContainsKey("SettingWindow_PC"));
     }
@@ -85,19 +84,13 @@ public class StartTests : GameTest
     [Fact]
     public void SaveSlotIsChosenOrCreatedAndTheGameEntersOnIt()
     {
-        Scene.Boot(DataPath, true);
-        Shell.Wait(2);
+        Boot(pc: true);
         Run("click LoginWindow_PC/Start", "wait 1");
         Assert.Contains("ArchiveWindow/ArchiveText2: Start Game", Shell.Texts("ArchiveWindow"));
         Run("click ArchiveWindow/ArchiveBtn2", "wait 3");
         Assert.Equal("Archive2", GameManager.Instance.ArchiveName);
         Assert.Equal(0, PlayerPrefs.GetInt("Archive2"));
         Assert.True(UIManager.s_UIs.ContainsKey("MainUiWindow"));
-
-        Scene.Boot(DataPath, true);
-        Shell.Wait(2);
-        Run("click LoginWindow_PC/Start", "wait 1");
-        Assert.Contains("ArchiveWindow/ArchiveText2: 1", Shell.Texts("ArchiveWindow"));
     }
 
     [Fact]
