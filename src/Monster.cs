@@ -1589,6 +1589,8 @@ public class Monster : Actor
             agent.speed = 0;
             
             currentState = MonsterState.Die;
+            // Death ends a trap's poison, whose next tick would die (and drop) again.
+            isTrap = false;
             GlobalEvent.DispatchEvent(UIEventType.HiddleMonsterDialogue);
             // Drives Active from 1 down to 0 so the skeleton fades out after death. The respawn
             // branch in Update sets the alpha back to 1.

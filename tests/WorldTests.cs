@@ -237,15 +237,17 @@ public class WorldTests : GameTest
         float before = Vector3.Distance(hare.transform.position, Player.transform.position);
         Assert.True(Until(() => Vector3.Distance(hare.transform.position, Player.transform.position) > before + 2));
 
-        // At its flight's end it stands; the player catches up and one blow kills it.
+        // At its flight's end it stands, poisoned as by a trap; the player catches up and one blow
+        // kills it, and it drops once (the poison's ticks don't kill it again).
         Vector3 standing = Vector3.zero;
         for (int i = 0; i < 100 && hare.transform.position != standing; i++)
         {
             standing = hare.transform.position;
             Run("wait 0.2");
         }
+        hare.TrapBuffer("Buff10011");
         WalkTo(hare.transform.position, 1);
-        Run("click JoystickWindow/AttackBtn", "wait 2");
+        Run("click JoystickWindow/AttackBtn", "wait 4");
         Assert.Equal(MonsterState.Die, hare.currentState);
         Assert.Equal("Amg112006", UnityEngine.Object.FindObjectsOfType<ItemInfo>().Single().ItemId);
     }
