@@ -103,8 +103,8 @@ public static class Shell
                         counted.OnMessage += (sender, e) => Interlocked.Increment(ref received);
                     }
                     int before = Volatile.Read(ref received);
-                    Scene.GameServer.Send(rest);
-                    for (int i = 0; i < 5000 && Volatile.Read(ref received) == before; i++)
+                    bool sent = Scene.GameServer.Send(rest);
+                    for (int i = 0; sent && i < 5000 && Volatile.Read(ref received) == before; i++)
                     {
                         Thread.Sleep(1);
                     }

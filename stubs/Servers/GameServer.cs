@@ -53,10 +53,17 @@ namespace Servers
             Send(JsonConvert.SerializeObject(message));
         }
 
-        public void Send(string json)
+        // False when the server is down: nothing is sent.
+        public bool Send(string json)
         {
+            if (!server.IsListening)
+            {
+                Console.WriteLine("[GameServer] down, not sent: " + json);
+                return false;
+            }
             Console.WriteLine("[GameServer] -> " + json);
             server.WebSocketServices["/"].Sessions.Broadcast(json);
+            return true;
         }
 
         void Receive(Session session, string json)
