@@ -38,14 +38,17 @@ public class RewardsTests : GameTest
     /// <summary>The PC title (started again) shows slot 1's run dead; its revive offer is opened.</summary>
     void OpenDeadSlot(int savedRevives)
     {
-        Scene.Boot(DataPath, true);
-        Run("wait 2", "click LoginWindow_PC/Start", "wait 1");
+        Boot(pc: true);
+        Run("click LoginWindow_PC/Start", "wait 1");
         Assert.True(Shell.Element("ArchiveWindow/DieImg1").activeSelf);
         Run("click ArchiveWindow/ArchiveBtn1", "wait 1");
         Assert.Equal("Revives held: " + savedRevives, Text("ShopWindow/Serve1/DiamondText"));
     }
 
-    /// <summary>The player dies of suffocation (day 2, one HP, no oxygen); the server sets the free revive in that many seconds.</summary>
+    /// <summary>
+    /// The player dies of suffocation (day 2, one HP, no oxygen); the server sets the free revive that many seconds
+    /// from the game's clock (600 ahead or behind: the countdown runs, or is over, however long the machine takes).
+    /// </summary>
     void Die(int freeInSeconds)
     {
         PlayerPrefs.SetInt(GameManager.Instance.ArchiveName, 1);
@@ -120,7 +123,6 @@ public class RewardsTests : GameTest
 
         // Diamonds: the server takes them (10111), and its 10112 unlocks and applies the skin.
         Server("{\"actionId\":\"20002\",\"diamond\":60}");
-        int buys = Scene.GameServer.Requests.Count(r => Convert.ToString(r["actionId"]) == "10111");
         Run("click SkinWindow/Ski10003", "click SkinWindow/SureBtn", "click MessageBoxWindow/SureBtn");
         WaitForRequest("10111");
         Assert.False(GameManager.Instance.skinData.SkinDic["Ski10003"]);
@@ -131,15 +133,16 @@ public class RewardsTests : GameTest
         // An owned skin is chosen at once, for the ship or the head.
         Run("click SkinWindow/Ski10001", "click SkinWindow/SureBtn");
         Assert.True(ship.skins[0].activeSelf);
-        Run("click SkinWindow/HeadBtn", "click SkinWindow/Ski20001", "click SkinWindow/SureBtn");
+        Run("click SkinWindow/HeadBtn", "click SkinWindow/Ski20001", "click SkinWindow/SureBtn", "wait 0.5");
         Assert.Equal("Ski20001", GameManager.Instance.skinData.CurSkinDic[1]);
-        Assert.Equal(buys + 1, Scene.GameServer.Requests.Count(r => Convert.ToString(r["actionId"]) == "10111"));
+        Assert.Equal(1, Count("10111"));
     }
 
     [Fact]
     public void HolidayPointsBuyTheHolidayWeapon()
     {
-        // The const table of a holiday season: Halloween (Con0041) spans today, Christmas (Con0044) is on.
+        // The const table of a holiday season: Halloween (Con0041) spans today and tomorrow (should the date turn
+        // meanwhile), Christmas (Con0044) is on.
         string shipped = Engine.ResourcesPath;
         string resources = Path.Combine(DataPath, "Resources");
         foreach (string file in Directory.GetFiles(shipped, "*", SearchOption.AllDirectories))
@@ -148,10 +151,10 @@ public class RewardsTests : GameTest
             Directory.CreateDirectory(Path.GetDirectoryName(copy));
             File.Copy(file, copy);
         }
-        string today = DateTime.Now.Month + ":" + DateTime.Now.Day;
+        DateTime today = DateTime.Today, tomorrow = today.AddDays(1);
         string consts = Path.Combine(resources, "Data", "ConstTable.txt");
-        File.WriteAllText(consts, File.ReadAllText(consts)
-            .Replace("Con0041\t10:25-11:5", "Con0041\t" + today + "-" + today).Replace("Con0044\t0", "Con0044\t1"));
+        File.WriteAllText(consts, File.ReadAllText(consts).Replace("Con0041\t10:25-11:5",
+            "Con0041\t" + today.Month + ":" + today.Day + "-" + tomorrow.Month + ":" + tomorrow.Day).Replace("Con0044\t0", "Con0044\t1"));
         Engine.ResourcesPath = resources;
         try
         {
@@ -241,6 +244,8 @@ public class RewardsTests : GameTest
         EnterGame();
         GameManager.Instance.ArchiveNameData.SetValue(GameManager.Instance.ArchiveName, 1);
         Die(600);
+        // The free revive waits for the countdown.
+        Assert.False(UIManager.s_UIs["DeathWindow"][0].GetGameObject("FreeReviveBtn").activeSelf);
         Run("click DeathWindow/PropReviveBtn", "click MessageBoxWindow/SureBtn");
         WaitForRequest("10103");
         Server("{\"actionId\":\"10104\"}");
@@ -248,18 +253,19 @@ public class RewardsTests : GameTest
         Assert.Equal(0, GameManager.Instance.ArchiveNameData.GetValue(GameManager.Instance.ArchiveName));
         Assert.False(GameManager.Instance.ArchiveNameData.ArchiveStateDic[GameManager.Instance.ArchiveName]);
 
-        // Again, with no item left: the free revive comes when the countdown ends.
-        Die(2);
+        // Again, with no item left and the countdown over: the free revive is offered.
+        Die(-600);
         Run("click DeathWindow/PropReviveBtn");
         Assert.False(Open("MessageBoxWindow"));
-        Assert.False(UIManager.s_UIs["DeathWindow"][0].GetGameObject("FreeReviveBtn").activeSelf);
-        Run("wait 4", "click DeathWindow/FreeReviveBtn");
+        Assert.True(UIManager.s_UIs["DeathWindow"][0].GetGameObject("FreeReviveBtn").activeSelf);
+        Run("click DeathWindow/FreeReviveBtn");
+        WaitForRequest("10103", 2);
         Server("{\"actionId\":\"10104\"}");
         Assert.True(GameManager.Instance.PlayerData.IsAlive);
 
         // Started again, the PC title's save slots open the death records: both deaths are listed.
-        Scene.Boot(DataPath, true);
-        Run("wait 2", "click LoginWindow_PC/Start", "wait 1", "click ArchiveWindow/DeathRecordBtn", "wait 1");
+        Boot(pc: true);
+        Run("click LoginWindow_PC/Start", "wait 1", "click ArchiveWindow/DeathRecordBtn", "wait 1");
         Assert.Equal(2, Shell.Texts("DeathRecordWindow").Count(line => line.EndsWith("DeathText: Suffocated")));
     }
 

@@ -20,16 +20,6 @@ public class ShopTests : GameTest
             .Substring("ShopWindow/TipsText: ".Length);
     }
 
-    /// <summary>
-    /// How many requests of that action the game server has got (the stand-in keeps those of
-    /// earlier tests too), after a moment for any on the way.
-    /// </summary>
-    static int Sent(string actionId)
-    {
-        Shell.Wait(0.3f);
-        return Scene.GameServer.Requests.Count(request => System.Convert.ToString(request["actionId"]) == actionId);
-    }
-
     static void Server(string json)
     {
         Shell.Execute("server " + json);
@@ -43,9 +33,8 @@ public class ShopTests : GameTest
         Run("click MainUiWindow/ShopBtn", "wait 1", "click ShopWindow/BuyBtn");
 
         // The cart costs diamonds: the server confirms, and it goes to the warehouse.
-        int buys = Sent("10005");
         Run("click ShopWindow/Cart", "click ShopWindow/BuyItemBtn");
-        Assert.Equal(buys + 1, Sent("10005"));
+        WaitForRequest("10005");
         Server("{\"actionId\":\"10006\"}");
         Assert.Equal(1, GameManager.Instance.WarehouseData.GetItemNum("Amg304001"));
         Assert.Equal(0, GameManager.Instance.shopData.ShopDic["Amg304001"]);
@@ -97,16 +86,15 @@ public class ShopTests : GameTest
         Assert.Equal(0, GameManager.Instance.BackpackData.GetItemCount("Amg100007"));
 
         // No diamonds: nothing goes to the server.
-        int buys = Sent("10005");
-        Run("click ShopWindow/Cart", "click ShopWindow/BuyItemBtn");
+        Run("click ShopWindow/Cart", "click ShopWindow/BuyItemBtn", "wait 0.5");
         Assert.Equal("Not enough diamonds.", Tip());
-        Assert.Equal(buys, Sent("10005"));
+        Assert.Equal(0, Count("10005"));
 
         // A cart already owned is not sold twice.
         GameManager.Instance.Diamond = 100;
         GameManager.Instance.WarehouseData.AddItem("Amg304001", 1, 1);
-        Run("click ShopWindow/BuyItemBtn");
-        Assert.Equal(buys, Sent("10005"));
+        Run("click ShopWindow/BuyItemBtn", "wait 0.5");
+        Assert.Equal(0, Count("10005"));
 
         // The dead buy nothing.
         GameManager.Instance.PlayerData.IsAlive = false;
@@ -121,27 +109,26 @@ public class ShopTests : GameTest
         PlayerPrefs.SetInt(GameManager.Instance.ArchiveName, 1);
         GameManager.Instance.PlayerData.HP = 1;
         PutAwayOxygenTanks();
-        int deaths = Sent("10101");
         Shell.Wait(12);
         Assert.False(GameManager.Instance.PlayerData.IsAlive);
         Assert.Equal(DiedCause.Asphyxia, GameManager.Instance.PlayerData.DiedCause);
-        Assert.Equal(deaths + 1, Sent("10101"));
+        WaitForRequest("10101");
 
-        // The server answers with the time the free revive comes.
+        // The server answers with the time the free revive comes (ten minutes ahead of the game's clock, so the
+        // countdown runs however long the machine takes).
         Server("{\"actionId\":\"10102\",\"deadTime\":" + (TimeHelper.NowSeconds() + 600) + "}");
         Assert.Equal("2", Text("DeathWindow/SurvivalDayText"));
         Assert.Equal(GameManager.Instance.GetLanguageByString("DiaD_10003"), Text("DeathWindow/DeathCauseText"));
         Assert.Equal("窒息", GameManager.Instance.DeathRecordData.DeathRecords.Last().Death);
 
         // No revive item, no diamonds: still dead, nothing sent.
-        int revives = Sent("10103");
-        Run("click DeathWindow/PropReviveBtn", "click DeathWindow/DiamondReviveBtn");
-        Assert.Equal(revives, Sent("10103"));
+        Run("click DeathWindow/PropReviveBtn", "click DeathWindow/DiamondReviveBtn", "wait 0.5");
+        Assert.Equal(0, Count("10103"));
         Assert.DoesNotContain("MessageBoxWindow", UIManager.s_UIs.Keys);
 
         Server("{\"actionId\":\"20002\",\"diamond\":50}");
         Run("click DeathWindow/DiamondReviveBtn", "click MessageBoxWindow/SureBtn");
-        Assert.Equal(revives + 1, Sent("10103"));
+        WaitForRequest("10103");
         Server("{\"actionId\":\"10104\"}");
         Assert.True(GameManager.Instance.PlayerData.IsAlive);
         Assert.Equal(GameManager.Instance.PlayerData.MaxHP, GameManager.Instance.PlayerData.HP);
