@@ -184,12 +184,10 @@ public class BackpackTests : GameTest
         Grant("Amg401012", 1);
         GoodItem box = GameManager.Instance.boxData.BoxItems.Single();
         Assert.Equal(600, box.time);
-        Run("click MainUiWindow/BackpackBtn", "wait 1", "click BackpackWindow/GoodsInfo", "click BackpackWindow/UseBtn", "wait 0.5");
-        Assert.Contains("seconds", Shell.Texts("MessageBoxWindow").Single(line => line.Contains("Infotext")));
-        Run("click MessageBoxWindow/CloseBtn", "wait 620");
+        Run("wait 620");
         Assert.Equal(0, box.time);
 
-        Run("click BackpackWindow/GoodsInfo", "click BackpackWindow/UseBtn", "wait 0.5", "click RewardWindow/sureBtn", "wait 0.5");
+        Run("click MainUiWindow/BackpackBtn", "wait 1", "click BackpackWindow/GoodsInfo", "click BackpackWindow/UseBtn", "wait 0.5", "click RewardWindow/sureBtn", "wait 0.5");
         Assert.Empty(GameManager.Instance.boxData.BoxItems);
         Assert.Null(Backpack.GetItem("Amg401012"));
         // Its roll (Dro40101) is gold or scrap, or diamonds that the server is asked to grant.

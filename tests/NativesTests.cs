@@ -13,7 +13,6 @@ public class NativesTests : GameTest
     /// </summary>
     string OpenNativeToggle()
     {
-        Run("wait 500");
         string uuid = Shell.Texts("AboriginalNativesWindow")
             .Select(text => Regex.Match(text, "/root/([0-9]+)/"))
             .First(match => match.Success).Groups[1].Value;
@@ -25,16 +24,20 @@ public class NativesTests : GameTest
     public void NativeOfDayOneIsRecruitedThroughItsToggle()
     {
         EnterGame();
+        // A hut gives room for four (BuildInfo.AddBuildBuff adds its Population to MaxPopulation).
+        PlayerData player = GameManager.Instance.PlayerData;
+        player.MaxPopulation = 4;
+        // The native's card takes no click before its toggle is tapped.
+        Run("wait 500");
+        Assert.DoesNotContain("Exception", Printed("click AboriginalNativesWindow/Recruit", "click AboriginalNativesWindow/DriveAway", "wait 1"));
+        Assert.Equal(0, player.Population);
         string uuid = OpenNativeToggle();
         AboriginalNatives native = GameObject.Find(uuid).GetComponent<AboriginalNatives>();
         Assert.Equal(NPCType.Aboriginal, (NPCType)native.npcTable.m_NpcType);
         Assert.Contains("AboriginalNativesWindow/root/" + uuid + "/Text: A native wants to join you.", Shell.Texts("AboriginalNativesWindow"));
 
-        // A hut gives room for four (BuildInfo.AddBuildBuff adds its Population to MaxPopulation).
-        GameManager.Instance.PlayerData.MaxPopulation = 4;
         Run("click AboriginalNativesWindow/Recruit", "wait 1");
 
-        PlayerData player = GameManager.Instance.PlayerData;
         Assert.Equal(1, player.Population);
         Assert.Equal(1, player.IdlerNumber);
         Assert.Equal(1, GameManager.Instance.SpecialResourceData.GetValue("Amg101001"));
@@ -46,6 +49,7 @@ public class NativesTests : GameTest
     public void RecruitIsRefusedWithoutAHutAndPastMaxPopulation()
     {
         EnterGame();
+        Run("wait 500");
         string uuid = OpenNativeToggle();
         Run("click AboriginalNativesWindow/Recruit", "wait 1");
         Assert.Contains("MessageBoxWindow/Infotext: Build a hut before recruiting natives.", Shell.Texts("MessageBoxWindow"));

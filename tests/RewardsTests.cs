@@ -204,19 +204,21 @@ public class RewardsTests : GameTest
         Assert.True(Open("MessageBoxWindow"));
         Run("click MessageBoxWindow/CloseBtn", "wait 0.5");
 
-        // The box and light videos are offered only with an ad id, which nothing in the game sets.
-        GameManager.Instance.VivoProb = 1;
-        // A waiting box opens at once.
+        // Box: a waiting box is opened by its video at once.
         Server("{\"actionId\":\"10012\",\"items\":[{\"itemId\":\"Amg401012\",\"itemNum\":1}]}");
         WaitUntil(() => GameManager.Instance.boxData.BoxItems.Count == 1, "no box");
         Run("click MainUiWindow/BackpackBtn", "wait 1", "click BackpackWindow/GoodsInfo", "click BackpackWindow/UseBtn", "wait 1",
             "click RewardWindow/sureBtn", "wait 0.5", "click BackpackWindow/Close", "wait 1");
         Assert.Empty(GameManager.Instance.boxData.BoxItems);
 
-        // Light: a flashlight, one of the day's three.
+        // Light: its video is offered once the light has run out, and gives a flashlight, one of the day's three.
         int lights = GameManager.Instance.BackpackData.GetItemCount("Amg303010");
         Run("click MainUiWindow/ADLightBtn", "wait 1");
-        Assert.Equal(lights + 1, GameManager.Instance.BackpackData.GetItemCount("Amg303010"));
+        Assert.Equal(lights, GameManager.Instance.BackpackData.GetItemCount("Amg303010"));
+        Run("click MainUiWindow/LightBtn", "wait " + (GameManager.Instance.PlayerData.LightTime + 15));
+        Assert.Equal(lights - 1, GameManager.Instance.BackpackData.GetItemCount("Amg303010"));
+        Run("click MainUiWindow/ADLightBtn", "wait 1");
+        Assert.Equal(lights, GameManager.Instance.BackpackData.GetItemCount("Amg303010"));
         Assert.Equal(2, record.LightNum);
 
         // Revive: the video ends the countdown at once, and the server is told (one of the day's three).
