@@ -604,7 +604,7 @@ public class AboriginalNatives : MonoBehaviour
             foreach (var item in RaycastAll())
             {
 
-                if (item.transform.CompareTag("NPC"))
+                if (item.transform.CompareTag("NPC") && item.transform.IsChildOf(transform))
                 {
                     isclick = true;
                     timer = 1;
@@ -656,11 +656,11 @@ public class AboriginalNatives : MonoBehaviour
     private bool isclick;
     private string dialogueKey;
     /// <summary>
-    /// Reads touch 0, so this must only be called while a touch exists.
+    /// Reads touch 0 when a touch exists, otherwise the mouse position.
     /// </summary>
     private UnityEngine.RaycastHit[] RaycastAll()
     {
-        Vector2 vector2 = Input.GetTouch(0).position;
+        Vector2 vector2 = Input.touchCount > 0 ? Input.GetTouch(0).position : (Vector2)Input.mousePosition;
         Vector3 point = new Vector3(vector2.x, vector2.y, 0.0f);
         Ray ray = UnityEngine.Camera.main.ScreenPointToRay(point);
         return Physics.RaycastAll(ray);

@@ -196,6 +196,19 @@ namespace UnityEngine
             SetSiblingIndex(int.MaxValue);
         }
 
+        // True for the transform itself and everything under the given parent.
+        public bool IsChildOf(Transform parent)
+        {
+            for (Transform t = this; (object)t != null; t = t.m_Parent)
+            {
+                if (ReferenceEquals(t, parent))
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
         // A child by name or by path "a/b", inactive ones included. Under a placeholder a missing
         // child is created blank.
         public Transform Find(string n)
