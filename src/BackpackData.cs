@@ -321,7 +321,7 @@ public class BackpackData
 		case 2:
 			// A buff item is consumed only when IsCanUse allows another stack; otherwise nothing
 			// is taken and no effect is applied.
-			if (array.Length > 1 && array[0] == "307")
+			if (array.Length > 0 && array[0] == "307")
 			{
 				if (IsCanUse(array2[0]))
 				{
@@ -484,11 +484,11 @@ public class BackpackData
 		{
 			if (data.m_IsNative == 0)
 			{
-				AddPerproty(data.m_EffectType.ToString(), -data.m_effectParam1[0]);
+				AddPerproty(data.m_EffectType[0].ToString(), -data.m_effectParam1[0]);
 			}
 			else
 			{
-				AddPerproty(data.m_EffectType.ToString(), data.m_effectParam1[0]);
+				AddPerproty(data.m_EffectType[0].ToString(), data.m_effectParam1[0]);
 			}
 		}
 	}
@@ -709,6 +709,7 @@ public class BackpackData
 			{
 				items.Remove(id);
 			}
+			InitBackpackData();
 			GlobalEvent.DispatchEvent(UIEventType.RefreshItemView);
 		}
 	}

@@ -653,20 +653,20 @@ public class Player : MonoBehaviour
     }
 
     /// <summary>
-    /// A trap's buff (the collectable's first GetItem). A lasting one, e.g. Buff10011 "lose 5
-    /// health a second", joins the timed buffs, whose ticks apply it, and is not renewed while
-    /// active; any other takes its effect at once.
+    /// A trap's buff (the collectable's first GetItem) takes its effect at once. A lasting one,
+    /// e.g. Buff10011 "lose 5 health a second", also joins the timed buffs, whose ticks apply it
+    /// and whose end gives that first effect back (RemoveBuff), and is not renewed while active.
     /// </summary>
     public void TrapBuffer(string buffId)
     {
         BuffTableGenerate buffTable = DataGenerateManager<BuffTableGenerate>.GetData(buffId);
         if (buffTable.m_PersistTime > 0)
         {
-            if (!GameManager.Instance.BackpackData.IsHaveBuff(buffId))
+            if (GameManager.Instance.BackpackData.IsHaveBuff(buffId))
             {
-                buffList.Add(new buff(buffTable));
+                return;
             }
-            return;
+            buffList.Add(new buff(buffTable));
         }
         // As item buffs: a negative buff lowers the stat, e.g. type 7 takes health with Trap as
         // the cause.
