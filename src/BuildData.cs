@@ -226,12 +226,13 @@ public class BuildData
                 // leaves 0 and starts the timer.
                 if (build.WaterCurTime == 0)
                 {
-                    // num is applied again to every matching building, so the total returned can
-                    // be up to num times the number of buildings.
-                    if (build.WaterCurNumber > num)
+                    // Only the part of num not yet gathered is taken from each matching building,
+                    // so the total returned is at most num.
+                    if (build.WaterCurNumber > num - temp)
                     {
-                        temp = temp + num;
-                        build.WaterCurNumber = build.WaterCurNumber - num;
+                        int need = num - temp;
+                        temp = temp + need;
+                        build.WaterCurNumber = build.WaterCurNumber - need;
                     }
                     else
                     {
