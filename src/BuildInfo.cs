@@ -39,6 +39,7 @@ public class BuildInfo : MonoBehaviour     //建筑物信息
 
     private List<GameObject> O2Builds;
     private int BuildHp;
+    private bool isRemoved = false;
 
     //水球
     private Spine.Unity.SkeletonAnimation SkeletonAnimation;
@@ -250,8 +251,9 @@ public class BuildInfo : MonoBehaviour     //建筑物信息
         {
             BuildHp -= attack;
         }
-        if (BuildHp <= 0)
+        if (BuildHp <= 0 && !isRemoved)
         {
+            isRemoved = true;
             GameManager.Instance.BuildData.RemoveKey(Convert.ToString(UUID));
             DeleteBuildBuff();
             Destroy(gameObject);
