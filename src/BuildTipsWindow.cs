@@ -398,15 +398,15 @@ public class BuildTipsWindow : UIWindowBase
     {
         GetRectTransform("LTips").localScale = new Vector3(0, 0, 0);
         GetRectTransform("RTips").localScale = new Vector3(0, 0, 0);
-        // fBuildData is only set for buildings, so clicking this on a field throws.
-        if (fBuildData.Station == 0)
+        // fBuildData is only set for buildings; a field without a worker is checked through tillInfo.
+        if (fBuildData == null ? tillInfo.aboriginal == 2 : fBuildData.Station == 0)
         {
             GetRectTransform("RTips").localScale = new Vector3(1, 1, 1);
             return;
         }
         // Type 15 buildings with a nonzero m_Type1 open the cooking window in that mode; all
         // others just close the tips.
-        if(GameManager.Instance.Buildinfo.BuildTable.m_Type== 15)
+        if(fBuildData != null && GameManager.Instance.Buildinfo.BuildTable.m_Type== 15)
         {
             if(GameManager.Instance.Buildinfo.BuildTable.m_Type1!=0)
             {

@@ -288,6 +288,10 @@ public class BuildingTests : GameTest
         Assert.Equal(1, Game.TillData.TillListDic["Arc110001"].CurNumber);
         Assert.Null(Game.BackpackData.GetItem("Amg110004"));
         Assert.NotNull(GameObject.Find("7001"));
+
+        // With no native on it, the plot's Work button points to the workers.
+        Assert.DoesNotContain("Exception", Printed("tap 7001", "wait 1", "click BuildTipsWindow/Work", "wait 0.5"));
+        Assert.Equal(Vector3.one, Shell.Element("BuildTipsWindow/RTips").transform.localScale);
     }
 
     [Fact]
