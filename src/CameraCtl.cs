@@ -86,14 +86,14 @@ public class CameraCtl : MonoBehaviour
                         //缩小
                         isforward = -1;
                     }
+                    oposition1 = pos1;
+                    oposition2 = pos2;
                 }
-                oposition1 = pos1;
-                oposition2 = pos2;
             }
             // Called once per touch, so one frame can move the camera twice. Speed is
-            // |dx1+dx2|+|dy1+dy2|; fingers moving in opposite directions cancel, e.g. dx of +5 and
-            // -5 contribute 0.
-            Camera.main.transform.Translate(isforward * Vector3.forward * Time.deltaTime * (Mathf.Abs(deltaPosition2.x + deltaPosition1.x) + Mathf.Abs(deltaPosition1.y + deltaPosition2.y)));
+            // |dx1-dx2|+|dy1-dy2|; fingers moving in opposite directions add, e.g. dx of +5 and
+            // -5 contribute 10.
+            Camera.main.transform.Translate(isforward * Vector3.forward * Time.deltaTime * (Mathf.Abs(deltaPosition2.x - deltaPosition1.x) + Mathf.Abs(deltaPosition1.y - deltaPosition2.y)));
         }
     }
 
