@@ -495,7 +495,9 @@ public class CarrierBackpackWindow : UIWindowBase
             CurrNum = 1;
             return;
         }
-        if (int.Parse(GetInputField("Num").text) >= NumMax)
+        int value;
+        int.TryParse(GetInputField("Num").text, out value);
+        if (value >= NumMax)
         {
             GetInputField("Num").text = NumMax.ToString();
             CurrNum = NumMax;
@@ -505,7 +507,7 @@ public class CarrierBackpackWindow : UIWindowBase
             GetImage("SubMin").sprite = BtnAtlas.GetSprite("SubMin_ON");
             Debug.Log("数量过多");
         }
-        else if (int.Parse(GetInputField("Num").text) <= 1)
+        else if (value <= 1)
         {
             GetInputField("Num").text = "1";
             CurrNum = 1;
