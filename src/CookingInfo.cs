@@ -1327,6 +1327,10 @@ public class CookingInfo : MonoBehaviour
                 if (item.m_Type == -1)
                 {
                     GameManager.Instance.ManData.SetValue(CookTable.m_Output[0], CookTable.m_OutputNum[0]);
+                    if (GameManager.Instance.WindowType == WindowType.LRXW && CookTable.m_FoodMaterial.Length != 0)
+                    {
+                        GameManager.Instance.PlayerData.IdlerNumber += int.Parse(CookTable.m_FoodMaterial[0]);
+                    }
                     Timer = 0;
                     GameManager.Instance.CookData.Cooks[CookTable.m_key].Times = Timer;
                     CookingWindow.RefreshCookingInfo();
@@ -1339,6 +1343,10 @@ public class CookingInfo : MonoBehaviour
                     GUIData.AddNotifyData(string.Format(GameManager.Instance.GetLanguageByString("CookingInfo_10023"),
                         GameManager.Instance.GetLanguageByString(item.m_Tid), CookTable.m_OutputNum[0]), 1.8f, false);
                     GameManager.Instance.WarehouseData.AddItem(item.m_key, item.m_Type, CookTable.m_OutputNum[0]);
+                    if (GameManager.Instance.WindowType == WindowType.LRXW && CookTable.m_FoodMaterial.Length != 0)
+                    {
+                        GameManager.Instance.PlayerData.IdlerNumber += int.Parse(CookTable.m_FoodMaterial[0]);
+                    }
                     Timer = 0;
                     GameManager.Instance.CookData.Cooks[CookTable.m_key].Times = Timer;
                     CookingWindow.RefreshCookingInfo();
