@@ -213,6 +213,10 @@ public class FeiChuanWindow : UIWindowBase
 			// always applies to the part opened in the repair panel, not to a fresh check.
 			GameManager.Instance.AirShipData.SetValue(clickKey, isRepair);
 			GetGameObject("Repair").SetActive(false);
+			for (int i = 0; i < RepairList.Count; i++)
+			{
+				RepairList[i].gameobject.SetActive(false);
+			}
 			// Part names end in a two-digit number after the seven-character prefix, so
 			// "AirShip01" gives Substring(7) = "01", parsed to 1, and hides repairList[0]. This
 			// depends on repairList being ordered by that number.
