@@ -153,7 +153,7 @@ public class FriendWindow : UIWindowBase
     /// <summary>
     /// The search button listener is not removed in RemoveEvent.
     /// </summary>
-    private void OnDestory()
+    private void OnDestroy()
     {
         RemoveEvent();
     }
