@@ -929,7 +929,7 @@ public class GameManager : MonoBehaviour
         foreach (var item in BuildList)
         {
             // The Unity null check skips icons whose objects were already destroyed.
-            if (item.Value.gameObject)
+            if (item.Value)
                 Destroy(item.Value.gameObject);
         }
         BuildList.Clear();
