@@ -26,6 +26,7 @@ public class GoodsData
         if (isClean)
         {
             CleanRecord();
+            GoodsDic = new Dictionary<string, FGoodsData>();
         }
         else
         {
