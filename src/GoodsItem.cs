@@ -100,7 +100,7 @@ public class GoodsItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDra
                     coinImg.sprite = GoodsAtlas.GetSprite("item101012");
                 }
             }   //如果是宝箱
-            else if (GameManager.Instance.boxData.isBox(item))
+            else if (GameManager.Instance.boxData != null && GameManager.Instance.boxData.isBox(item))
             {
                 if (GameManager.Instance.boxData.getBoxTime(item.goodsId) > 0)
                 {

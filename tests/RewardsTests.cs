@@ -71,10 +71,12 @@ public class RewardsTests : GameTest
     [Fact]
     public void DeadSlotIsRevivedOnlyByAConfirmedPurchase()
     {
-        // The player dies in slot 1 of the PC build, and the game is started again.
+        // The player dies in slot 1 of the PC build holding scrap, and the game is started again: the shop lists it.
         EnterGame(pc: true);
+        GameManager.Instance.BackpackData.AddItem("Amg100007", 3);
         Die(600);
         OpenDeadSlot(0);
+        Assert.Contains("ShopWindow/Content/GoodsInfo/nameText: Scrap metal", Shell.Texts("ShopWindow"));
         // The host never takes the payment: nothing is granted, the slot stays dead.
         Run("click ShopWindow/Serve1", "wait 1");
         Server("{\"actionId\":\"20008\",\"addNum\":0}");
