@@ -264,10 +264,12 @@ public class LandRefreshObj : MonoBehaviour
                 if (colliders[i].gameObject.CompareTag("Build") ||
                       colliders[i].gameObject.CompareTag("Enemy"))
                 {
+                    posOk = false;
                     break;
                 }
                 else if(colliders[i].gameObject.CompareTag("Collection"))
                 {
+                    posOk = false;
                     break;
                 }
                 else
