@@ -123,6 +123,7 @@ public class MainUiWindow : UIWindowBase
     private int textPlaybackIntervalTime;
     private int textStoppedPlayNum;
     private int curSeasonRefreshRubbishBeforeTime;
+    private bool isReducePerproty;
 
     /// <summary>
     /// 建造原物体
@@ -341,6 +342,7 @@ public class MainUiWindow : UIWindowBase
     /// </summary>
     private void OnDisable()
     {
+        isReducePerproty = false;
         RemoveEvent();
     }
 
@@ -2644,12 +2646,18 @@ public class MainUiWindow : UIWindowBase
         // coroutine starts. Inside an area it stops, and the outline turns blue.
         if (GameManager.Instance.PlayerData.InO2Range == 0)
         {
-            StartCoroutine("ReducePerproty");
+            if (!isReducePerproty)
+            {
+                isReducePerproty = true;
+                StartCoroutine("ReducePerproty");
+            }
+
             GoOut();
         }
         else
         {
             StopCoroutine("ReducePerproty");
+            isReducePerproty = false;
             GoHome();
         }
     }
@@ -2722,6 +2730,7 @@ public class MainUiWindow : UIWindowBase
             }
         }
 
+        isReducePerproty = false;
         StopCoroutine("ReducePerproty");
     }
 

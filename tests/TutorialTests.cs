@@ -205,6 +205,12 @@ public class TutorialTests : GameTest
         Assert.Equal("Task10101", Step);
         Assert.True(Game.ArchiveNameData.GetNoviceGuideValue(Game.ArchiveName));
         Assert.Equal(1f, Time.timeScale);
+
+        // Walking out of the station's range, the oxygen drains a unit a tick.
+        Run("key W 3");
+        int o2 = Game.PlayerData.O2;
+        Run("wait 8");
+        Assert.Equal(o2 - 1, Game.PlayerData.O2);
     }
 
     [Fact]
