@@ -36,7 +36,7 @@ public class ManInfo : MonoBehaviour, IPointerClickHandler
     }
     /// <summary>
     /// Only index 1 or 2 with a positive count assigns the character and spends one; the buffs
-    /// below are added on every click, even when nothing was assigned.
+    /// below are added only when a character was assigned.
     /// </summary>
     public void OnPointerClick(PointerEventData eventData)
     {
@@ -59,11 +59,15 @@ public class ManInfo : MonoBehaviour, IPointerClickHandler
         }
         // m_UseNum is used as the buff table key; each effect type is paired with the parameter at
         // the same position, so m_effectParam1 must be at least as long as m_EffectType.
-        BuffTableGenerate BuffTable = DataGenerateManager<BuffTableGenerate>.GetData(itemTable.m_UseNum);
-        for (int i = 0; i < BuffTable.m_EffectType.Length; i++)
+        if (count > 0 && (index == 1 || index == 2))
         {
+            count--;
+            BuffTableGenerate BuffTable = DataGenerateManager<BuffTableGenerate>.GetData(itemTable.m_UseNum);
+            for (int i = 0; i < BuffTable.m_EffectType.Length; i++)
+            {
 
-            GameManager.Instance.BackpackData.AddPerproty(BuffTable.m_EffectType[i].ToString(), BuffTable.m_effectParam1[i]);
+                GameManager.Instance.BackpackData.AddPerproty(BuffTable.m_EffectType[i].ToString(), BuffTable.m_effectParam1[i]);
+            }
         }
     }
    

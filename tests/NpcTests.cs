@@ -127,11 +127,18 @@ public class NpcTests : GameTest
     public void TrainedGuardIsSentToACommandSlotOnce()
     {
         EnterGame();
-        // A guard collected from a station's finished job (CookingInfo hands type -1 output to ManData).
-        Game.ManData.SetValue("Amg103001", 2);
         float atk = Game.PlayerData.ATK;
         float def = Game.PlayerData.DEF;
+        // Before any guard is trained, the listed one is sent nowhere and adds nothing.
         Run("click MainUiWindow/BackpackBtn", "wait 1", "click BackpackWindow/AddPeople1");
+        Assert.Contains("BackpackWindow/Command/Man1/ManCount: 0", Shell.Texts("BackpackWindow"));
+        Run("click BackpackWindow/Man1");
+        Assert.True(string.IsNullOrEmpty(Game.PlayerData.man1Key));
+        Assert.Equal(atk, Game.PlayerData.ATK);
+
+        // A guard collected from a station's finished job (CookingInfo hands type -1 output to ManData).
+        Game.ManData.SetValue("Amg103001", 2);
+        Run("click BackpackWindow/AddPeople1");
         Assert.Contains("BackpackWindow/Command/Man1/ManName: Guard", Shell.Texts("BackpackWindow"));
         Assert.Contains("BackpackWindow/Command/Man1/ManCount: 2", Shell.Texts("BackpackWindow"));
 
