@@ -92,6 +92,7 @@ public class ManualWindow : UIWindowBase
     private void OnCloseClick(InputUIOnClickEvent inputEvent)
     {
         GameManager.Instance.CloseWindowSFX();
+        GlobalEvent.RemoveEvent(UIEventType.CloseGameUI, CloseGameUI);
         // Destroying inside the callback lets the close animation finish first.
         UIManager.CloseUIWindow(this, true, (UI, objs) =>
         {
