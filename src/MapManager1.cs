@@ -137,6 +137,10 @@ public class MapManager1 : MonoBehaviour
                         LandRefreshObj.Instance.RemoveActiveLand(LandArray[i, j].UUID.ToString());
                         LandRefreshObj.Instance.HiddleCollection(LandArray[i, j].UUID.ToString());
                     }
+                    else if (LandRefreshObj.Instance != null)
+                    {
+                        LandRefreshObj.Instance.RemoveActiveLand(LandArray[i, j].UUID.ToString());
+                    }
                     LandArray[i, j].gameObject.SetActive(false);
                     PoolLandList.Enqueue(LandArray[i, j]);
                     LandArray[i, j] = null;
@@ -193,6 +197,10 @@ public class MapManager1 : MonoBehaviour
                             LandRefreshObj.Instance.ClearMonster(LandArray[i, j].UUID.ToString());
                             LandRefreshObj.Instance.RemoveActiveLand(LandArray[i, j].UUID.ToString());
                             LandRefreshObj.Instance.HiddleCollection(LandArray[i, j].UUID.ToString());
+                        }
+                        else if (LandRefreshObj.Instance != null)
+                        {
+                            LandRefreshObj.Instance.RemoveActiveLand(LandArray[i, j].UUID.ToString());
                         }
                         // Pooled rather than destroyed, so GetPoolLand can hand it out again.
                         LandArray[i, j].gameObject.SetActive(false);
