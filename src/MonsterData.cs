@@ -9,8 +9,7 @@ public class MonsterData
 {
     private readonly string dataName;
     /// <summary>
-    /// Stays null after a clean start, because only LoadData assigns it; AddMonster then does
-    /// nothing.
+    /// Assigned by LoadData, or set to an empty dictionary after a clean start.
     /// </summary>
     private Dictionary<string, List<MonsterInfo>> MonsterDic { get; set; }
     /// <summary>
@@ -25,7 +24,10 @@ public class MonsterData
     {
         dataName = GameManager.Instance.ArchiveName + GetType();
         if (isClean)
+        {
             CleanRecord();
+            MonsterDic = new Dictionary<string, List<MonsterInfo>>();
+        }
         else
             LoadData();
     }
