@@ -366,7 +366,7 @@ public class OtherPlayer : MonoBehaviour
                     {
                         m_spineAnimationState.SetAnimation(0, "PLAYER_Walk", true);
                     }
-                }else if (SkeletonAnimation.AnimationName=="PLAYER_Attack")
+                }else if (SkeletonAnimation.AnimationName=="PLAYER_Attack"||SkeletonAnimation.AnimationName=="PLAYER_Shoot")
                 {
                     // StopCoroutine with a string only stops coroutines that this behaviour
                     // started by that same name.
