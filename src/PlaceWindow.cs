@@ -160,7 +160,10 @@ public class PlaceWindow : UIWindowBase
     {
         isOnOff =! isOnOff;
         GetGameObject("DesLab").SetActive(isOnOff);
-        GetGameObject("DesLab").GetComponent<Text>().text =GameManager.Instance.GetLanguageByString(curBuildInfo.BuildTable.m_TDID);
+        if (curBuildInfo)
+        {
+            GetGameObject("DesLab").GetComponent<Text>().text =GameManager.Instance.GetLanguageByString(curBuildInfo.BuildTable.m_TDID);
+        }
     }
     //确定删除
     void OnQueDingClick(InputUIOnClickEvent inputEvent)
@@ -202,8 +205,8 @@ public class PlaceWindow : UIWindowBase
 
 
                 // A m_WreckItem of "0" means there is no wreck item. Otherwise canDelete turns
-                // false when the item is missing from the backpack, and also when it is present in
-                // the warehouse.
+                // false when the item is missing from the backpack, unless it is present in the
+                // warehouse.
                 if (curBuildInfo.BuildTable.m_WreckItem != "0")
                 {
                     if (GameManager.Instance.BackpackData.GetItem(curBuildInfo.BuildTable.m_WreckItem) == null)
@@ -212,7 +215,7 @@ public class PlaceWindow : UIWindowBase
                     }
                     if (GameManager.Instance.WarehouseData.IsHaveItem(curBuildInfo.BuildTable.m_WreckItem))
                     {
-                        canDelete = false;
+                        canDelete = true;
                     }
                 }
 
