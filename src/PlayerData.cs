@@ -614,6 +614,9 @@ public class PlayerData
         {
             // The base type and base number arrays are read pairwise; m_BaseNum must be at least
             // as long and hold integers.
+            // Hunger, immunity and HP are restored from the archive and already include the bonus.
+            if (perStr.m_BaseType[i] == "1" || perStr.m_BaseType[i] == "2" || perStr.m_BaseType[i] == "7")
+                continue;
             AddPerproty(perStr.m_BaseType[i], int.Parse(perStr.m_BaseNum[i]));
         }
     }
