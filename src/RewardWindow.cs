@@ -126,9 +126,13 @@ public class RewardWindow : UIWindowBase
             }
             else if (Rewards[i].goodsId == "Amg101014")
             {
-                // Amg101014 does not set needRemoveItem, so a box that gives only this reward is
-                // not used up.
-                GameManager.Instance.PlayerData.SpecialMoney += Rewards[i].goodsCount;
+                // Amg101014 comes last: it is paid, and uses up the box, when it is the only reward
+                // or the reward before it was handed out; a box whose item did not fit stays.
+                if (i == 0 || needRemoveItem)
+                {
+                    GameManager.Instance.PlayerData.SpecialMoney += Rewards[i].goodsCount;
+                    needRemoveItem = true;
+                }
                 continue;
             }
             else
