@@ -134,7 +134,7 @@ public class ScienceData
                 }
             }
             //生存时间判断
-            if (other.Lifetime < PlayerPrefs.GetInt(GameManager.Instance.ArchiveName))
+            if (other.Lifetime > PlayerPrefs.GetInt(GameManager.Instance.ArchiveName))
             {
                 maxNum = 0;
             }

@@ -198,6 +198,12 @@ public class CookingTests : GameTest
         Assert.Equal("Sci10102", GameManager.Instance.ScienceData.Survivals[1].ScienceID);
         Assert.Equal("1: 需要存活3天\n2: 需要解锁制氧技术1\n", Text("ScienceWindow/Need"));
         Assert.Equal("不可研究", Text("ScienceWindow/ResearchText"));
+
+        // On day 4 the next level can be researched.
+        PlayerPrefs.SetInt(GameManager.Instance.ArchiveName, 4);
+        GameManager.Instance.PlayerData.GameTime = 4 * 480;
+        Run("click ScienceWindow/Close", "wait 1", "click MainUiWindow/TechnologyBtn", "wait 1", "click ScienceWindow/Survival1");
+        Assert.Equal("研究", Text("ScienceWindow/ResearchText"));
     }
 
     [Fact]
@@ -205,8 +211,8 @@ public class CookingTests : GameTest
     {
         EnterGame();
         ScienceData science = GameManager.Instance.ScienceData;
-        // Build, population and day conditions, and a classify outside 1-4 stored nowhere.
-        FScience node = new FScience { Classify = 2, ID = 9, PreType = 2, PreId = "Arc100028,1|", Lifetime = 5 };
+        // Build and population conditions, and a classify outside 1-4 stored nowhere.
+        FScience node = new FScience { Classify = 2, ID = 9, PreType = 2, PreId = "Arc100028,1|", Lifetime = 0 };
         science.SetFScienceValue(node);
         Assert.Equal(0, node.State);
         node.PreType = 3;
