@@ -178,10 +178,14 @@ public class ScienceDetail : MonoBehaviour
 
             ScienceTableGenerate newTable = DataGenerateManager<ScienceTableGenerate>.GetData(CanUnlockID);
             string pre = "";
-            // Joins the prerequisites with a trailing comma, e.g. {"a","b"} becomes "a,b,".
+            // Joins the prerequisites with '|', e.g. {"a","b"} becomes "a|b".
             foreach (string s in newTable.m_PreId)
             {
-                pre += string.Format("{0},", s);
+                pre += string.Format("{0}|", s);
+            }
+            if (pre.Length > 0)
+            {
+                pre = pre.Remove(pre.Length - 1);
             }
 
             FScience newScience = new FScience()
