@@ -36,6 +36,7 @@ public class ShopItemInfo : MonoBehaviour
     SpriteAtlas BtnAtlas;
 
     private int CurrNum = 0;
+    private int buyNum = 0;
 
     private int NumMax = 0;
     private int price;
@@ -94,9 +95,9 @@ public class ShopItemInfo : MonoBehaviour
     //监听输入框
     public void OnValueChange()
     {
-        // int.Parse throws on empty or non-numeric input, and the typed value is not clamped to
+        // Empty or non-numeric input gives 0, and the typed value is not clamped to
         // 1..NumMax.
-        CurrNum = int.Parse(Num.text);
+        int.TryParse(Num.text, out CurrNum);
         // The button sprites only show state; the Add and Sub handlers clamp the quantity
         // themselves.
         if (CurrNum == NumMax)
@@ -143,6 +144,10 @@ public class ShopItemInfo : MonoBehaviour
         }
         if (isGold)
         {
+            if (CurrNum < 1)
+            {
+                return;
+            }
             // Checks stock before gold; if there is not enough stock the click does nothing and
             // shows no tip.
             if (GameManager.Instance.shopData.ShopDic[ItemId] >= CurrNum)
@@ -166,13 +171,16 @@ public class ShopItemInfo : MonoBehaviour
                         }
 
                         GlobalEvent.DispatchEvent(UIEventType.RefreshShopItem, false);
-                        // Clears the page when the whole stock is bought; InitPage sets NumMax to
-                        // 0 before the subtraction below, so NumMax ends at -CurrNum.
+                        // Clears the page when the whole stock is bought; otherwise NumMax drops
+                        // by the amount bought.
                         if (CurrNum == NumMax)
                         {
                             InitPage();
                         }
-                        NumMax -= CurrNum;
+                        else
+                        {
+                            NumMax -= CurrNum;
+                        }
                         allPriceText.text = GameManager.Instance.PlayerData.Gold.ToString();
                     }
                     else
@@ -211,6 +219,7 @@ public class ShopItemInfo : MonoBehaviour
                     // the warehouse.
                     if (GameManager.Instance.BackpackData.SelfChequerCount + CurrNum <= GameManager.Instance.BackpackData.AllChequerCount)
                     {
+                        buyNum = CurrNum;
                         Dictionary<string, object> msg = new Dictionary<string, object>()
                         {
                             {"actionId" , "10005" },
@@ -248,33 +257,36 @@ public class ShopItemInfo : MonoBehaviour
         }
     }
     /// <summary>
-    /// Relies on CurrNum and ItemId still matching the request; changing the quantity before the
-    /// reply changes what gets added.
+    /// Relies on ItemId still matching the request; the quantity used is the one sent with the
+    /// request.
     /// </summary>
     public void CallBackBuySuccess()
     {
         if (GameManager.Instance.WarehouseData.IsCarrier(ItemId))
         {
-            GameManager.Instance.WarehouseData.AddItem(ItemId,itemType, CurrNum, null);
+            GameManager.Instance.WarehouseData.AddItem(ItemId,itemType, buyNum, null);
 
 
         }
         else
         {
-            GameManager.Instance.BackpackData.AddItem(ItemUUID, CurrNum, false, null);
+            GameManager.Instance.BackpackData.AddItem(ItemUUID, buyNum, false, null);
 
         }
         if (GameManager.Instance.shopData.ShopDic.ContainsKey(ItemId))
         {
-            GameManager.Instance.shopData.ShopDic[ItemId] -= CurrNum;
+            GameManager.Instance.shopData.ShopDic[ItemId] -= buyNum;
         }
 
         GlobalEvent.DispatchEvent(UIEventType.RefreshShopItem, false);
-        if (CurrNum == NumMax)
+        if (buyNum == NumMax)
         {
             InitPage();
         }
-        NumMax -= CurrNum;
+        else
+        {
+            NumMax -= buyNum;
+        }
         allPriceText.text = GameManager.Instance.Diamond.ToString();
 
     }
@@ -392,6 +404,10 @@ public class ShopItemInfo : MonoBehaviour
         if (string.IsNullOrEmpty(ItemUUID))
         {
             Debug.Log("没有选中目标");
+            return;
+        }
+        if (CurrNum < 1)
+        {
             return;
         }
         // Sell price is the per-unit m_SellGold picked in InitData when the sell button was

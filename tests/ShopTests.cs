@@ -100,6 +100,14 @@ public class ShopTests : GameTest
         GameManager.Instance.PlayerData.IsAlive = false;
         Run("click ShopWindow/GoodsInfo", "click ShopWindow/BuyItemBtn");
         Assert.Equal(1000f, GameManager.Instance.PlayerData.Gold);
+
+        // The last three bought: the picker's most, or a cleared count, buys no more.
+        GameManager.Instance.PlayerData.IsAlive = true;
+        Server("{\"actionId\":\"10008\",\"shop\":[{\"shopId\":\"Amg100007\",\"buyNum\":42}]}");
+        Run("click ShopWindow/BuyBtn", "click ShopWindow/GoodsInfo", "click ShopWindow/AddMax", "click ShopWindow/BuyItemBtn",
+            "click ShopWindow/AddMax", "click ShopWindow/BuyItemBtn", "type ShopWindow/Num", "click ShopWindow/BuyItemBtn");
+        Assert.Equal(3, GameManager.Instance.BackpackData.GetItemCount("Amg100007"));
+        Assert.Equal(985f, GameManager.Instance.PlayerData.Gold);
     }
     [Fact]
     public void PlayerSuffocatesAndRevivesWithDiamonds()
