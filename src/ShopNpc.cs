@@ -130,7 +130,7 @@ public class ShopNpc : MonoBehaviour
 
     private UnityEngine.RaycastHit[] RaycastAll()
     {
-        Vector2 vector2 = Input.GetTouch(0).position;
+        Vector2 vector2 = Input.touchCount > 0 ? Input.GetTouch(0).position : (Vector2)Input.mousePosition;
         Vector3 point = new Vector3(vector2.x, vector2.y, 0.0f);
         Ray ray = UnityEngine.Camera.main.ScreenPointToRay(point);
         return Physics.RaycastAll(ray);
