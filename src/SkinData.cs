@@ -27,9 +27,16 @@ public class SkinData
     /// </summary>
     public void LoadData()
     {
-        // The defaults are built from the skin table only when no saved record exists. Skins added
-        // to the table later are missing from old saves, so SetSkinDicValue ignores them.
+        // The defaults are built from the skin table when no saved record exists. Skins added
+        // to the table later are merged into old saves with their default unlock state.
         SkinDic = RecordManager.GetTRecord<Dictionary<string, bool>>(dataName, "SkinDic", SetSkinDic());
+        foreach (var item in SetSkinDic())
+        {
+            if (!SkinDic.ContainsKey(item.Key))
+            {
+                SkinDic.Add(item.Key, item.Value);
+            }
+        }
         CurSkinDic = RecordManager.GetTRecord<Dictionary<int, string>>(dataName, "CurSkinDic", SetCurSkinDic());
     }
 
