@@ -14,8 +14,7 @@ public class SkinWindow : UIWindowBase
     [HideInInspector]
     public List<SkinItem> SkillList = new List<SkinItem>();
     /// <summary>
-    /// Set from outside this class; OnClickSureBtn reads it without a null check, so it must be
-    /// assigned before the confirm button is pressed.
+    /// Set from outside this class; OnClickSureBtn does nothing while it is still null.
     /// </summary>
     public SkinTableGenerate curClickSkinTable;
     /// <summary>
@@ -66,7 +65,7 @@ public class SkinWindow : UIWindowBase
     /// </summary>
     private void OnClickSureBtn(InputUIOnClickEvent inputEvent)
     {
-        if(GameManager.Instance.skinData.SkinDic.ContainsKey(curClickSkinTable.m_key))
+        if(curClickSkinTable != null && GameManager.Instance.skinData.SkinDic.ContainsKey(curClickSkinTable.m_key))
         {
             if (GameManager.Instance.skinData.SkinDic[curClickSkinTable.m_key])
             {
