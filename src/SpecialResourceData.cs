@@ -17,6 +17,7 @@ public class SpecialResourceData
         if (isClean)
         {
             CleanRecord();
+            items = new Dictionary<string, int>();
         }
         else
         {
