@@ -25,6 +25,10 @@ public class TillData
         // Rebuilding from the server list replaces all local crop records and spawns a prefab for
         // each one.
         TillDic.Clear();
+        foreach (var entry in TillListDic.Values)
+        {
+            entry.CurNumber = 0;
+        }
         for (int i = 0; i < list.Count; i++)
         {
             Dictionary<string, object> data = (Dictionary<string, object>)list[i];
@@ -41,7 +45,7 @@ public class TillData
             TillDic.Add(info.UUID, info);
             TillTableGenerate tillTable = DataGenerateManager<TillTableGenerate>.GetData(info.tableKey);
             GameManager.Instance.CreateTillPrefab(tillTable, false, info);
-            // Each planted crop adds 1 to every till type's count, not only to its own key.
+            // Each planted crop adds 1 to its own till type's count.
             SetTillListDic(info.tableKey, 1);
         }
         GameManager.Instance.HideO2range();
@@ -88,18 +92,19 @@ public class TillData
     {
         foreach (var item in DataGenerateManager<TillTableGenerate>.GetAllData())
         {
+            int add = item.Key == key ? count : 0;
             if (TillListDic.ContainsKey(item.Key))
             {
-                TillListDic[item.Key].CurNumber += count;
+                TillListDic[item.Key].CurNumber += add;
             }
             else
             {
-                // Missing entries are created with CurNumber set to count.
+                // Missing entries are created with CurNumber set to count for the given key, else 0.
                 TillListDic.Add(item.Key, new FBuildListData()
                 {
                     BuildID = item.Value.m_key,
                     Sort = item.Value.m_Sort,
-                    CurNumber = count,
+                    CurNumber = add,
                     MaxNumber = item.Value.m_MaxNumber,
                     BuildSort = item.Value.m_Sort
                 });
