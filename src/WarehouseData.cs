@@ -330,6 +330,7 @@ public class WarehouseData
         // Look-up and category use the prefix before '_'. itemData.m_Type chooses the dictionary,
         // and the type argument is used only when rolling back an overflow.
         var itemData = DataGenerateManager<ItemTableGenerate>.GetData(id.Split('_')[0]);
+        List<string> addedIds = new List<string>();
         switch (itemData.m_Type)
         {
             case 1:
@@ -399,6 +400,7 @@ public class WarehouseData
                             }
                         }
                         EwraponlItems.Add(newgoods.goodsId, newgoods);
+                        addedIds.Add(newgoods.goodsId);
                     }
                 }
                 B_Ewrapon = true;
@@ -441,6 +443,7 @@ public class WarehouseData
                             }
                         }
                         EquiplItems.Add(newgoods.goodsId, newgoods);
+                        addedIds.Add(newgoods.goodsId);
                     }
                 }
                 B_Equip = true;
@@ -449,7 +452,16 @@ public class WarehouseData
         GlobalEvent.DispatchEvent(UIEventType.BlinkWarehous);
         // The flag and the blink event fire before the capacity check, even when the item ends up
         // rolled back.
-        return GetUseGirdNum(id, type, num);
+        bool isFit = GetUseGirdNum(id, type, num);
+        if (!isFit)
+        {
+            foreach (var addedId in addedIds)
+            {
+                EwraponlItems.Remove(addedId);
+                EquiplItems.Remove(addedId);
+            }
+        }
+        return isFit;
     }
 
     public bool IsCarrier(string itemId)
@@ -550,7 +562,7 @@ public class WarehouseData
             // into GetUseGirdNum.
             if (!isSelf)
             {
-                GetUseGirdNum(id, type, num);
+                SetNum();
                 GlobalEvent.DispatchEvent(UIEventType.RefreshItemView);
                 if (GameManager.Instance.MainUiWindow)
                 {
