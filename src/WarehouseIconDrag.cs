@@ -40,6 +40,7 @@ using UnityEngine.UI;
         private GameObject  obj; //鼠标所在位置的UI
         private Image BackpackImg;
         private Image DeleteImg;
+        private Coroutine longPressRoutine;
 
         public void Init(WarehouseWindow warehouseWindow, Sprite sprite, string num, ItemTableGenerate itemInfo, ScrollRect scrollRect,string UUID= null)
         {
@@ -117,7 +118,7 @@ using UnityEngine.UI;
         startPos = eventData.position;
         OptState = OptState.Down;
         DownAnim();
-            StartCoroutine(OnLongPress(eventData));
+            longPressRoutine = StartCoroutine(OnLongPress(eventData));
     }
     public void OnPointerUp(PointerEventData eventData)
     {
@@ -146,21 +147,20 @@ using UnityEngine.UI;
                 if (!GameManager.Instance.PlayerData.IsAlive)
                 {
                     GUIData.AddNotifyData_Attr(GameManager.Instance.GetLanguageByString("Notice_10010"), 3f);
-                    return;
                 }
                 // 鱼骨架 无法存入背包
-                if (ItemInfo.m_ItemType == 304)
+                else if (ItemInfo.m_ItemType == 304)
                 {
                     if (IconObj)
                     {
                         Destroy(IconObj);
                     }
-                    return;
                 }
-
-
-                WarehouseWindow.ShowTips();
-                WarehouseWindow.IsToBackpack = true;
+                else
+                {
+                    WarehouseWindow.ShowTips();
+                    WarehouseWindow.IsToBackpack = true;
+                }
             }
             else if (obj && obj.name == "Delete")
             {
@@ -169,11 +169,10 @@ using UnityEngine.UI;
                 if (!GameManager.Instance.PlayerData.IsAlive)
                 {
                     GUIData.AddNotifyData_Attr(GameManager.Instance.GetLanguageByString("Notice_10010"), 3f);
-                    return;
                 }
 
                 // A carrier that is currently ridden cannot be deleted.
-                if (GameManager.Instance.carrierData.isRide && GameManager.Instance.carrierData.CurCarrier == ItemInfo.m_key)
+                else if (GameManager.Instance.carrierData.isRide && GameManager.Instance.carrierData.CurCarrier == ItemInfo.m_key)
                 {
                     if (IconObj)
                     {
@@ -181,10 +180,9 @@ using UnityEngine.UI;
                     }
                     IconObj = null;
                     GUIData.AddNotifyData_Attr(GameManager.Instance.GetLanguageByString("BuildTips_10011"), 3f);
-                    return;
                 }
                 // Deletion is refused while the current carrier holds any items of its own.
-                if (!string.IsNullOrEmpty(GameManager.Instance.carrierData.CurCarrier) && GameManager.Instance.carrierData.CurSelfChequerCount > 0)
+                else if (!string.IsNullOrEmpty(GameManager.Instance.carrierData.CurCarrier) && GameManager.Instance.carrierData.CurSelfChequerCount > 0)
                 {
                     if (IconObj)
                     {
@@ -192,10 +190,12 @@ using UnityEngine.UI;
                     }
                     IconObj = null;
                     GUIData.AddNotifyData_Attr(GameManager.Instance.GetLanguageByString("BuildTips_10012"), 3f);
-                    return;
                 }
-                WarehouseWindow.ShowTips();
-                WarehouseWindow.IsToBackpack = false;
+                else
+                {
+                    WarehouseWindow.ShowTips();
+                    WarehouseWindow.IsToBackpack = false;
+                }
             }
         }
         UpAnim();
@@ -216,7 +216,11 @@ using UnityEngine.UI;
         {
             DeleteImg.color = Color.white;
         }
-        StopCoroutine(OnLongPress(eventData));
+        if (longPressRoutine != null)
+        {
+            StopCoroutine(longPressRoutine);
+            longPressRoutine = null;
+        }
     }
     /// <summary>
     /// 长按事件
