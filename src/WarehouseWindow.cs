@@ -732,7 +732,9 @@ public class WarehouseWindow : UIWindowBase
             return;
         }
 
-        if (int.Parse(GetInputField("Num").text) >= NumMax)
+        int value;
+        int.TryParse(GetInputField("Num").text, out value);
+        if (value >= NumMax)
         {
             GetInputField("Num").text = NumMax.ToString();
             CurrNum = NumMax;
@@ -745,7 +747,7 @@ public class WarehouseWindow : UIWindowBase
             return;
         }
 
-        if (int.Parse(GetInputField("Num").text) <= 1)
+        if (value <= 1)
         {
             GetInputField("Num").text = "1";
             CurrNum = 1;

@@ -222,6 +222,15 @@ public class BackpackTests : GameTest
         Run("click WarehouseWindow/WarehouseInfo", "click WarehouseWindow/Delete", "type WarehouseWindow/Num 0", "click WarehouseWindow/Confirm", "wait 1");
         Assert.True(Shows("WarehouseWindow", "27 / 100"));
         Assert.Equal(2, Backpack.GetItemCount("Amg100007"));
+
+        // An emptied amount counts as 1; the dead drag nothing out, and no floating icon is left behind.
+        Run("click WarehouseWindow/WarehouseInfo", "click WarehouseWindow/Delete", "type WarehouseWindow/Num", "click WarehouseWindow/Confirm", "wait 1");
+        Assert.True(Shows("WarehouseWindow", "26 / 100"));
+        GameManager.Instance.PlayerData.IsAlive = false;
+        Run("drag WarehouseWindow/WarehouseInfo WarehouseWindow/Backpack", "wait 1");
+        Assert.Null(GameObject.Find("icon"));
+        Assert.True(Shows("WarehouseWindow", "26 / 100"));
+        GameManager.Instance.PlayerData.IsAlive = true;
         Run("click WarehouseWindow/Close", "wait 1");
 
         // Out of the base's reach the warehouse does not open.
