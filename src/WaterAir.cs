@@ -178,8 +178,9 @@ public class WaterAir : MonoBehaviour {
             if (BuildInfo != null)
             {
                 transform.parent = BuildInfo.transform;
-                // This adds the building's own GameObject, not the carrier, on every call.
-                BuildInfo.waterList.Add(BuildInfo.gameObject);
+                // The carrier is registered with the building once.
+                if (!BuildInfo.waterList.Contains(this.gameObject))
+                    BuildInfo.waterList.Add(this.gameObject);
                 this.transform.localPosition = pos;
                 transform.localScale = Vector3.one;
             }
