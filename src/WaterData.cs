@@ -16,11 +16,13 @@ public class WaterData
         // The record name joins the save-slot name with this type's name, so each slot keeps its
         // own set of water records.
         dataName = GameManager.Instance.ArchiveName + GetType().ToString();
-        // After a clean construction LoadData has not run, so WaterKeys and WaterDatas are still
-        // null until it is called.
+        // After a clean construction LoadData has not run, so WaterKeys and WaterDatas start
+        // empty.
         if (isClean)  //调用清理函数
         {
             CleanRecord();
+            WaterKeys = new List<string>();
+            WaterDatas = new Dictionary<string, WaterItem>();
         }
         else //读取运行
             LoadData();
