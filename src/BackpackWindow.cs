@@ -1420,8 +1420,7 @@ public class BackpackWindow : UIWindowBase
 
     /// <summary>
     /// Called when the amount field changes. Input is clamped to 1 through NumMax and the button
-    /// art follows the result. int.Parse throws on empty or non-numeric text, which the number-pad
-    /// keyboard makes less likely but does not rule out.
+    /// art follows the result; empty or non-numeric text counts as 0.
     /// </summary>
     public void OnValueChange()
     {
@@ -1436,7 +1435,9 @@ public class BackpackWindow : UIWindowBase
             CurrNum = 1;
             return;
         }
-        if (int.Parse(GetInputField("Num").text) >= NumMax)
+        int value;
+        int.TryParse(GetInputField("Num").text, out value);
+        if (value >= NumMax)
         {
             GetInputField("Num").text = NumMax.ToString();
             CurrNum = NumMax;
@@ -1445,7 +1446,7 @@ public class BackpackWindow : UIWindowBase
             GetImage("Sub").sprite = BtnAtlas.GetSprite("Sub_ON");
             GetImage("SubMin").sprite = BtnAtlas.GetSprite("SubMin_ON");
         }
-        else if (int.Parse(GetInputField("Num").text) <= 1)
+        else if (value <= 1)
         {
             GetInputField("Num").text = 1.ToString();
             CurrNum = 1;
