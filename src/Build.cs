@@ -505,8 +505,8 @@ public class Build : MonoBehaviour
     /// <returns></returns>
     private RaycastHit[] RaycastAll()
     {
-        // Uses touch 0, so it throws when there is no touch; mouse-only input gets no ray here.
-        Ray ray = Camera.main.ScreenPointToRay(new Vector3(Input.GetTouch(0).position.x, Input.GetTouch(0).position.y, 0));
+        // Uses touch 0 when there is one, otherwise the mouse position.
+        Ray ray = Camera.main.ScreenPointToRay(Input.touchCount > 0 ? new Vector3(Input.GetTouch(0).position.x, Input.GetTouch(0).position.y, 0) : Input.mousePosition);
         RaycastHit[] hit = Physics.RaycastAll(ray);
         return hit;
     }

@@ -338,8 +338,8 @@ public class Till : MonoBehaviour
 
     RaycastHit[] RaycastAll()
     {
-        // Reads touch 0, so it throws when there are no touches, e.g. with mouse-only input.
-        Vector3 LastMousePos = new Vector3(Input.GetTouch(0).position.x, Input.GetTouch(0).position.y, 0);
+        // Reads touch 0 when there is one, otherwise the mouse position.
+        Vector3 LastMousePos = Input.touchCount > 0 ? new Vector3(Input.GetTouch(0).position.x, Input.GetTouch(0).position.y, 0) : Input.mousePosition;
         Ray LastRay = Camera.main. ScreenPointToRay(LastMousePos);
         RaycastHit[] hits = Physics.RaycastAll(LastRay);
         return hits;
