@@ -32,6 +32,7 @@ public class GoodsItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDra
     private Image WarehouseImg;
     private Image DeleteImg;
     private Vector2 startPos;
+    private Coroutine yetCreateRoutine;
 
     private void Awake()
     {
@@ -226,17 +227,14 @@ public class GoodsItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDra
             if (foundImge.name == "Warehouse")
             {
                 // Moving, deleting or returning items is refused while the player is not alive.
-                // This early return also skips resetting the highlight colours and
-                // ScrollRect.OnEndDrag.
                 if (!GameManager.Instance.PlayerData.IsAlive)
                 {
                     GUIData.AddNotifyData_Attr(GameManager.Instance.GetLanguageByString("Notice_10010"));
-                    return;
                 }
 
                 // Items with useType set (shown by EquipIcon) only open the detail tips; the
                 // floating icon is left alone here and OnPointerUp clears it.
-                if (Item.useType)
+                else if (Item.useType)
                 {
                     ShowTips();
                 }
@@ -263,10 +261,9 @@ public class GoodsItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDra
                 if (!GameManager.Instance.PlayerData.IsAlive)
                 {
                     GUIData.AddNotifyData_Attr(GameManager.Instance.GetLanguageByString("Notice_10010"));
-                    return;
                 }
 
-                if (Item.useType)
+                else if (Item.useType)
                 {
                     ShowTips();
                 }
@@ -293,10 +290,9 @@ public class GoodsItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDra
                 if (!GameManager.Instance.PlayerData.IsAlive)
                 {
                     GUIData.AddNotifyData_Attr(GameManager.Instance.GetLanguageByString("Notice_10010"));
-                    return;
                 }
 
-                if (Item.useType)
+                else if (Item.useType)
                 {
                     ShowTips();
                 }
@@ -660,7 +656,7 @@ public class GoodsItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDra
         OptState = OptState.Down;
         startPos = eventData.position;
         Utils.DownAnim(Icon.gameObject);
-        StartCoroutine(YetCreate(eventData));
+        yetCreateRoutine = StartCoroutine(YetCreate(eventData));
     }
 
     public void OnPointerUp(PointerEventData eventData)
@@ -678,9 +674,11 @@ public class GoodsItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDra
         }
 
         OptState = OptState.None;
-        // As in OnDrag, this passes a new enumerator. The state set to None just above is what
-        // keeps a pending YetCreate from creating the icon.
-        StopCoroutine(YetCreate(eventData));
+        if (yetCreateRoutine != null)
+        {
+            StopCoroutine(yetCreateRoutine);
+            yetCreateRoutine = null;
+        }
     }
 
     //装备放置到背包时的动画效果
