@@ -69,7 +69,7 @@ public class ChangeNameWindow : UIWindowBase
         });
     }
 
-    private void OnDestory()
+    private void OnDestroy()
     {
         RemoveEvent();
     }
