@@ -31,6 +31,13 @@ public class AirShipData
         // When nothing is stored, the default is every airship entry with m_Type 1, all marked
         // uncollected.
         AirShipDic = RecordManager.GetTRecord(dataName, "AirShipDic", SetDic());
+        foreach (var item in SetDic())
+        {
+            if (!AirShipDic.ContainsKey(item.Key))
+            {
+                AirShipDic.Add(item.Key, item.Value);
+            }
+        }
         AirShipType = RecordManager.GetTRecord(dataName, "AirShipType", 0);
     }
 
