@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Friends and visits, email, renaming, the connection, server notices and the GM window (issue 13).
+/// Friends and visits, email, renaming, the connection, server notices and the GM window.
 /// </summary>
 public class FriendsTests : GameTest
 {

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Issue 5: the HUD bars, the day clock, buffs, moving the player, the flashlight and the special
+/// The HUD bars, the day clock, buffs, moving the player, the flashlight and the special
 /// resources, played from the start.
 /// </summary>
 public class HudTests : GameTest

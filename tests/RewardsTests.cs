@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Purchases, skins, holidays, ad rewards, revives, death records and the end of a run (issue 11).
+/// Purchases, skins, holidays, ad rewards, revives, death records and the end of a run.
 /// </summary>
 public class RewardsTests : GameTest
 {

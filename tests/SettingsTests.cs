@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Settings, language, save and quit, popups and help (issue 4).
+/// Settings, language, save and quit, popups and help.
 /// </summary>
 public class SettingsTests : GameTest
 {

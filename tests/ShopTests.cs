@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Shop, purchases, skins, holidays, rewards, death and revive (issue 11).
+/// Shop, purchases, skins, holidays, rewards, death and revive.
 /// </summary>
 public class ShopTests : GameTest
 {
