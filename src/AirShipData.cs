@@ -31,13 +31,7 @@ public class AirShipData
         // When nothing is stored, the default is every airship entry with m_Type 1, all marked
         // uncollected.
         AirShipDic = RecordManager.GetTRecord(dataName, "AirShipDic", SetDic());
-        foreach (var item in SetDic())
-        {
-            if (!AirShipDic.ContainsKey(item.Key))
-            {
-                AirShipDic.Add(item.Key, item.Value);
-            }
-        }
+        Utils.AddMissing(AirShipDic, SetDic());
         AirShipType = RecordManager.GetTRecord(dataName, "AirShipType", 0);
     }
 

@@ -56,13 +56,7 @@ public class CookData
         // InitData is built on every load even when a saved record exists, because it is passed as
         // the default value.
         Cooks = RecordManager.GetTRecord(dataName, "Cooks", InitData());
-        foreach (var item in InitData())
-        {
-            if (!Cooks.ContainsKey(item.Key))
-            {
-                Cooks.Add(item.Key, item.Value);
-            }
-        }
+        Utils.AddMissing(Cooks, InitData());
         // Must run before CookSort so stale entries are not carried into the sorted dictionary.
         CheckList();
         CookSort();

@@ -29,13 +29,7 @@ public class ManualData
         // reference see it empty.
         ManualDic.Clear();
         ManualDic = RecordManager.GetTRecord<Dictionary<string, bool>>(dataName, "ManualDic", SetDic());
-        foreach (var item in SetDic())
-        {
-            if (!ManualDic.ContainsKey(item.Key))
-            {
-                ManualDic.Add(item.Key, item.Value);
-            }
-        }
+        Utils.AddMissing(ManualDic, SetDic());
     }
     private Dictionary<string, bool> SetDic()
     {

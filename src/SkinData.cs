@@ -30,13 +30,7 @@ public class SkinData
         // The defaults are built from the skin table when no saved record exists. Skins added
         // to the table later are merged into old saves with their default unlock state.
         SkinDic = RecordManager.GetTRecord<Dictionary<string, bool>>(dataName, "SkinDic", SetSkinDic());
-        foreach (var item in SetSkinDic())
-        {
-            if (!SkinDic.ContainsKey(item.Key))
-            {
-                SkinDic.Add(item.Key, item.Value);
-            }
-        }
+        Utils.AddMissing(SkinDic, SetSkinDic());
         CurSkinDic = RecordManager.GetTRecord<Dictionary<int, string>>(dataName, "CurSkinDic", SetCurSkinDic());
     }
 

@@ -28,13 +28,7 @@ public class TimeBackData
     {
         // Holds one flag per airship entry of type 2, all starting false.
         TimeBackDic = RecordManager.GetTRecord<Dictionary<string, bool>>(dataName, "TimeBackDic", SetDic());
-        foreach (var item in SetDic())
-        {
-            if (!TimeBackDic.ContainsKey(item.Key))
-            {
-                TimeBackDic.Add(item.Key, item.Value);
-            }
-        }
+        Utils.AddMissing(TimeBackDic, SetDic());
     }
 
     private Dictionary<string, bool> SetDic()

@@ -171,6 +171,22 @@ public static class Utils
     }
     #endregion
 
+    #region 存档
+    /// <summary>
+    /// Adds the default entries that a loaded record lacks, e.g. table rows added after the save.
+    /// </summary>
+    public static void AddMissing<TKey, TValue>(Dictionary<TKey, TValue> loaded, Dictionary<TKey, TValue> defaults)
+    {
+        foreach (var item in defaults)
+        {
+            if (!loaded.ContainsKey(item.Key))
+            {
+                loaded.Add(item.Key, item.Value);
+            }
+        }
+    }
+    #endregion
+
     #region 增益
     /// <summary>
     /// Index in the player's food buff of the effect of that type, or -1 when there is no food buff
