@@ -188,10 +188,7 @@ public class GoodsItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDra
             //移动距离过大 取消拖拽
             if ((startPos - eventData.position).magnitude > 60)
             {
-                // StopCoroutine is given a fresh enumerator here, not the one OnPointerDown
-                // started. Cancelling the drag therefore relies on OptState no longer being Down
-                // when YetCreate wakes.
-                StopCoroutine(YetCreate(eventData));
+                StopCoroutine(yetCreateRoutine);
                 OptState = OptState.None;
             }
 

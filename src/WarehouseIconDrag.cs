@@ -252,7 +252,7 @@ using UnityEngine.UI;
             //移动过多
             if ((startPos-eventData.position).magnitude>60f)
             {
-                StopCoroutine(OnLongPress(eventData));
+                StopCoroutine(longPressRoutine);
                 OptState =OptState.None;
             }
             return;
