@@ -420,6 +420,8 @@ public class Monster : Actor
                     }
                     if (is_Normal == false)
                     {
+                        // A monster stopped by its death, attack or stay walks again.
+                        this.agent.isStopped = false;
                         // 随机选取角度
                         float randomAngle = UnityEngine.Random.Range(-180f, 180f);
 
@@ -1142,11 +1144,13 @@ public class Monster : Actor
                             {
                                 currentState = MonsterState.Attack;
                                 is_Normal = false;
+                                EscapeByType();
                             }
                             else if (this.distanceToPlayer < m_WaringRange)
                             {
                                 currentState = MonsterState.Chase;
                                 is_Normal = false;
+                                EscapeByType();
                             }
                             if (distanceToInitial > this.m_PursuitRange)
                             {
@@ -1154,7 +1158,6 @@ public class Monster : Actor
                                 is_Normal = false;
                             }
                         }
-                        EscapeByType();
                     }
                     break;
                 case MonsterType.LateNight:
@@ -1732,8 +1735,8 @@ public class Monster : Actor
 
     /// <summary>
     /// Picks a point near the player at a distance between LightDis and LightDis + 1. The angle is
-    /// drawn within 30 either side of the signed angle from the player-to-monster direction to the
-    /// x axis. Retreat uses this point to fall back to the edge of the light.
+    /// drawn within 30 degrees either side of the signed angle from the x axis to the
+    /// player-to-monster direction. Retreat uses this point to fall back to the edge of the light.
     /// </summary>
     private Vector3 GetRangePos()
     {
@@ -1741,13 +1744,13 @@ public class Monster : Actor
         Vector2 dir;
         dir.x = this.transform.position.x - playerUnit.transform.position.x;
         dir.y = this.transform.position.z - playerUnit.transform.position.z;
-        float angle = Vector2.SignedAngle(dir, Vector2.right);
+        float angle = Vector2.SignedAngle(Vector2.right, dir);
         angle = UnityEngine.Random.Range(angle - 30, angle + 30);
         // The distance is a float range, so any length from LightDis to LightDis + 1 is possible.
         float length = UnityEngine.Random.Range(GameManager.Instance.PlayerData.LightDis, GameManager.Instance.PlayerData.LightDis + 1);
         pos.y = 0;
-        pos.x = length * Mathf.Cos(angle);
-        pos.z = length * Mathf.Sin(angle);
+        pos.x = length * Mathf.Cos(angle * Mathf.Deg2Rad);
+        pos.z = length * Mathf.Sin(angle * Mathf.Deg2Rad);
         pos.x += playerUnit.transform.position.x;
         pos.z += playerUnit.transform.position.z;
         return pos;

@@ -194,10 +194,11 @@ public class WorldTests : GameTest
         Assert.Empty(UnityEngine.Object.FindObjectsOfType<ItemInfo>());
         Assert.Equal(scrap + drops.Where(d => d.ItemId == "Amg100007").Sum(d => d.count), GameManager.Instance.BackpackData.GetItemCount("Amg100007"));
 
-        // On its timer it comes back at home with full health, and goes for the player again.
-        Run("wait " + monster.m_NorMalRefreshTime);
+        // On its timer it comes back at home with full health and, the player gone, wanders again.
+        Run("key S 4", "wait " + monster.m_NorMalRefreshTime);
         Assert.NotEqual(MonsterState.Die, monster.currentState);
         Assert.Equal(monster.m_MaxHp, monster.m_Hp);
+        Assert.True(Until(() => Vector3.Distance(monster.transform.position, monster.initialPosition) > 1));
     }
 
     [Fact]
@@ -214,13 +215,29 @@ public class WorldTests : GameTest
 
         // A water collector (type 3: it needs no oxygen) is built on the spot and the player steps
         // onto it: the wolf that follows is halted there (BuildTriMonster), the light band becomes
-        // its scale x 10, and it backs off to that band and stays.
+        // its scale x 10, and it backs off to that band, on its own side of the player, and stays.
         Run("click MainUiWindow/BuildBtn", "wait 1", "click MainUiWindow/ZiYuan", "wait 0.5", "drag MainUiWindow/Arc100008 MainUiWindow/TipsText", "wait 0.5",
             "tap #Build 0 " + new Vector2(Mathf.Floor(spot.x) + 0.5f, Mathf.Floor(spot.z) + 0.5f), "wait 0.5", "click PlaceWindow/OK", "wait 1");
         WalkTo(GameManager.Instance.buildParent.GetComponentsInChildren<BuildInfo>().Single().transform.position, 0);
-        Assert.True(Until(() => monster.currentState == MonsterState.Stay), "state " + monster.currentState);
+        BacksOff(monster);
         Assert.Equal(10, GameManager.Instance.PlayerData.LightDis);
-        Assert.InRange(Vector3.Distance(monster.transform.position, Player.transform.position), 9.5f, 10.5f);
+
+        // The player steps back: it comes on again, and backs off again.
+        WalkTo(Player.transform.position + (Player.transform.position - monster.transform.position).normalized * 2, 0);
+        BacksOff(monster);
+    }
+
+    /// <summary>
+    /// The monster retreats to the light band (10) and stays there, on its own side of the player.
+    /// </summary>
+    void BacksOff(Monster monster)
+    {
+        Assert.True(Until(() => monster.currentState == MonsterState.Retreat), "state " + monster.currentState);
+        Vector3 side = monster.transform.position - Player.transform.position;
+        Assert.True(Until(() => monster.currentState == MonsterState.Stay), "state " + monster.currentState);
+        Vector3 back = monster.transform.position - Player.transform.position;
+        Assert.InRange(back.magnitude, 9.5f, 10.5f);
+        Assert.InRange(Vector2.Angle(new Vector2(side.x, side.z), new Vector2(back.x, back.z)), 0f, 30.5f);
     }
 
     [Fact]
