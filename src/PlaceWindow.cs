@@ -870,7 +870,8 @@ public class PlaceWindow : UIWindowBase
         }
 
         //除了氧气机以外，将会影响到别人并不是自己的ID移除并赋值到新的范围建筑中
-        string[] str = tillInfo.OldO2UUID.Split(',');
+        // The plot leaves the oxygen buildings it was last recorded under (none for a new plot).
+        string[] str = curTillItem.OldO2UUID.Split(',');
         string curUUID = curTillItem.UUID.ToString();
         foreach (var item in str)
         {

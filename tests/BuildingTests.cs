@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -292,6 +293,21 @@ public class BuildingTests : GameTest
         // With no native on it, the plot's Work button points to the workers.
         Assert.DoesNotContain("Exception", Printed("tap 7001", "wait 1", "click BuildTipsWindow/Work", "wait 0.5"));
         Assert.Equal(Vector3.one, Shell.Element("BuildTipsWindow/RTips").transform.localScale);
+
+        // Moved into a second station's range (the server keeping the ranges it is sent), the plot
+        // leaves the first station's list for the second's.
+        string first = Game.BuildData.BuidDatas.Values.Single().UUID.ToString();
+        Assert.Equal(new[] { "7001" }, Game.BuildData.HaveBuilds[first]);
+        Hold(5, 0);
+        DragOut("Arc100001");
+        Run("tap #Build 0 (3.5, -7.5)", "wait 0.5", "click PlaceWindow/OK", "wait 1");
+        string second = Game.BuildData.BuidDatas.Keys.Single(uuid => uuid != first);
+        Run("tap 7001 1 (3.5, -10.5)", "wait 0.5", "click PlaceWindow/OK");
+        WaitForRequest("10117", 2);
+        object sent = Scene.GameServer.Requests.Last(request => Convert.ToString(request["actionId"]) == "10117")["OldO2UUID"];
+        Run("server {\"actionId\":\"10118\",\"tillUid\":\"7001\",\"tillType\":\"Arc110001\",\"posX\":3,\"posY\":-10,\"growTime\":0,\"OldO2UUID\":\"" + sent + "\"}");
+        Assert.Empty(Game.BuildData.HaveBuilds[first]);
+        Assert.Equal(new[] { "7001" }, Game.BuildData.HaveBuilds[second]);
     }
 
     [Fact]
