@@ -522,7 +522,7 @@ public class ItemTips : MonoBehaviour
                                 WebworkManager.GetInstance().SendMsg(data);
                                 isClose = true;
                             }else{
-                                isClose = GameManager.Instance.BackpackData.AddItem(dropItemtable.m_DropItem[i], UnityEngine.Random.Range(int.Parse(dropItemtable.m_DropNum[i].Split('_')[0]), int.Parse(dropItemtable.m_DropNum[i].Split('_')[1]) + 1));
+                                isClose |= GameManager.Instance.BackpackData.AddItem(dropItemtable.m_DropItem[i], UnityEngine.Random.Range(int.Parse(dropItemtable.m_DropNum[i].Split('_')[0]), int.Parse(dropItemtable.m_DropNum[i].Split('_')[1]) + 1));
                             }
                             
                         }
@@ -657,11 +657,15 @@ public class ItemTips : MonoBehaviour
         EquipTableGenerate equipTable = DataGenerateManager<EquipTableGenerate>
                     .GetData(equipId);
         // m_BaseType and m_BaseNum are read by the same index, and PropertyList needs at least as
-        // many entries; rows beyond the count are not hidden here.
+        // many entries; rows beyond the count, left from an earlier equip, are hidden.
         for (int i = 0; i < equipTable.m_BaseType.Length; i++)
         {
             PropertyList[i].gameObject.SetActive(true);
             new PropertyItem(PropertyList[i]).InitData(equipTable.m_BaseType[i], equipTable.m_BaseNum[i]);
+        }
+        for (int i = equipTable.m_BaseType.Length; i < PropertyList.Count; i++)
+        {
+            PropertyList[i].SetActive(false);
         }
     }
 
@@ -677,20 +681,8 @@ public class ItemTips : MonoBehaviour
         if(FixBtn != null) FixBtn.onClick.RemoveListener(OnFixClick);
         if(closeFixTipsBtn != null)closeFixTipsBtn.onClick.RemoveListener(OnCloseFixTipsBtnClick);
         if(sureFixBtn != null)sureFixBtn.onClick.RemoveListener(OnSureFixBtnClick);
-        // RemoveListener with a new lambda never matches the delegate added in InitEvent, so the
-        // cancel handlers added on each enable stay attached and stack up.
-        CancleBtn.onClick.RemoveListener(() =>
-        {
-            GameManager.Instance.ClickButtonSFX();
-            gameObject.SetActive(false);
-        });
-        // Same as above: this lambda is a fresh delegate, so the background handler added in
-        // InitEvent is not removed by this call.
-        CancleBg.onClick.RemoveListener(() =>
-        {
-            GameManager.Instance.ClickButtonSFX();
-            gameObject.SetActive(false);
-        });
+        CancleBtn.onClick.RemoveListener(OnCancleClick);
+        CancleBg.onClick.RemoveListener(OnCancleClick);
     }
     void InitEvent()
     {
@@ -700,16 +692,13 @@ public class ItemTips : MonoBehaviour
         if (FixBtn != null) FixBtn.onClick.AddListener(OnFixClick);
         if (closeFixTipsBtn != null) closeFixTipsBtn.onClick.AddListener(OnCloseFixTipsBtnClick);
         if (sureFixBtn != null) sureFixBtn.onClick.AddListener(OnSureFixBtnClick);
-        CancleBtn.onClick.AddListener(() =>
-        {
-            GameManager.Instance.ClickButtonSFX();
-            gameObject.SetActive(false);
-        });
-        CancleBg.onClick.AddListener(() =>
-        {
-            GameManager.Instance.ClickButtonSFX();
-            gameObject.SetActive(false);
-        });
+        CancleBtn.onClick.AddListener(OnCancleClick);
+        CancleBg.onClick.AddListener(OnCancleClick);
+    }
+    void OnCancleClick()
+    {
+        GameManager.Instance.ClickButtonSFX();
+        gameObject.SetActive(false);
     }
     //初始化修复信息
     void InitFixTips(){
