@@ -164,9 +164,8 @@ public class SpecialResourceData
         {
             if (itemID == item.Key)
             {
-                // The check is strict: the amount must exceed count, so holding exactly count is
-                // not enough.
-                iss = (item.Value > count);
+                // Holding exactly count is enough.
+                iss = (item.Value >= count);
                 break;
             }
         }

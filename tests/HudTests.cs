@@ -230,7 +230,8 @@ public class HudTests : GameTest
         Assert.Equal(150, resources.GetValue("Amg101002"));
         resources.AddSpecialResource("Amg101002", 1);
         Assert.Equal(100, resources.GetValue("Amg101002"));
-        Assert.False(resources.IsSatisfy("Amg101002", 100));
+        // Holding exactly what is asked is enough.
+        Assert.True(resources.IsSatisfy("Amg101002", 100));
         resources.RemoveSpecialResource("Amg101002", 100);
         Assert.Equal(0, resources.GetValue("Amg101002"));
 
