@@ -20,6 +20,7 @@ public class CollectionData
         if (isClean)
         {
             CleanRecord();
+            CollectionDic = new Dictionary<string, List<CollectionInfo>>();
         }
         else
         {
