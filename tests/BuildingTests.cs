@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -303,8 +302,7 @@ public class BuildingTests : GameTest
         Run("tap #Build 0 (3.5, -7.5)", "wait 0.5", "click PlaceWindow/OK", "wait 1");
         string second = Game.BuildData.BuidDatas.Keys.Single(uuid => uuid != first);
         Run("tap 7001 1 (3.5, -10.5)", "wait 0.5", "click PlaceWindow/OK");
-        WaitForRequest("10117", 2);
-        object sent = Scene.GameServer.Requests.Last(request => Convert.ToString(request["actionId"]) == "10117")["OldO2UUID"];
+        object sent = LastRequest("10117", 2)["OldO2UUID"];
         Run("server {\"actionId\":\"10118\",\"tillUid\":\"7001\",\"tillType\":\"Arc110001\",\"posX\":3,\"posY\":-10,\"growTime\":0,\"OldO2UUID\":\"" + sent + "\"}");
         Assert.Empty(Game.BuildData.HaveBuilds[first]);
         Assert.Equal(new[] { "7001" }, Game.BuildData.HaveBuilds[second]);

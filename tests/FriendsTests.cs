@@ -42,15 +42,6 @@ public class FriendsTests : GameTest
     }
 
     /// <summary>
-    /// The last request of that action, once the game server has received count of them.
-    /// </summary>
-    Dictionary<string, object> LastRequest(string actionId, int count = 1)
-    {
-        WaitForRequest(actionId, count);
-        return Scene.GameServer.Requests.Last(request => Convert.ToString(request["actionId"]) == actionId);
-    }
-
-    /// <summary>
     /// The HUD shows that notice within a few seconds (notices take turns).
     /// </summary>
     static void SeesNotice(string key)

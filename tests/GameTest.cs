@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -90,6 +91,15 @@ public abstract class GameTest : IDisposable
     protected void WaitForRequest(string actionId, int count = 1)
     {
         WaitUntil(() => Count(actionId) >= count, "the game server got no " + actionId);
+    }
+
+    /// <summary>
+    /// The last request of that action, once the game server has received count of them.
+    /// </summary>
+    protected Dictionary<string, object> LastRequest(string actionId, int count = 1)
+    {
+        WaitForRequest(actionId, count);
+        return Scene.GameServer.Requests.Last(request => Convert.ToString(request["actionId"]) == actionId);
     }
 
     /// <summary>
